@@ -146,7 +146,7 @@ namespace Com.Evernote.Android.Job {
 				JValue* __args = stackalloc JValue [3];
 				__args [0] = new JValue (p0);
 				__args [1] = new JValue (native_p1);
-				__args [2] = new JValue (p2 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p2).Handle);
+				__args [2] = new JValue (p2 == null ? IntPtr.Zero : p2.Handle);
 				JNIEnv.CallVoidMethod (/* this */ Handle, id_onJobScheduled_ILjava_lang_String_Ljava_lang_Exception_, __args);
 				// The Java string made above is a local reference owned here, so it is deleted
 				// once the call returns.
@@ -242,7 +242,7 @@ namespace Com.Evernote.Android.Job {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.evernote.android.job']/class[@name='JobRequest']/method[@name='cancelAndEdit' and count(parameter)=0]"
 		[global::Android.Runtime.Register ("cancelAndEdit", "()Lcom/evernote/android/job/JobRequest$Builder;", "")]
-		public global::Com.Evernote.Android.Job.JobRequest.Builder CancelAndEdit ()
+		public unsafe global::Com.Evernote.Android.Job.JobRequest.Builder CancelAndEdit ()
 		{
 			// The Java method's return value is wrapped as a Builder, and the wrapper takes
 			// ownership of the returned local reference.
@@ -261,7 +261,7 @@ namespace Com.Evernote.Android.Job {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.evernote.android.job']/class[@name='JobRequest']/method[@name='getBackoffPolicy' and count(parameter)=0]"
 		[global::Android.Runtime.Register ("getBackoffPolicy", "()Lcom/evernote/android/job/JobRequest$BackoffPolicy;", "")]
-		public global::Com.Evernote.Android.Job.JobRequest.BackoffPolicy GetBackoffPolicy ()
+		public unsafe global::Com.Evernote.Android.Job.JobRequest.BackoffPolicy GetBackoffPolicy ()
 		{
 			return global::Java.Lang.Object.GetObject<global::Com.Evernote.Android.Job.JobRequest.BackoffPolicy> (_members.InstanceMethods.InvokeAbstractObjectMethod ("getBackoffPolicy.()Lcom/evernote/android/job/JobRequest$BackoffPolicy;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
 		}
@@ -405,7 +405,7 @@ namespace Com.Evernote.Android.Job {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.evernote.android.job']/class[@name='JobRequest']/method[@name='requiredNetworkType' and count(parameter)=0]"
 		[global::Android.Runtime.Register ("requiredNetworkType", "()Lcom/evernote/android/job/JobRequest$NetworkType;", "")]
-		public global::Com.Evernote.Android.Job.JobRequest.NetworkType RequiredNetworkType ()
+		public unsafe global::Com.Evernote.Android.Job.JobRequest.NetworkType RequiredNetworkType ()
 		{
 			return global::Java.Lang.Object.GetObject<global::Com.Evernote.Android.Job.JobRequest.NetworkType> (_members.InstanceMethods.InvokeAbstractObjectMethod ("requiredNetworkType.()Lcom/evernote/android/job/JobRequest$NetworkType;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
 		}
