@@ -6,7 +6,7 @@ using Android.Views;
 using Android.Widget;
 using ru.meldenix.customs.handbook.Adapters;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.Fragments;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;

@@ -11,7 +11,6 @@ using AndroidX.AppCompat.Widget;
 using AndroidX.ViewPager.Widget;
 using com.refractored;
 using Java.Lang.Ref;
-using Org.Apache.Http.Protocol;
 using ru.meldenix.customs.handbook.Adapters;
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.DataBase;

@@ -3,7 +3,7 @@ using Android.Content;
 using Android.Views;
 using ru.meldenix.customs.handbook.Adapters;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.Fragments;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.DataBase;

@@ -6,7 +6,7 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Models;

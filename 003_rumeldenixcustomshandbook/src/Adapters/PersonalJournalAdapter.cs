@@ -9,7 +9,7 @@ using Android.Views;
 using Android.Widget;
 using Java.Lang;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;

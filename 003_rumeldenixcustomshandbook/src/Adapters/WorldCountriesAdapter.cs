@@ -3,7 +3,7 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using ru.meldenix.customs.handbook.Core.CurrentState;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.Fonts;
 using ru.meldenix.customs.handbook.Models;

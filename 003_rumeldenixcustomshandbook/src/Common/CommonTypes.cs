@@ -12,7 +12,7 @@ using AndroidX.Core.Content;
 using ru.meldenix.customs.handbook.Fonts;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
-using CollectionExtensions = ru.meldenix.customs.handbook.Utils.CollectionExtensions;
+using CollectionExtensions = ru.meldenix.customs.handbook.Common.CollectionExtensions;
 using Exception = System.Exception;
 using Random = Java.Util.Random;
 using Object = Java.Lang.Object;

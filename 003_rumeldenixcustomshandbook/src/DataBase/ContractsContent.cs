@@ -12,7 +12,7 @@ using Android.Database.Sqlite;
 
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.CustomsTools;
 using SQLiteCommand = ru.meldenix.customs.handbook.SQLite.SQLiteCommand;
@@ -170,7 +170,7 @@ namespace ru.meldenix.customs.handbook.DataBase
 						}
 					}
 
-                    if (ValidConditional(searchArray, searchContains, searchContent.SearchMode == SearchMode.Full))
+                    if (ValidConditional(searchArray, searchContains, searchContent.SearchMode == QualifierSearchMode.AllWords))
                         calculations.Add((int)fullsearch[0]);
                 }
 

@@ -6,8 +6,8 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.NsiContentCommon;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.NsiContentCommon;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.SQLite;
 using ru.meldenix.customs.handbook.Utils;

@@ -804,7 +804,7 @@ namespace ru.meldenix.customs.handbook.DataBase
 						// a redeploy.
 						Unpack(dbFolderName, fullArchiveName, "UserData.DB");
 						CommonUtil.ClearDirectory(installFolderName, true);
-						Options.DbPlace = dbFolderName == DataBaseCommon.InternalDBFolderName ? DbDeployPlace.dpInternal : DbDeployPlace.dpSdCard;
+						Options.DbPlace = dbFolderName == DataBaseCommon.InternalDBFolderName ? DbDeployPlace.dpIntStorage : DbDeployPlace.dpExtStorage;
 						UpgradeDataBase();
 						Globals.OpenDataBase();
 						TaskFinished();

@@ -4,12 +4,14 @@ using System.IO;
 using System.Linq;
 
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.NsiContentCommon;
+using static ru.meldenix.customs.handbook.Common.NsiContentCommon;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.SQLite;
 
 using SQLitePCL;
+using SQLite3 = SQLite.SQLite3;
+using SQLiteException = SQLite.SQLiteException;
 
 namespace ru.meldenix.customs.handbook.DataBase
 {
@@ -53,13 +55,13 @@ namespace ru.meldenix.customs.handbook.DataBase
             string argText;
             // A missing argument or a null SQL value is treated as an empty string, so the
             // function returns '' rather than NULL.
-            if (args.Length == 0 || args[0].ptr == IntPtr.Zero)
+            if (args.Length == 0 || raw.sqlite3_value_type(args[0]) == raw.SQLITE_NULL)
             {
                 argText = string.Empty;
             }
             else
             {
-                argText = raw.sqlite3_value_text(args[0]);
+                argText = raw.sqlite3_value_text(args[0]).utf8_to_string();
             }
             // ToLower uses the current culture. This is what lets Cyrillic text be lowered, which
             // SQLite's built-in lower does not do.
@@ -69,13 +71,13 @@ namespace ru.meldenix.customs.handbook.DataBase
         private static void RusUpper(sqlite3_context ctx, object user_data, sqlite3_value[] args)
         {
             string argText;
-            if (args.Length == 0 || args[0].ptr == IntPtr.Zero)
+            if (args.Length == 0 || raw.sqlite3_value_type(args[0]) == raw.SQLITE_NULL)
             {
                 argText = string.Empty;
             }
             else
             {
-                argText = raw.sqlite3_value_text(args[0]);
+                argText = raw.sqlite3_value_text(args[0]).utf8_to_string();
             }
             raw.sqlite3_result_text(ctx, argText.ToUpper());
         }
@@ -83,14 +85,14 @@ namespace ru.meldenix.customs.handbook.DataBase
         static void StrIndex(sqlite3_context ctx, object user_data, sqlite3_value[] args)
         {
             int i;
-            if ((args.Length != 2) || (args[0].ptr == IntPtr.Zero) || (args[1].ptr == IntPtr.Zero))
+            if ((args.Length != 2) || (raw.sqlite3_value_type(args[0]) == raw.SQLITE_NULL) || (raw.sqlite3_value_type(args[1]) == raw.SQLITE_NULL))
             {
                 i = 0;
             }
             else
             {
-                string argText = raw.sqlite3_value_text(args[0]);
-                string pattern = raw.sqlite3_value_text(args[1]);
+                string argText = raw.sqlite3_value_text(args[0]).utf8_to_string();
+                string pattern = raw.sqlite3_value_text(args[1]).utf8_to_string();
                 // Returns a 1-based position, or 0 when the text is not found, the pattern is
                 // empty or an argument is NULL. For example, strindex('abc','c') gives 3.
                 i = string.IsNullOrEmpty(pattern) ? 0 : argText.IndexOf(pattern, StringComparison.InvariantCulture) + 1;

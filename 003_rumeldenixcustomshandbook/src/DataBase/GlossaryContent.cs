@@ -1,5 +1,5 @@
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.SQLite;
 using ru.meldenix.customs.handbook.Utils;

@@ -3,15 +3,13 @@ using Android.Content;
 using Android.Database;
 using Android.Runtime;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.SQLite;
-using ru.meldenix.customs.handbook.SQLite.SQLiteTypes.Interop.Native;
 using ru.meldenix.customs.handbook.Utils;
 using System.Linq.Expressions;
 using Android.Content.Res;
 using Android.Preferences;
-using ru.meldenix.customs.handbook.Xml;
 using Android.Widget;
 
 namespace ru.meldenix.customs.handbook.DataBase

@@ -4,8 +4,8 @@
   using System.Threading;
   using System.Threading.Tasks;
   using ru.meldenix.customs.handbook.Common;
-  using ru.meldenix.customs.handbook.Common.NsiContentCommon;
-  using ru.meldenix.customs.handbook.Common.Options;
+  using static ru.meldenix.customs.handbook.Common.NsiContentCommon;
+  using static ru.meldenix.customs.handbook.Common.Options;
   using ru.meldenix.customs.handbook.Models;
   using ru.meldenix.customs.handbook.Utils;
   namespace ru.meldenix.customs.handbook.DataBase
@@ -318,7 +318,7 @@
                                                                         {
                                                                           var preparingPart = part.PreparingDirtyFind();
                                                                           if (!string.IsNullOrEmpty(filterExpr))
-                                                                            filterExpr += searchContent.SearchMode == SearchMode.And ? " and " : " or ";
+                                                                            filterExpr += searchContent.SearchMode == QualifierSearchMode.AND ? " and " : " or ";
                                                                           // With spaced digits, each part is matched against
                                                                           // the joined code. The whole original value is
                                                                           // matched against name and long name, so a name

@@ -3,7 +3,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.ViewPager.Kbv;
 using ru.meldenix.customs.handbook.Fragments;
 using ru.meldenix.customs.handbook.Utils;
 using ru.meldenix.customs.handbook.Views.Kbv;

@@ -8,7 +8,7 @@ using Android.Widget;
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Utils.ViewUtils;
+using static ru.meldenix.customs.handbook.Utils.ViewUtils;
 using ru.meldenix.customs.handbook.Views;
 using System.Linq;
 

@@ -11,7 +11,7 @@ using AndroidX.Fragment.App;
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Utils.ViewUtils;
+using static ru.meldenix.customs.handbook.Utils.ViewUtils;
 using AlertDialog = Android.App.AlertDialog;
 
 namespace ru.meldenix.customs.handbook.Fragments

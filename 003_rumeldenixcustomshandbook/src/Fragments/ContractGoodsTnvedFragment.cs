@@ -9,7 +9,7 @@ using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Utils.ViewUtils;
+using static ru.meldenix.customs.handbook.Utils.ViewUtils;
 using System;
 using System.Linq;
 using static ru.meldenix.customs.handbook.Common.ContractBaseFragment;

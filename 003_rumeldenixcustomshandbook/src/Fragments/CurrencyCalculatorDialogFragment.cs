@@ -11,7 +11,7 @@ using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Utils.ViewUtils;
+using static ru.meldenix.customs.handbook.Utils.ViewUtils;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace ru.meldenix.customs.handbook.Fragments

@@ -9,7 +9,7 @@ using Com.Calrario.Materialdatetimepicker.Date;
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Utils.ViewUtils;
+using static ru.meldenix.customs.handbook.Utils.ViewUtils;
 using ru.meldenix.customs.handbook.Views;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 

@@ -12,7 +12,6 @@ using AndroidX.Core.Widget;
 using ru.meldenix.customs.handbook.Adapters;
 using ru.meldenix.customs.handbook.Common;
 using static ru.meldenix.customs.handbook.Common.Options;
-using ru.meldenix.customs.handbook.Common.Table;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Dialogs;
 using ru.meldenix.customs.handbook.Models;

@@ -13,7 +13,6 @@ using ru.meldenix.customs.handbook.Common;
 using Android.Webkit;
 using ru.meldenix.customs.handbook.ViewModels;
 using ru.meldenix.customs.handbook.DataBase;
-using ru.meldenix.customs.handbook.Callback;
 
 
 namespace ru.meldenix.customs.handbook.Fragments

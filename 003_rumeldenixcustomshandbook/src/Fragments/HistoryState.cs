@@ -5,7 +5,6 @@ using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.SQLite;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Models.OptionSource;
 using Android.Graphics;
 using ru.meldenix.customs.handbook.Adapters;
 using AndroidX.Core.Content;

@@ -14,7 +14,7 @@ using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Utils.ViewUtils;
+using static ru.meldenix.customs.handbook.Utils.ViewUtils;
 
 namespace ru.meldenix.customs.handbook.Fragments
 {

@@ -5,7 +5,7 @@ using Android.Views;
 using Android.Widget;
 using ru.meldenix.customs.handbook.Adapters;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;

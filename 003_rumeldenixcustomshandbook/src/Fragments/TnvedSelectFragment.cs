@@ -1,6 +1,6 @@
 using System;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Common.Options;
+using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.ViewModels;
 
 namespace ru.meldenix.customs.handbook.Fragments

@@ -1,4 +1,3 @@
-using ru.meldenix.customs.handbook.Controls;
 using ru.meldenix.customs.handbook.Utils;
 using System;
 

@@ -1,6 +1,5 @@
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.ViewHelpers;
 
 namespace ru.meldenix.customs.handbook.Models
 {

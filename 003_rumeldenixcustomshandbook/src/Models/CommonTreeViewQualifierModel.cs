@@ -1,4 +1,3 @@
-using ru.meldenix.customs.handbook.ViewHelpers;
 
 namespace ru.meldenix.customs.handbook.Models
 {

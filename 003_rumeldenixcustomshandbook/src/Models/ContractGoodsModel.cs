@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.SQLite;
+using SQLite;
 using ru.meldenix.customs.handbook.Utils;
 
 namespace ru.meldenix.customs.handbook.Models

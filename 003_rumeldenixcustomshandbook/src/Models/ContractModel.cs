@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ru.meldenix.customs.handbook.SQLite;
+using SQLite;
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.Utils;
 using ru.meldenix.customs.handbook.DataBase;

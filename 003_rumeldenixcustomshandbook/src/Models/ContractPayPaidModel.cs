@@ -1,6 +1,7 @@
 using System;
 using ru.meldenix.customs.handbook.Utils;
 using ru.meldenix.customs.handbook.SQLite;
+using SQLite;
 
 namespace ru.meldenix.customs.handbook.Models
 {

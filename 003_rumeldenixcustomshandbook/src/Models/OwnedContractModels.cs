@@ -1,7 +1,7 @@
-using ru.meldenix.customs.handbook.Controls;
 using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.SQLite;
+using SQLite;
 using ru.meldenix.customs.handbook.Utils;
 using System;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using ru.meldenix.customs.handbook.Models;
 using SQLite;
 using System;
 using System.Collections.Generic;
+using Object = Java.Lang.Object;
 
 namespace ru.meldenix.customs.handbook.Models;
 

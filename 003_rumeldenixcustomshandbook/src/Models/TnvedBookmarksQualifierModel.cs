@@ -1,4 +1,3 @@
-using ru.meldenix.customs.handbook.ViewHelpers;
 using System;
 
 namespace ru.meldenix.customs.handbook.Models

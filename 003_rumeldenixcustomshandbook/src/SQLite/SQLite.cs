@@ -1,7 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using ru.meldenix.customs.handbook.SQLite.SQLiteTypes.Interop.Native;
-using ru.meldenix.customs.handbook.SQLite.SQLiteTypes.Interop;
 using System.Collections.Concurrent;
 
 // ReSharper disable InconsistentNaming

@@ -33,6 +33,10 @@ namespace Android.OS
         public void PutDouble(string key, double value) => _values[key] = value;
         public void PutString(string key, string value) => _values[key] = value;
         public void PutBundle(string key, Bundle value) => _values[key] = value;
+        public void PutStringArray(string key, string[] value) => _values[key] = value;
+        public string[] GetStringArray(string key) => Get<string[]>(key, null);
+        internal void Put(string key, object value) => _values[key] = value;
+        public object Get(string key) => _values.TryGetValue(key, out var value) ? value : null;
         public bool GetBoolean(string key, bool defaultValue = false) => Get(key, defaultValue);
         public int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
         public long GetLong(string key, long defaultValue = 0) => Get(key, defaultValue);
@@ -47,14 +51,27 @@ namespace Android.OS
     {
         static readonly Looper _main = new Looper();
         readonly List<(long due, Action action)> _queue = new List<(long, Action)>();
-        long _sequence;
+
+        [ThreadStatic] static Looper _current;
 
         public static Looper MainLooper => _main;
+
+        /// <summary>The looper of the calling thread: the main one on the thread that the device runs it on.</summary>
+        public static Looper MyLooper() => _current;
+
+        /// <summary>Called by the device on the thread that runs the main looper.</summary>
+        public static void PrepareMainLooper()
+        {
+            _current = _main;
+            _main.Thread = System.Threading.Thread.CurrentThread;
+        }
+
+        public System.Threading.Thread Thread { get; private set; }
 
         internal void Enqueue(Action action, long delayMillis)
         {
             lock (_queue)
-                _queue.Add((Environment.TickCount64 + Math.Max(0, delayMillis) + (++_sequence) * 0, action));
+                _queue.Add((System.Environment.TickCount64 + Math.Max(0, delayMillis), action));
         }
 
         /// <summary>Runs the work that is due now; returns how many ran.</summary>
@@ -66,7 +83,7 @@ namespace Android.OS
                 Action next = null;
                 lock (_queue)
                 {
-                    var now = Environment.TickCount64;
+                    var now = System.Environment.TickCount64;
                     var index = _queue.FindIndex(item => item.due <= now);
                     if (index >= 0)
                     {
@@ -113,5 +130,89 @@ namespace Android.OS
         }
 
         public bool PostDelayed(Java.Lang.IRunnable runnable, long delayMillis) => PostDelayed(runnable.Run, delayMillis);
+    }
+}
+
+namespace Android.OS
+{
+    public enum BuildVersionCodes
+    {
+        IceCreamSandwichMr1 = 15,
+        JellyBean = 16,
+        JellyBeanMr1 = 17,
+        JellyBeanMr2 = 18,
+        Kitkat = 19,
+        Lollipop = 21,
+        LollipopMr1 = 22,
+        M = 23,
+        N = 24,
+        NMr1 = 25,
+        O = 26,
+        OMr1 = 27,
+        P = 28,
+        Q = 29,
+        R = 30,
+        S = 31,
+        SV2 = 32,
+        Tiramisu = 33,
+        UpsideDownCake = 34,
+    }
+
+    public static class Build
+    {
+        public static string Manufacturer => Device.Phone.Manufacturer;
+        public static string Model => Device.Phone.Model;
+
+        public static class VERSION
+        {
+            public static BuildVersionCodes SdkInt => Device.Phone.SdkInt;
+        }
+    }
+
+    /// <summary>The device's storage state.</summary>
+    public static class Environment
+    {
+        public const string MediaMounted = "mounted";
+        public const string MediaRemoved = "removed";
+
+        public static string ExternalStorageState => Device.Phone.SdCardMounted ? MediaMounted : MediaRemoved;
+    }
+
+    /// <summary>The free space of the file system that holds a path.</summary>
+    [Register("android/os/StatFs", DoNotGenerateAcw = true)]
+    public sealed class StatFs : Java.Lang.Object
+    {
+        const int Block = 4096;
+        readonly long _available;
+
+        public StatFs(string path)
+        {
+            if (!System.IO.Directory.Exists(path))
+                throw new System.ArgumentException("Invalid path: " + path);
+            _available = Device.Phone.FreeSpace;
+        }
+
+        public int AvailableBlocks => (int)Math.Min(int.MaxValue, _available / Block);
+        public int BlockSize => Block;
+        public long AvailableBlocksLong => _available / Block;
+        public long BlockSizeLong => Block;
+    }
+
+    public class NetworkOnMainThreadException : Java.Lang.RuntimeException
+    {
+        public NetworkOnMainThreadException() { }
+    }
+
+    public static class Process
+    {
+        public static int MyPid() => System.Environment.ProcessId;
+
+        public static void KillProcess(int pid) => Device.Phone.KillApp();
+    }
+
+    public static class SystemClock
+    {
+        public static long UptimeMillis() => System.Environment.TickCount64;
+        public static long ElapsedRealtime() => System.Environment.TickCount64;
     }
 }

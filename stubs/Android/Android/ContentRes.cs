@@ -1,0 +1,160 @@
+// Stand-in for Android.Content.Res and Android.Util's display values of Mono.Android: the app's
+// resources, read at run time from the Resources folder beside the app, its assets, and the
+// device's display and configuration.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Android.Runtime;
+using Android.Util;
+
+namespace Android.Content.Res
+{
+    [Register("android/content/res/Configuration", DoNotGenerateAcw = true)]
+    public sealed class Configuration : Java.Lang.Object
+    {
+        public float FontScale { get; set; } = 1f;
+        public Java.Util.Locale Locale { get; set; } = new Java.Util.Locale("ru", "RU");
+    }
+
+    [Register("android/content/res/AssetManager", DoNotGenerateAcw = true)]
+    public sealed class AssetManager : Java.Lang.Object
+    {
+        internal static readonly AssetManager Instance = new AssetManager();
+
+        AssetManager() { }
+
+        public static string Folder => Path.Combine(AppContext.BaseDirectory, "Assets");
+
+        public Stream Open(string fileName)
+        {
+            var path = Path.Combine(Folder, fileName.Replace('/', Path.DirectorySeparatorChar));
+            if (!File.Exists(path))
+                throw new Java.IO.FileNotFoundException(fileName);
+            return File.OpenRead(path);
+        }
+
+        public string[] List(string path)
+        {
+            var folder = Path.Combine(Folder, path ?? string.Empty);
+            return Directory.Exists(folder) ? Directory.GetFileSystemEntries(folder).Select(Path.GetFileName).ToArray() : Array.Empty<string>();
+        }
+    }
+
+    [Register("android/content/res/Resources", DoNotGenerateAcw = true)]
+    public class Resources : Java.Lang.Object
+    {
+        static Resources _system;
+        readonly Dictionary<int, (string kind, string name)> _ids = new Dictionary<int, (string, string)>();
+        readonly Dictionary<string, XElement> _values = new Dictionary<string, XElement>();
+
+        Resources()
+        {
+            var designer = AppDomain.CurrentDomain.GetAssemblies()
+                .Select(a => a.GetType("_Microsoft.Android.Resource.Designer.ResourceConstant", false))
+                .FirstOrDefault(t => t != null);
+            if (designer != null)
+                foreach (var kind in designer.GetNestedTypes())
+                    foreach (var field in kind.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.IsLiteral))
+                        _ids[(int)field.GetRawConstantValue()] = (kind.Name, field.Name);
+            var values = Path.Combine(Folder, "values");
+            if (Directory.Exists(values))
+                foreach (var file in Directory.GetFiles(values, "*.xml"))
+                    foreach (var element in XDocument.Load(file).Root.Elements())
+                    {
+                        var name = (string)element.Attribute("name");
+                        if (name != null)
+                            _values[KindOf(element) + "/" + name.Replace('.', '_')] = element;
+                    }
+        }
+
+        public static Resources System => _system ??= new Resources();
+
+        public static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        static string KindOf(XElement element)
+        {
+            switch (element.Name.LocalName)
+            {
+                case "string": return "String";
+                case "color": return "Color";
+                case "dimen": return "Dimension";
+                case "string-array": case "integer-array": case "array": return "Array";
+                case "style": return "Style";
+                case "bool": return "Boolean";
+                case "integer": return "Integer";
+                default: return element.Name.LocalName;
+            }
+        }
+
+        /// <summary>The kind and name of a resource id, as the designer class declares it.</summary>
+        public (string kind, string name) NameOf(int id) =>
+            _ids.TryGetValue(id, out var entry) ? entry : throw new NotFoundException($"Resource ID #0x{id:x}");
+
+        public int IdOf(string kind, string name) =>
+            _ids.FirstOrDefault(e => e.Value.kind == kind && e.Value.name == name.Replace('.', '_')).Key;
+
+        XElement Value(int id, string kind)
+        {
+            var entry = NameOf(id);
+            if (entry.kind != kind || !_values.TryGetValue(kind + "/" + entry.name, out var element))
+                throw new NotFoundException($"{kind} resource ID #0x{id:x}");
+            return element;
+        }
+
+        public string GetString(int id) => Unescape(Value(id, "String").Value);
+
+        public string GetString(int id, params Java.Lang.Object[] formatArgs) => string.Format(GetString(id), formatArgs.Select(a => (object)a?.ToString()).ToArray());
+
+        public string[] GetStringArray(int id) => Value(id, "Array").Elements("item").Select(e => Unescape(e.Value)).ToArray();
+
+        public float GetDimension(int id)
+        {
+            var text = Value(id, "Dimension").Value.Trim();
+            var number = new string(text.TakeWhile(c => char.IsDigit(c) || c == '.').ToArray());
+            var value = float.Parse(number, global::System.Globalization.CultureInfo.InvariantCulture);
+            return text.EndsWith("px") ? value : value * DisplayMetrics.Density;
+        }
+
+        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
+
+        public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
+
+        public int GetColor(int id) => unchecked((int)Convert.ToUInt32(Value(id, "Color").Value.Trim().TrimStart('#').PadLeft(8, 'F'), 16));
+
+        static string Unescape(string text) => text.Replace("\\n", "\n").Replace("\\'", "'").Replace("\\\"", "\"");
+
+        public DisplayMetrics DisplayMetrics => Device.Phone.DisplayMetrics;
+
+        public Configuration Configuration { get; } = new Configuration();
+
+        public class NotFoundException : Java.Lang.RuntimeException
+        {
+            public NotFoundException(string message) : base(message) { }
+        }
+
+        [Register("android/content/res/Resources$Theme", DoNotGenerateAcw = true)]
+        public sealed class Theme : Java.Lang.Object
+        {
+            readonly List<int> _styles = new List<int>();
+
+            public IReadOnlyList<int> Styles => _styles;
+
+            public void ApplyStyle(int resId, bool force) => _styles.Add(resId);
+        }
+    }
+}
+
+namespace Android.Util
+{
+    [Register("android/util/DisplayMetrics", DoNotGenerateAcw = true)]
+    public class DisplayMetrics : Java.Lang.Object
+    {
+        public float Density { get; set; } = 2f;
+        public int WidthPixels { get; set; } = 720;
+        public int HeightPixels { get; set; } = 1280;
+        public float ScaledDensity { get; set; } = 2f;
+    }
+}

@@ -1,0 +1,117 @@
+// The device: the stand-in of the phone that the app runs on. It holds the device's state (data
+// folder, network, SD card, location, free space), starts the app the way Android does (the
+// Application subclass first), and hands out the system services.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Net;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+
+namespace Device
+{
+    public static class Phone
+    {
+        static readonly List<ConnectivityManager.NetworkCallback> _networkCallbacks = new List<ConnectivityManager.NetworkCallback>();
+        static readonly NotificationManager _notifications = new NotificationManager();
+        static string _dataFolder;
+
+        #region State
+
+        /// <summary>The folder that holds the app's data on this device.</summary>
+        public static string DataFolder
+        {
+            get => _dataFolder ?? throw new InvalidOperationException("The device has no data folder; start the app first");
+            private set => _dataFolder = value;
+        }
+
+        public static bool NetworkConnected { get; set; } = true;
+        public static bool NetworkWifi { get; set; } = true;
+        public static bool SdCardMounted { get; set; } = true;
+        public static long FreeSpace { get; set; } = 16L * 1024 * 1024 * 1024;
+        public static (double latitude, double longitude, long time)? Location { get; set; }
+        public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.UpsideDownCake;
+        public static string Manufacturer { get; set; } = "Device";
+        public static string Model { get; set; } = "Stand-in";
+        public static DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
+
+        public static (string Name, PackageManager Manager) Package { get; private set; }
+
+        public static NotificationManager Notifications => _notifications;
+
+        /// <summary>Intents for something outside the app, as the screen shows them opened.</summary>
+        public static List<Intent> OutsideIntents { get; } = new List<Intent>();
+
+        public static bool Killed { get; private set; }
+
+        #endregion
+
+        #region Starting the app
+
+        /// <summary>
+        /// Starts the app in the assembly on this device with its data in dataFolder: creates its
+        /// [Application] class and runs OnCreate.
+        /// </summary>
+        public static Application StartApplication(Assembly app, string dataFolder)
+        {
+            DataFolder = Path.GetFullPath(dataFolder);
+            Directory.CreateDirectory(DataFolder);
+            Killed = false;
+            Android.Content.SharedPreferences.Forget();
+            var manager = new PackageManager(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml"));
+            Package = (manager.PackageName, manager);
+            Looper.PrepareMainLooper();
+            var type = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ApplicationAttribute>() != null) ?? typeof(Application);
+            var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), typeof(JniHandleOwnership) }, null);
+            var application = ctor != null
+                ? (Application)ctor.Invoke(new object[] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer })
+                : (Application)Activator.CreateInstance(type);
+            application.OnCreate();
+            return application;
+        }
+
+        internal static void KillApp() => Killed = true;
+
+        #endregion
+
+        #region Services
+
+        internal static Java.Lang.Object SystemService(string name)
+        {
+            switch (name)
+            {
+                case Context.ConnectivityService: return new ConnectivityManager();
+                case Context.LocationService: return new Android.Locations.LocationManager();
+                case Context.NotificationService: return _notifications;
+                case Context.TelephonyService: return new Android.Telephony.TelephonyManager();
+                default: throw new NotSupportedException("System service " + name);
+            }
+        }
+
+        internal static void StartActivity(Context context, Intent intent)
+        {
+            lock (OutsideIntents)
+                OutsideIntents.Add(intent);
+        }
+
+        internal static void AddNetworkCallback(ConnectivityManager.NetworkCallback callback)
+        {
+            lock (_networkCallbacks)
+                _networkCallbacks.Add(callback);
+        }
+
+        internal static void RemoveNetworkCallback(ConnectivityManager.NetworkCallback callback)
+        {
+            lock (_networkCallbacks)
+                _networkCallbacks.Remove(callback);
+        }
+
+        #endregion
+    }
+}
