@@ -28,13 +28,17 @@ namespace JavaLibraries.Picker
     }
 
     /// <summary>What both pickers share: the listener, the look, and closing after an answer.</summary>
-    public abstract class Picker
+    public abstract class Picker : Device.IPicker
     {
         protected Picker(IntPtr listener) { Listener = listener; }
 
         public IntPtr Listener { get; protected set; }
         public bool ThemeDark { get; protected set; }
         public string AccentColor { get; protected set; }
+
+        public abstract string Describe();
+
+        public abstract void Answer(string value);
 
         protected void Close()
         {
@@ -67,6 +71,15 @@ namespace JavaLibraries.Picker
         [JavaMember("setOnDateSetListener.(Lcom/calrario/materialdatetimepicker/date/DatePickerDialog$OnDateSetListener;)V")]
         public void SetOnDateSetListener(IntPtr listener) => Listener = listener;
 
+        public override string Describe() => $"date {Selected.Year:D4}-{Selected.Month + 1:D2}-{Selected.Day:D2}";
+
+        /// <summary>The device's answer, yyyy-MM-dd.</summary>
+        public override void Answer(string value)
+        {
+            var date = DateTime.ParseExact(value, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+            Pick(date.Year, date.Month - 1, date.Day);
+        }
+
         /// <summary>The user picked a day (month zero-based) and confirmed it.</summary>
         public void Pick(int year, int monthOfYear, int dayOfMonth)
         {
@@ -98,6 +111,15 @@ namespace JavaLibraries.Picker
         [JavaMember("newInstance.(Lcom/calrario/materialdatetimepicker/time/TimePickerDialog$OnTimeSetListener;IIZ)Lcom/calrario/materialdatetimepicker/time/TimePickerDialog;")]
         public static TimePickerDialog NewInstance(IntPtr listener, int hourOfDay, int minute, bool is24HourMode) =>
             new TimePickerDialog(listener, hourOfDay, minute, is24HourMode);
+
+        public override string Describe() => $"time {Hour:D2}:{Minute:D2}";
+
+        /// <summary>The device's answer, HH:mm.</summary>
+        public override void Answer(string value)
+        {
+            var parts = value.Split(':');
+            Pick(int.Parse(parts[0]), int.Parse(parts[1]));
+        }
 
         /// <summary>The user picked a time and confirmed it. There is no dial view here, so the listener's view is null.</summary>
         public void Pick(int hourOfDay, int minute, int second = 0)

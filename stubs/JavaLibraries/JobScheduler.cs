@@ -259,7 +259,14 @@ namespace JavaLibraries.Job
             if (context == null)
                 throw new ArgumentNullException(nameof(context));
             lock (typeof(JobManager))
-                return _instance ??= new JobManager(context);
+            {
+                if (_instance == null)
+                {
+                    _instance = new JobManager(context);
+                    Device.Phone.Jobs = () => _instance?.RunDueJobs(Device.Phone.NetworkConnected);
+                }
+                return _instance;
+            }
         }
 
         [JavaMember("instance.()Lcom/evernote/android/job/JobManager;")]

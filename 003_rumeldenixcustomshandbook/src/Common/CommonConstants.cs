@@ -26,7 +26,7 @@ namespace ru.meldenix.customs.handbook.Common
         public const string CountryUnselected = "Не выбрана";
         public const string NeedUpdateRestart = "Загружена новая база данных. Перезапустите {0}, чтобы начать с ней работу";
         public const string PraxisCodeNotFound = "Для кода не найдены примеры декларирования";
-        public const string TnvedNoteRoot = "ROOT";
+        public const string TnvedNoteRoot = "TNVED_ROOT";
 
         #endregion
 

@@ -105,8 +105,8 @@ namespace ru.meldenix.customs.handbook.Fragments
                 dialogCurr.SelectedNsiCallBack = this;
             var dpd = (DatePickerDialog)Activity.SupportFragmentManager.FindFragmentByTag(CurrencyDatepickerDialogTag);
             dpd?.SetOnDateSetListener(this);
-            ((ViewGroup)Activity.FindViewById(Android.Resource.Id.content)).GetChildAt(0).ViewTreeObserver.AddOnGlobalLayoutListener(new OnSoftKeyboardLayoutListener(
-                ((ViewGroup)Activity.FindViewById(Android.Resource.Id.content)).GetChildAt(0), this));
+            ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0).ViewTreeObserver.AddOnGlobalLayoutListener(new OnSoftKeyboardLayoutListener(
+                ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0), this));
             return _root;
         }
 

@@ -48,6 +48,7 @@ namespace Android.Content
         public virtual PackageManager PackageManager => Device.Phone.Package.Manager;
         public virtual Resources Resources => Resources.System;
         public virtual AssetManager Assets => AssetManager.Instance;
+        public virtual Resources.Theme Theme => null;
 
         /// <summary>The app's internal files folder on the device.</summary>
         public virtual Java.IO.File FilesDir => Folder(Path.Combine(Device.Phone.DataFolder, "files"));

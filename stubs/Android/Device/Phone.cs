@@ -16,7 +16,7 @@ using Android.Util;
 
 namespace Device
 {
-    public static class Phone
+    public static partial class Phone
     {
         static readonly List<ConnectivityManager.NetworkCallback> _networkCallbacks = new List<ConnectivityManager.NetworkCallback>();
         static readonly NotificationManager _notifications = new NotificationManager();
@@ -92,12 +92,6 @@ namespace Device
                 case Context.TelephonyService: return new Android.Telephony.TelephonyManager();
                 default: throw new NotSupportedException("System service " + name);
             }
-        }
-
-        internal static void StartActivity(Context context, Intent intent)
-        {
-            lock (OutsideIntents)
-                OutsideIntents.Add(intent);
         }
 
         internal static void AddNetworkCallback(ConnectivityManager.NetworkCallback callback)

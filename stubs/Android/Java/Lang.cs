@@ -26,12 +26,15 @@ namespace Java.Lang
         static readonly JniPeerMembers _members = new XAPeerMembers("java/lang/Object", typeof(Object));
 
         IntPtr _handle;
+        readonly bool _ownTarget;
 
-        /// <summary>A managed object made by the app: it is its own Java-side object.</summary>
+        /// <summary>
+        /// A managed object made by the app: it is its own Java-side object, registered in the
+        /// handle table when its handle is first asked for.
+        /// </summary>
         public Object()
         {
-            _handle = JavaSide.HandleOf(this);
-            JavaSide.BindPeer(_handle, this);
+            _ownTarget = true;
         }
 
         public Object(IntPtr handle, JniHandleOwnership transfer)
@@ -40,8 +43,19 @@ namespace Java.Lang
                 SetHandle(handle, transfer);
         }
 
-        public IntPtr Handle => _handle;
-        public JniObjectReference PeerReference => new JniObjectReference(_handle);
+        public IntPtr Handle
+        {
+            get
+            {
+                if (_handle == IntPtr.Zero && _ownTarget)
+                {
+                    _handle = JavaSide.NewHandle(this);
+                    JavaSide.BindPeer(_handle, this);
+                }
+                return _handle;
+            }
+        }
+        public JniObjectReference PeerReference => new JniObjectReference(Handle);
         public virtual JniPeerMembers JniPeerMembers => _members;
         protected virtual IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
         protected virtual Type ThresholdType => typeof(Object);
@@ -107,8 +121,8 @@ namespace Java.Lang
 
         public override string ToString()
         {
-            var target = _handle == IntPtr.Zero ? null : JavaSide.Target(_handle);
-            return target == null || target == this ? base.ToString() : target.ToString();
+            var target = _handle == IntPtr.Zero || _ownTarget ? null : JavaSide.Target(_handle);
+            return target == null ? base.ToString() : target.ToString();
         }
 
         public static implicit operator Object(string value) => value == null ? null : new String(value);
@@ -172,6 +186,38 @@ namespace Java.Lang
         public RuntimeException() { }
         public RuntimeException(string message) : base(message) { }
         public RuntimeException(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+    }
+
+    [Register("java/lang/IllegalStateException", DoNotGenerateAcw = true)]
+    public class IllegalStateException : RuntimeException
+    {
+        public IllegalStateException(string message) : base(message) { }
+    }
+
+    [Register("java/lang/IllegalArgumentException", DoNotGenerateAcw = true)]
+    public class IllegalArgumentException : RuntimeException
+    {
+        public IllegalArgumentException(string message) : base(message) { }
+    }
+
+    public static class JavaSystem
+    {
+        public static void Exit(int status) => Device.Phone.KillApp();
+
+        public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    }
+
+    [Register("java/lang/Thread", DoNotGenerateAcw = true)]
+    public class Thread : Object
+    {
+        readonly System.Threading.Thread _thread;
+
+        Thread(System.Threading.Thread thread) { _thread = thread; }
+
+        public static Thread CurrentThread() => new Thread(System.Threading.Thread.CurrentThread);
+
+        public string Name => _thread.Name;
+        public long Id => _thread.ManagedThreadId;
     }
 
     [Register("java/lang/Enum", DoNotGenerateAcw = true)]

@@ -66,6 +66,15 @@ namespace Java.Interop
             {
                 if (!(target is string) && _handles.TryGetValue(target, out var known))
                     return known;
+            }
+            return NewHandle(target);
+        }
+
+        /// <summary>A new handle whose Java-side object is the target.</summary>
+        internal static IntPtr NewHandle(object target)
+        {
+            lock (_lock)
+            {
                 var handle = new IntPtr(++_next);
                 _entries[handle] = new Entry { Target = target };
                 if (!(target is string))

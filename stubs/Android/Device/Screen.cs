@@ -1,0 +1,198 @@
+// The device: its text screen. After each input it shows the top activity's title and menu
+// items, then every visible view in tree order (texts, edit fields with their text or hint,
+// buttons, check boxes, spinner choices, each list row drawn through its adapter, the text and
+// links of a web view), then the open dialogs, pickers, prompts, notifications and toasts.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Android.App;
+using Android.Views;
+using Android.Widget;
+
+namespace Device
+{
+    public static partial class Phone
+    {
+        /// <summary>The id name of a view, as the layouts write it, or null.</summary>
+        public static string IdName(View view)
+        {
+            if (view.Id <= 0)
+                return null;
+            try
+            {
+                var (kind, name) = Android.Content.Res.Resources.System.NameOf(view.Id);
+                return kind == "Id" ? name : null;
+            }
+            catch (Android.Content.Res.Resources.NotFoundException)
+            {
+                return view.Id == Android.Resource.Id.Content ? "content" : null;
+            }
+        }
+
+        /// <summary>What the screen shows now.</summary>
+        public static string Screen()
+        {
+            var text = new StringBuilder();
+            var activity = TopActivity;
+            if (activity == null)
+            {
+                text.AppendLine("(no app on the screen)");
+            }
+            else
+            {
+                var toolbar = (activity as AndroidX.AppCompat.App.AppCompatActivity)?.SupportToolbar;
+                text.AppendLine("== " + (toolbar?.Title ?? activity.Title ?? activity.GetType().Name) + " ==");
+                var items = MenuItems(activity).ToList();
+                if (items.Count > 0)
+                    text.AppendLine("menu: " + string.Join(" | ", items.Select(i => i.TitleFormatted?.ToString() ?? i.ToString())));
+                if (_actionMode != null)
+                    text.AppendLine("action mode: " + _actionMode.Title + " | " + string.Join(" | ", Items(_actionMode.Menu).Select(i => i.TitleFormatted?.ToString())));
+                Draw(activity.ContentRoot, text, 0);
+            }
+            foreach (var dialog in _dialogs)
+                DrawDialog(dialog, text);
+            foreach (var picker in Pickers())
+                text.AppendLine("[picker] " + picker.Describe());
+            if (PermissionRequest is var request && request != null)
+                text.AppendLine("[permission] allow: " + string.Join(", ", request.Value.permissions) + " ? (grant | deny)");
+            foreach (var notification in Notifications.Shown)
+                text.AppendLine($"[notification {notification.Key}] {notification.Value}");
+            foreach (var toast in Toast.Shown.Skip(_toastsShown))
+                text.AppendLine("[toast] " + toast);
+            _toastsShown = Toast.Shown.Count;
+            lock (OutsideIntents)
+            {
+                foreach (var intent in OutsideIntents.Skip(_intentsShown))
+                    text.AppendLine("[opened] " + Describe(intent));
+                _intentsShown = OutsideIntents.Count;
+            }
+            return text.ToString();
+        }
+
+        /// <summary>The pickers shown now: dialog fragments of the top activity whose Java side is a picker.</summary>
+        internal static IEnumerable<IPicker> Pickers()
+        {
+            var activity = TopActivity as AndroidX.Fragment.App.FragmentActivity;
+            if (activity == null)
+                return Enumerable.Empty<IPicker>();
+            return Fragments(activity.SupportFragmentManager)
+                .Select(f => f.Handle == IntPtr.Zero ? null : Java.Interop.JavaSide.Target(f.Handle) as IPicker)
+                .Where(p => p != null);
+        }
+
+        static IEnumerable<AndroidX.Fragment.App.Fragment> Fragments(AndroidX.Fragment.App.FragmentManager manager)
+        {
+            foreach (var fragment in manager.Fragments)
+            {
+                yield return fragment;
+                foreach (var child in Fragments(fragment.ChildFragmentManager))
+                    yield return child;
+            }
+        }
+
+        static int _toastsShown;
+        static int _intentsShown;
+
+        static string Describe(Intent intent)
+        {
+            var target = intent.Target ?? intent;
+            var parts = new List<string> { target.Action ?? target.Component?.ClassName ?? "intent" };
+            if (target.Data != null)
+                parts.Add(target.Data.ToString());
+            if (target.Package != null)
+                parts.Add(target.Package);
+            var extras = target.Extras;
+            if (extras != null)
+                foreach (var key in extras.KeySet())
+                    parts.Add(key + "=" + extras.Get(key));
+            return string.Join(" ", parts);
+        }
+
+        internal static IEnumerable<IMenuItem> MenuItems(Activity activity)
+        {
+            var menu = activity.OptionsMenu;
+            var toolbar = (activity as AndroidX.AppCompat.App.AppCompatActivity)?.SupportToolbar;
+            return Items(menu).Concat(toolbar == null ? Enumerable.Empty<IMenuItem>() : Items(toolbar.Menu)).Where(i => i.IsVisible);
+        }
+
+        static IEnumerable<IMenuItem> Items(IMenu menu)
+        {
+            if (menu == null)
+                yield break;
+            for (int i = 0; i < menu.Size(); i++)
+                yield return menu.GetItem(i);
+        }
+
+        static void DrawDialog(Dialog dialog, StringBuilder text)
+        {
+            text.AppendLine("[dialog] " + dialog.Title);
+            if (dialog is AlertDialog alert)
+            {
+                if (!string.IsNullOrEmpty(alert.Message))
+                    text.AppendLine("  " + alert.Message);
+                for (int i = 0; i < alert.Items.Count; i++)
+                    text.AppendLine($"  [{(alert.CheckedItems != null && alert.CheckedItems[i] ? "x" : " ")}] {alert.Items[i]}");
+                foreach (var button in alert.Buttons.OrderBy(b => b.Key))
+                    text.AppendLine("  (" + button.Value + ")");
+            }
+            if (dialog.ContentView != null)
+                Draw(dialog.ContentView, text, 1);
+        }
+
+        static void Draw(View view, StringBuilder text, int depth)
+        {
+            if (view == null || view.Visibility != ViewStates.Visible)
+                return;
+            var line = Line(view);
+            if (line != null)
+                text.Append(' ', depth * 2).AppendLine(line);
+            if (view is AdapterView adapterView && !(view is Spinner) && adapterView.Adapter != null)
+            {
+                DrawRows(adapterView, text, depth + 1);
+                return;
+            }
+            if (view is ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    Draw(group.GetChildAt(i), text, depth + (line == null ? 0 : 1));
+        }
+
+        static void DrawRows(AdapterView list, StringBuilder text, int depth)
+        {
+            var adapter = list.Adapter;
+            for (int position = 0; position < adapter.Count; position++)
+            {
+                var row = adapter.GetView(position, null, list);
+                var rowText = new StringBuilder();
+                Draw(row, rowText, 0);
+                var flat = string.Join(" ", rowText.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
+                text.Append(' ', depth * 2).AppendLine($"{position}: {flat}");
+            }
+        }
+
+        static string Line(View view)
+        {
+            var id = IdName(view);
+            var tag = id == null ? string.Empty : "#" + id + " ";
+            switch (view)
+            {
+                case Android.Webkit.WebView web:
+                    return tag + "web: " + web.Text;
+                case EditText edit:
+                    return $"{tag}[{(string.IsNullOrEmpty(edit.Text) ? "(" + edit.Hint + ")" : edit.Text)}]";
+                case CheckBox check:
+                    return $"{tag}[{(check.Checked ? "x" : " ")}] {check.Text}";
+                case Button button:
+                    return $"{tag}({button.Text})";
+                case TextView label:
+                    return string.IsNullOrEmpty(label.Text) ? null : tag + label.Text;
+                case Spinner spinner:
+                    return spinner.Adapter == null || spinner.SelectedItemPosition < 0 ? tag + "<>" : $"{tag}<{spinner.SelectedItem}>";
+                case AdapterView list:
+                    return tag + "list:";
+                default:
+                    return id == null || view is ViewGroup ? null : tag.Trim();
+            }
+        }
+    }
+}
