@@ -15,17 +15,20 @@ namespace ru.meldenix.customs.handbook.Models
 
     public interface INamedModel
     {
+        string Name { get; set; }
     }
 
     public interface IExplanationsModel
     {
+        int _id { get; set; }
+        string Explanation { get; set; }
     }
 
-    public interface IAgreeingDepartmentsModel
+    public interface IAgreeingDepartmentsModel : INamedModel
     {
     }
 
-    public interface IPresentedDocumentTypesModel
+    public interface IPresentedDocumentTypesModel : INamedModel
     {
         string DocumentModeCodes { get; set; }
     }
