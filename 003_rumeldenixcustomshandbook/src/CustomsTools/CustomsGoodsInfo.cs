@@ -19,7 +19,7 @@ namespace ru.meldenix.customs.handbook.CustomsTools
     {
         public static bool ValidForGoodsInfo(TnvedTreeViewQualifierModel current, DateTime tnvedDate, ref GoodsInfoParams @params)
         {
-            if ( current.Level == TnvedLevel.tlEmpSubPos )
+            if ( (TnvedLevel)current.Level == TnvedLevel.tlEmpSubPos )
             {
                 // Walk upward while the node is tlEmpSubPos, because such a level has nothing
                 // usable of its own; a null parent ends the walk and makes the method return
@@ -27,11 +27,11 @@ namespace ru.meldenix.customs.handbook.CustomsTools
                 do
                 {
                     current = TnvedContent.GetTnvedQualifierPrevLevel(current.Index, tnvedDate);
-                } while (current != null && current.Level == TnvedLevel.tlEmpSubPos);
+                } while (current != null && (TnvedLevel)current.Level == TnvedLevel.tlEmpSubPos);
             }
 
             // Level is tested as a bit set, so any of the three flags qualifies the node.
-            if (current != null && (current.Level & (TnvedLevel.tlPos | TnvedLevel.tlSubPos | TnvedLevel.tlCode)) != 0)
+            if (current != null && ((TnvedLevel)current.Level & (TnvedLevel.tlPos | TnvedLevel.tlSubPos | TnvedLevel.tlCode)) != 0)
             {
                 @params.Code = current.Title;
                 @params.Date = current.BeginDate;
@@ -410,7 +410,7 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             // A node above code level is treated as incomplete; the message asks for input when
             // empty, for refinement when too short or found at a higher level, and reports not
             // found otherwise.
-            if (tnved_qualifier == null || tnved_qualifier.Level < TnvedLevel.tlCode)
+            if (tnved_qualifier == null || (TnvedLevel)tnved_qualifier.Level < TnvedLevel.tlCode)
                 @params.ErrorText = string.IsNullOrEmpty(Options.CustomsInfoDirectTnvedCode) ? $"Для получения справки о товаре {"необходимо ввести"} код товара" : Options.CustomsInfoDirectTnvedCode.Length < 4 || tnved_qualifier != null ? $"Для получения справки о товаре {"уточните"} код товара" : $"Код товара {Options.CustomsInfoDirectTnvedCode} не найден в классификаторе ТН ВЭД";
             else
             {

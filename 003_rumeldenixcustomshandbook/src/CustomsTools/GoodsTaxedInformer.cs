@@ -709,12 +709,12 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             // duty always get a section.
             if (_import)
             {
-                if (!goods.Payments[PaymentType.ptVat].Empty(false))
+                if (!goods.Payments[PaymentType.ptVAT].Empty(false))
                 {
                     if (shareMode)
-                        FormHotSpotPaymentInfo(PaymentType.ptVat, true);
+                        FormHotSpotPaymentInfo(PaymentType.ptVAT, true);
                     else
-                        WriteHtmlPayment(goods.Payments[PaymentType.ptVat], false);
+                        WriteHtmlPayment(goods.Payments[PaymentType.ptVAT], false);
                 }
                 if (!goods.Payments[PaymentType.ptSpecialDuty].Empty(false))
                 {

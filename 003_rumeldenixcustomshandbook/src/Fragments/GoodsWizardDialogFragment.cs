@@ -386,7 +386,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         // Reached only from the cost or rate step: picks the first duty or excise payment whose
         // chosen rate carries several comma-separated payment codes. With expert mode off and no
         // aggregate code, the first listed code is taken silently, e.g. "A,B" yields "A".
-        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 0 && (x.InternalType == PaymentType.ptCustomsDue || x.InternalType == PaymentType.ptExcise) && !x.Rates[x.ValidRate].Empty && x.Rates[x.ValidRate].Code.Contains(','));
+        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 0 && (x.InternalType == PaymentType.ptDuty || x.InternalType == PaymentType.ptExcise) && !x.Rates[x.ValidRate].Empty && x.Rates[x.ValidRate].Code.Contains(','));
         if (_currentPayment != null)
         {
           if (Options.CalculatePayments.HasFlag(CalculatePaymentsFlags.pfExpertMode) && string.IsNullOrEmpty(_aggregateTnvedCode))
@@ -395,7 +395,7 @@ namespace ru.meldenix.customs.handbook.Fragments
             ContractBundle.Arguments[(int) _currentPayment.InternalType] = _currentPayment;
             return new ContractGoodsExpertPayCodeFragment(0, (int) _currentPayment.InternalType);
           }
-          if (_currentPayment.InternalType == PaymentType.ptCustomsDue)
+          if (_currentPayment.InternalType == PaymentType.ptDuty)
             _customsInfoDoc.Goods[0].DutyPaymentCode = _currentPayment.Rates[_currentPayment.ValidRate].Code.Split(',')[0];
           else
             _customsInfoDoc.Goods[0].ExcisePaymentCode = _currentPayment.Rates[_currentPayment.ValidRate].Code.Split(',')[0];
@@ -415,7 +415,7 @@ namespace ru.meldenix.customs.handbook.Fragments
             ContractBundle.Arguments[(int) _currentPayment.InternalType] = _currentPayment;
             return new ContractGoodsExpertPayCodeFragment(0, (int) _currentPayment.InternalType);
           }
-          if (_currentPayment.InternalType == PaymentType.ptCustomsDue)
+          if (_currentPayment.InternalType == PaymentType.ptDuty)
             _customsInfoDoc.Goods[0].DutyPaymentCode = _currentPayment.Rates[_currentPayment.ValidRate].Code.Split(',')[0];
           else
             _customsInfoDoc.Goods[0].ExcisePaymentCode = _currentPayment.Rates[_currentPayment.ValidRate].Code.Split(',')[0];
@@ -501,11 +501,11 @@ namespace ru.meldenix.customs.handbook.Fragments
         // fields at offsets 2 and 5 and the excise flag at 4; older ones use single letters at 1,
         // 2 and 3.
         string str = flag ? CommonUtil.Substring(Goods.Preferences, 2, 2) : CommonUtil.Substring(Goods.Preferences, 1, 1);
-        _preferences.Add(new Preference {PayType = PaymentType.ptCustomsDue, IsPreference = str == "ПИ" || str == "А"});
+        _preferences.Add(new Preference {PayType = PaymentType.ptDuty, IsPreference = str == "ПИ" || str == "А"});
         string pref1 = CommonUtil.Substring(Goods.Preferences, flag ? 4 : 2, 1);
         _preferences.Add(new Preference {PayType = PaymentType.ptExcise, IsPreference = pref1 == "И" || pref1 == "А"});
         string pref2 = flag ? CommonUtil.Substring(Goods.Preferences, 5, 2) : CommonUtil.Substring(Goods.Preferences, 3, 1);
-        _preferences.Add(new Preference {PayType = PaymentType.ptNDS, IsPreference = pref2 == "НИ" || pref2 == "А"});
+        _preferences.Add(new Preference {PayType = PaymentType.ptVAT, IsPreference = pref2 == "НИ" || pref2 == "А"});
       }
       // Weight becomes a kilogram unit, with net weight preferred over gross weight.
       if (!Goods.NetWeight.Empty() || !Goods.GrossWeight.Empty())
@@ -551,11 +551,11 @@ namespace ru.meldenix.customs.handbook.Fragments
         return;
       // A preference slot is added for duty, excise and VAT rates unless the payment is imputed
       // without a user preference already set.
-      if (tmpPrefs != null && (payType == PaymentType.ptCustomsDue || payType == PaymentType.ptExcise || payType == PaymentType.ptNDS) && ((!imputation || IsUserPreference()) && tmpPrefs[payType] == null))
+      if (tmpPrefs != null && (payType == PaymentType.ptDuty || payType == PaymentType.ptExcise || payType == PaymentType.ptVAT) && ((!imputation || IsUserPreference()) && tmpPrefs[payType] == null))
         tmpPrefs.Add(new Preference {PayType = payType});
       // A rate needs a unit page only for a new unit code. Imputed main payments are skipped when
       // imputation is off in options or for aggregate payments.
-      if (tmpUnits == null || string.IsNullOrEmpty(rate.UnitCode) || tmpUnits[rate.UnitCode] != null || ((payType == PaymentType.ptCustomsDue || payType == PaymentType.ptExcise || payType == PaymentType.ptNDS) && imputation && (!Options.ExpertCalculateImputation || !string.IsNullOrEmpty(_aggregateTnvedCode))))
+      if (tmpUnits == null || string.IsNullOrEmpty(rate.UnitCode) || tmpUnits[rate.UnitCode] != null || ((payType == PaymentType.ptDuty || payType == PaymentType.ptExcise || payType == PaymentType.ptVAT) && imputation && (!Options.ExpertCalculateImputation || !string.IsNullOrEmpty(_aggregateTnvedCode))))
         return;
       tmpUnits.Add(new MeasureUnit {Code = rate.UnitCode, Name = CodeUnitToShortString(rate.UnitCode)});
     }

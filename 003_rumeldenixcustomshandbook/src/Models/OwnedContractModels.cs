@@ -438,11 +438,11 @@ namespace ru.meldenix.customs.handbook.Models
             CustomsRate rate = payment.Rates[payment.ValidRate];
             Rate resultRate;
             this.InternalCode = (int)payment.InternalType;
-            if (payment.InternalType == PaymentType.Duty && !string.IsNullOrEmpty(Parent.DutyPaymentCode)) //По пошлине получим код из реквизита Таможенный платеж этой же графы
+            if (payment.InternalType == PaymentType.ptDuty && !string.IsNullOrEmpty(Parent.DutyPaymentCode)) //По пошлине получим код из реквизита Таможенный платеж этой же графы
             {
                 this.PaymentCode = Parent.DutyPaymentCode;
             }
-            else if (payment.InternalType == PaymentType.Excise && !string.IsNullOrEmpty(Parent.ExcisePaymentCode)) //По акцизу тоже
+            else if (payment.InternalType == PaymentType.ptExcise && !string.IsNullOrEmpty(Parent.ExcisePaymentCode)) //По акцизу тоже
             {
                 this.PaymentCode = Parent.ExcisePaymentCode;
             }
@@ -513,13 +513,13 @@ namespace ru.meldenix.customs.handbook.Models
 
             // Iss, Imputation, smTempImp and smDevelPref are checked before smTempImp2. As a
             // result, an smTempImp2 payment with Imputation gets УН or УР, not ВВ.
-            if (payment.InternalType == PaymentType.Iss ||
+            if (payment.InternalType == PaymentType.ptWarranties ||
                 payment.Imputation ||
                 ((mode & (SavePaymentsMode.smTempImp | SavePaymentsMode.smDevelPref)) != 0))
             {
                 // Iss always gets УН. Other types get УР only when PaymentsFreeMode holds for the
                 // contract's customs mode and date.
-                if (payment.InternalType != PaymentType.Iss &&
+                if (payment.InternalType != PaymentType.ptWarranties &&
                     CustomsRuleLibrary.PaymentsFreeMode(_owner.CustomsMode, _owner.ContractDate))
                 {
                     PaymentWay = "УР";
@@ -533,7 +533,7 @@ namespace ru.meldenix.customs.handbook.Models
             {
                 PaymentWay = "ВВ";
             }
-            else if (CustomsRuleLibrary.GetModeRules(_owner.ContractDate) == ModeRulesType.ExportCustoms)
+            else if (CustomsRuleLibrary.GetModeRules(_owner.ContractDate) == ModeRulesType.mrTransit)
             {
                 PaymentWay = "ИУ";
             }
@@ -567,7 +567,7 @@ namespace ru.meldenix.customs.handbook.Models
                 RejectRateFactor = System.Math.Round(resultRate.Factor, 3, System.MidpointRounding.AwayFromZero);
                 RejectPaymentSum = System.Math.Round(resultRate.Sum, 2, System.MidpointRounding.AwayFromZero);
             }
-            else if (_owner.PersonalUseSign && payment.InternalType == PaymentType.DevelPayment && payment.Rates.Count == 2)
+            else if (_owner.PersonalUseSign && payment.InternalType == PaymentType.pkRecyclingDeposit && payment.Rates.Count == 2)
             {  //8.xx производство
                 // Takes whichever of the two rates is not at ValidRate. RejectBase and
                 // RejectRateFactor stay as they were, and RejectPaymentSum takes the rate value

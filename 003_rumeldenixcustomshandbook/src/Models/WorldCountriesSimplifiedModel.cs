@@ -47,27 +47,27 @@ public class WorldCountriesSimplifiedModel: CommonQualifierDatedModel
       // date, not today.
       CountryModes CountryModes = NsiContent.WorldCountryModes(AlphaCode, BeginDate);
       // Either flag marks a CIS country; the other flags are read only on the non-CIS branch.
-      if ((CountryModes & (CountryModes.CarideSign | CountryModes.UnionSign)) > 0)
+      if ((CountryModes & (CountryModes.cmCstSng | CountryModes.cmUnionRussia)) > 0)
       {
         note = "СНГ";
 
         // From 2015 on the union is named EAEU; earlier dates name the Customs Union agreement.
-        if ((CountryModes & (CountryModes.CaucasusSign | CountryModes.EAESUnion)) > 0)
+        if ((CountryModes & (CountryModes.cmUnionRussia | CountryModes.cmCstEurasia)) > 0)
           note += $", член {((BeginDate.Year >= 2015) ? "ЕАЭС" : "соглашения о Таможенном союзе")}";
 
-        if ((CountryModes & CountryModes.FreeTradeSign) == CountryModes.FreeTradeSign)
+        if ((CountryModes & CountryModes.cmNoFreeTrade) == CountryModes.cmNoFreeTrade)
           note += ", не действует режим свободной торговли";
       }
       else
       {
-        if ((CountryModes & CountryModes.DevelSign) == CountryModes.DevelSign)
+        if ((CountryModes & CountryModes.cmLeastDeveloped) == CountryModes.cmLeastDeveloped)
           note = "Наименее развитая страна";
-        else if ((CountryModes & CountryModes.IndustrSigh) == CountryModes.IndustrSigh)
+        else if ((CountryModes & CountryModes.cmDeveloping) == CountryModes.cmDeveloping)
           note = "Развивающаяся страна";
         else
           note = string.Empty;
         // EU membership is added to the development note or stands alone if there is none.
-        if ((CountryModes & CountryModes.EUnionSign) == CountryModes.EUnionSign)
+        if ((CountryModes & CountryModes.cmUnionEurope) == CountryModes.cmUnionEurope)
           if (note != string.Empty)
             note += " (член ЕС)";
           else
