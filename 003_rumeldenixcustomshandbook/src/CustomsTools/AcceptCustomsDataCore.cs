@@ -513,7 +513,8 @@ namespace ru.meldenix.customs.handbook.CustomsTools
 
         /// <summary>
         /// The requirements of table Requirements (its requirement column is the
-        /// RequirementType) and the licences of table Licensing for the direction.
+        /// RequirementType) and the licences of table Licensing for the direction (its
+        /// requirement column: 1 import, 2 export, 3 both; the table has no dates).
         /// </summary>
         private void AcceptRequirements(GoodsContext context)
         {
@@ -549,8 +550,8 @@ namespace ru.meldenix.customs.handbook.CustomsTools
 
             var licences = NsiQuery<ILicensingModel>(
                 "select _id, begincode, endcode, requirement, applycountries, note from Licensing " +
-                $"where begincode <= ? and endcode >= ? and {DatedCondition(string.Empty)} and (requirement = ? or requirement = ?) order by _id",
-                context.CodeTo, context.CodeFrom, context.DateText, context.DateText, BothRequirement, context.Import ? ImportRequirement : ExportRequirement);
+                "where begincode <= ? and endcode >= ? and (requirement = ? or requirement = ?) order by _id",
+                context.CodeTo, context.CodeFrom, BothRequirement, context.Import ? ImportRequirement : ExportRequirement);
             foreach (var row in licences)
             {
                 TaxedGood.CustomsRequirements.GetOrAdd(RequirementType.rtLicense).Requirements.Add(new Requirement

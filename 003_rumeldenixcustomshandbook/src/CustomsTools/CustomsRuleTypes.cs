@@ -242,8 +242,8 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         /// <summary>
         /// Groups of countries that an ApplyCountries list may name instead of countries.
         /// </summary>
-        public const string DevelopingCountriesGroup = "РЗ";
-        public const string LeastDevelopedCountriesGroup = "СР";
+        internal const string DevelopingCountriesGroup = "РЗ";
+        internal const string LeastDevelopedCountriesGroup = "СР";
 
         #endregion
 
@@ -259,7 +259,7 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         /// Ids of the legal acts that release goods from a payment, gathered from the rates that
         /// the engine reads (a zero rate without a sign).
         /// </summary>
-        public static readonly System.Collections.Concurrent.ConcurrentDictionary<int, bool> DutyFreeDocs = new System.Collections.Concurrent.ConcurrentDictionary<int, bool>();
+        internal static readonly System.Collections.Concurrent.ConcurrentDictionary<int, bool> DutyFreeDocs = new System.Collections.Concurrent.ConcurrentDictionary<int, bool>();
 
         public static System.Collections.Generic.ICollection<int> DutyFreeDocIDs => DutyFreeDocs.Keys;
 
