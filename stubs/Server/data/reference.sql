@@ -621,8 +621,8 @@ INSERT INTO RecyclingDeposit (_id, codes, name, qualification, vehicletype, base
 -- The payment-engine tables ImportDuty, ExportDuty, Excise and VAT share one layout (the columns
 -- of PaymentsModel; fk_customsdocuments gives docid/name/comment through CustomsDocuments).
 -- ratesign: '%' = ad valorem; a currency alpha code = specific rate in that currency per one
--- unit of measureunitcode. addrate/addratesign/addmeasureunitcode = the second part of a
--- combined rate ("rate %, but not less than addrate per unit"). applycountries: NULL = every
+-- unit of measureunitcode. altrate/altratesign/altmeasureunitcode = the second part of a
+-- combined rate ("rate %, but not less than altrate per unit"); addrate... = a rate added to it. applycountries: NULL = every
 -- country, else a comma list of country alpha codes. For the car excise, applyminvalue <
 -- quantity <= applymaxvalue bounds the engine power (in measureunitcode, horsepower).
 CREATE TABLE ImportDuty (
@@ -656,10 +656,10 @@ INSERT INTO ImportDuty (_id, begincode, endcode, rate, ratesign, measureunitcode
 (4, '0901210000', '0901220000', 5.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Кофе жареный', '2022-01-01', NULL, 1),
 (5, '1001990000', '1001990000', 5.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
 (6, '2204210600', '2204210600', 0.3, 'EUR', '112', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Специфическая ставка: 0,3 евро за 1 л', '2022-01-01', NULL, 1),
-(7, '2204219800', '2204219800', 12.5, '%', NULL, 0.3, 'EUR', '112', NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 12,5 %, но не менее 0,3 евро за 1 л', '2022-01-01', NULL, 1),
+(7, '2204219800', '2204219800', 12.5, '%', NULL, NULL, NULL, NULL, 0.3, 'EUR', '112', NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 12,5 %, но не менее 0,3 евро за 1 л', '2022-01-01', NULL, 1),
 (8, '8517110000', '8517140000', 0.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
-(9, '8703231981', '8703231982', 15.0, '%', NULL, 0.25, 'EUR', '111', NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 15 %, но не менее 0,25 евро за 1 см3', '2022-01-01', NULL, 1),
-(10, '8703239000', '8703239000', 20.0, '%', NULL, 0.44, 'EUR', '111', NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 20 %, но не менее 0,44 евро за 1 см3', '2022-01-01', NULL, 1);
+(9, '8703231981', '8703231982', 15.0, '%', NULL, NULL, NULL, NULL, 0.25, 'EUR', '111', NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 15 %, но не менее 0,25 евро за 1 см3', '2022-01-01', NULL, 1),
+(10, '8703239000', '8703239000', 20.0, '%', NULL, NULL, NULL, NULL, 0.44, 'EUR', '111', NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 20 %, но не менее 0,44 евро за 1 см3', '2022-01-01', NULL, 1);
 
 -- Same layout as ImportDuty; ApplyMinValue and ApplyMinSign are spelled as the app's schema
 -- upgrade adds them, so the upgrade finds them and does nothing.
@@ -688,7 +688,7 @@ CREATE TABLE ExportDuty (
     fk_customsdocuments INTEGER REFERENCES CustomsDocuments(_id)
 );
 INSERT INTO ExportDuty (_id, begincode, endcode, rate, ratesign, measureunitcode, addrate, addratesign, addmeasureunitcode, altrate, altratesign, altmeasureunitcode, applycountries, ApplyMinValue, applymaxvalue, ApplyMinSign, paymentcode, preference, note, begindate, enddate, fk_customsdocuments) VALUES
-(1, '1001990000', '1001990000', 10.0, '%', NULL, 15.0, 'EUR', '168', NULL, NULL, NULL, NULL, NULL, NULL, 0, '2020', NULL, 'Комбинированная ставка: 10 %, но не менее 15 евро за 1000 кг', '2024-01-01', NULL, 8);
+(1, '1001990000', '1001990000', 10.0, '%', NULL, NULL, NULL, NULL, 15.0, 'EUR', '168', NULL, NULL, NULL, 0, '2020', NULL, 'Комбинированная ставка: 10 %, но не менее 15 евро за 1000 кг', '2024-01-01', NULL, 8);
 
 CREATE TABLE Excise (
     _id INTEGER PRIMARY KEY,
@@ -801,11 +801,10 @@ INSERT INTO PresentedDocumentTypes (_id, name, documentmodecodes) VALUES
 (4, 'Фитосанитарный сертификат', '01192'),
 (5, 'Нотификация о характеристиках шифровальных средств', '01207');
 
--- requirementtype: the RequirementType member of the requirement (rtSafetyCertificate,
--- rtNonTariff, rtExciseMark, rtCheckingCustomsCost ...); requirement: 1 import, 2 export, 3 both.
+-- requirement: the RequirementType of the measure, as its number (1 rtSafetyCertificate,
+-- 4 rtCheckingCustomsCost, 9 rtNonTariff, 11 rtExciseMark ...).
 CREATE TABLE Requirements (
     _id INTEGER PRIMARY KEY,
-    requirementtype TEXT,
     begincode TEXT,
     endcode TEXT,
     requirement INTEGER,
@@ -826,13 +825,13 @@ CREATE TABLE Requirements (
     enddate TEXT,
     fk_customsdocuments INTEGER REFERENCES CustomsDocuments(_id)
 );
-INSERT INTO Requirements (_id, requirementtype, begincode, endcode, requirement, applycountries, rcd, note, doublepurposesign, customsmodecodes, factors, testamount, contents, addsheetsign, fk_TaxBaseExplan, fk_AgreeingDepartments, fk_GivingDepartments, fk_PresentedDocumentTypes, begindate, enddate, fk_customsdocuments) VALUES
-(1, 'rtNonTariff', '0101210000', '0101290000', 1, NULL, NULL, 'Ветеринарный контроль: ввоз при наличии ветеринарного сертификата', 0, '40', NULL, NULL, 'Ветеринарный сертификат страны отправления и разрешение Россельхознадзора', 0, 1, 1, 1, 1, '2015-05-01', NULL, 7),
-(2, 'rtNonTariff', '1001990000', '1001990000', 2, NULL, NULL, 'Карантинный фитосанитарный контроль при вывозе', 0, '10', NULL, NULL, 'Фитосанитарный сертификат', 0, 1, 1, 1, 4, '2015-05-01', NULL, 7),
-(3, 'rtSafetyCertificate', '8517110000', '8517140000', 1, NULL, NULL, 'Подтверждение соответствия ТР ТС 020/2011', 0, '40', NULL, NULL, 'Декларация о соответствии требованиям ТР ТС 020/2011', 0, 2, 4, 2, 2, '2013-02-15', NULL, 5),
-(4, 'rtSafetyCertificate', '8703231981', '8703239000', 1, NULL, NULL, 'Подтверждение соответствия ТР ТС 018/2011', 0, '40', NULL, NULL, 'Одобрение типа транспортного средства (ОТТС) или свидетельство о безопасности конструкции (СБКТС)', 0, 1, 4, 4, 3, '2015-01-01', NULL, 6),
-(5, 'rtExciseMark', '2204210600', '2204219800', 1, NULL, NULL, 'Маркировка акцизными марками', 0, '40', NULL, NULL, 'Акцизные марки, приобретенные в таможенном органе', 0, 1, NULL, NULL, NULL, '2012-01-01', NULL, 3),
-(6, 'rtCheckingCustomsCost', '0901210000', '0901220000', 1, 'CN,DE', NULL, 'Товар включен в перечень товаров, в отношении которых проводится дополнительная проверка таможенной стоимости', 0, '40', NULL, NULL, NULL, 0, 2, NULL, NULL, NULL, '2023-01-01', NULL, 1);
+INSERT INTO Requirements (_id, begincode, endcode, requirement, applycountries, rcd, note, doublepurposesign, customsmodecodes, factors, testamount, contents, addsheetsign, fk_TaxBaseExplan, fk_AgreeingDepartments, fk_GivingDepartments, fk_PresentedDocumentTypes, begindate, enddate, fk_customsdocuments) VALUES
+(1, '0101210000', '0101290000', 9, NULL, NULL, 'Ветеринарный контроль: ввоз при наличии ветеринарного сертификата', 0, '40', NULL, NULL, 'Ветеринарный сертификат страны отправления и разрешение Россельхознадзора', 0, 1, 1, 1, 1, '2015-05-01', NULL, 7),
+(2, '1001990000', '1001990000', 9, NULL, NULL, 'Карантинный фитосанитарный контроль при вывозе', 0, '10', NULL, NULL, 'Фитосанитарный сертификат', 0, 1, 1, 1, 4, '2015-05-01', NULL, 7),
+(3, '8517110000', '8517140000', 1, NULL, NULL, 'Подтверждение соответствия ТР ТС 020/2011', 0, '40', NULL, NULL, 'Декларация о соответствии требованиям ТР ТС 020/2011', 0, 2, 4, 2, 2, '2013-02-15', NULL, 5),
+(4, '8703231981', '8703239000', 1, NULL, NULL, 'Подтверждение соответствия ТР ТС 018/2011', 0, '40', NULL, NULL, 'Одобрение типа транспортного средства (ОТТС) или свидетельство о безопасности конструкции (СБКТС)', 0, 1, 4, 4, 3, '2015-01-01', NULL, 6),
+(5, '2204210600', '2204219800', 11, NULL, NULL, 'Маркировка акцизными марками', 0, '40', NULL, NULL, 'Акцизные марки, приобретенные в таможенном органе', 0, 1, NULL, NULL, NULL, '2012-01-01', NULL, 3),
+(6, '0901210000', '0901220000', 4, 'CN,DE', NULL, 'Товар включен в перечень товаров, в отношении которых проводится дополнительная проверка таможенной стоимости', 0, '40', NULL, NULL, NULL, 0, 2, NULL, NULL, NULL, '2023-01-01', NULL, 1);
 
 -- Licensing (requirement: 1 import, 2 export, 3 both); begindate/enddate bound the validity.
 CREATE TABLE Licensing (
