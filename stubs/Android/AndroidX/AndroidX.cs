@@ -58,15 +58,6 @@ namespace AndroidX.Fragment.App
     }
 }
 
-namespace AndroidX.Core.View.Accessibility
-{
-    [Register("androidx/core/view/accessibility/AccessibilityNodeInfoCompat", DoNotGenerateAcw = true)]
-    public class AccessibilityNodeInfoCompat : Java.Lang.Object
-    {
-        protected AccessibilityNodeInfoCompat(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-    }
-}
-
 namespace AndroidX.CustomView.Widget
 {
     [Register("androidx/customview/widget/ExploreByTouchHelper", DoNotGenerateAcw = true)]
