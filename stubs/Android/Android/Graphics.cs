@@ -684,6 +684,17 @@ namespace Android.Graphics.Drawables
         public void SetColor(int argb) => Color = new Color(argb);
     }
 
+    /// <summary>A drawable of a shape (Shapes) with a paint.</summary>
+    [Register("android/graphics/drawable/ShapeDrawable", DoNotGenerateAcw = true)]
+    public class ShapeDrawable : Drawable
+    {
+        public ShapeDrawable() { }
+        public ShapeDrawable(Shapes.Shape s) { Shape = s; }
+
+        public Shapes.Shape Shape { get; set; }
+        public Paint Paint { get; } = new Paint();
+    }
+
     [Register("android/graphics/drawable/StateListDrawable", DoNotGenerateAcw = true)]
     public class StateListDrawable : Drawable
     {
@@ -700,5 +711,51 @@ namespace Android.Graphics.Drawables
     public class VectorDrawable : Drawable
     {
         public VectorDrawable() { }
+    }
+}
+
+namespace Android.Graphics.Drawables.Shapes
+{
+    /// <summary>A shape that a ShapeDrawable draws; it keeps its size.</summary>
+    [Register("android/graphics/drawable/shapes/Shape", DoNotGenerateAcw = true)]
+    public abstract class Shape : Java.Lang.Object
+    {
+        protected Shape() { }
+
+        public float Width { get; private set; }
+        public float Height { get; private set; }
+
+        public void Resize(float width, float height)
+        {
+            Width = Math.Max(0, width);
+            Height = Math.Max(0, height);
+        }
+    }
+
+    [Register("android/graphics/drawable/shapes/RectShape", DoNotGenerateAcw = true)]
+    public class RectShape : Shape
+    {
+        public RectShape() { }
+    }
+
+    [Register("android/graphics/drawable/shapes/OvalShape", DoNotGenerateAcw = true)]
+    public class OvalShape : RectShape
+    {
+        public OvalShape() { }
+    }
+
+    [Register("android/graphics/drawable/shapes/RoundRectShape", DoNotGenerateAcw = true)]
+    public class RoundRectShape : RectShape
+    {
+        public RoundRectShape(float[] outerRadii, RectF inset, float[] innerRadii)
+        {
+            OuterRadii = outerRadii;
+            Inset = inset;
+            InnerRadii = innerRadii;
+        }
+
+        public float[] OuterRadii { get; }
+        public RectF Inset { get; }
+        public float[] InnerRadii { get; }
     }
 }

@@ -281,6 +281,10 @@ namespace Android.Text
             }
             var inserted = source.ToString().Substring(start, end - start);
             int removed = en - st;
+            // Nothing removed and nothing inserted (a filter refused the text): no change, and
+            // the watchers are not told, as on Android.
+            if (removed == 0 && inserted.Length == 0)
+                return this;
             BeforeChange?.Invoke(st, removed, inserted.Length);
             _text.Remove(st, removed);
             _text.Insert(st, inserted);

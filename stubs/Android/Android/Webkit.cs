@@ -302,6 +302,8 @@ namespace Android.Webkit
                     return;
                 var src = WebUtility.HtmlDecode(match.Groups[4].Success ? match.Groups[4].Value : match.Groups[5].Value);
                 var resolved = Resolve(src);
+                if (resolved == null)
+                    continue;
                 var response = WebViewClient?.ShouldInterceptRequest(this, new WebResourceRequest(resolved, false, false));
                 WebViewClient?.OnLoadResource(this, resolved);
                 _resources.Add((resolved, response));
@@ -315,17 +317,21 @@ namespace Android.Webkit
             WebViewClient?.OnPageFinished(this, url);
         }
 
-        /// <summary>A link or resource address made absolute against the page's base URL.</summary>
+        /// <summary>
+        /// A link or resource address made absolute against the page's base URL, or null when it
+        /// cannot be (a relative address in a page loaded without a base URL), as in a browser.
+        /// </summary>
         public string Resolve(string href)
         {
-            if (string.IsNullOrEmpty(href))
-                return BaseUrl ?? Url ?? "about:blank";
+            if (href == null)
+                return null;
             if (System.Uri.TryCreate(href, UriKind.Absolute, out var absolute))
-                return absolute.ToString();
+                return absolute.AbsoluteUri;
             var baseUrl = BaseUrl ?? Url;
-            if (baseUrl != null && System.Uri.TryCreate(baseUrl, UriKind.Absolute, out var baseUri) && System.Uri.TryCreate(baseUri, href, out var combined))
-                return combined.ToString();
-            return href.StartsWith("#") ? (Url ?? "about:blank") + href : href;
+            if (baseUrl != null && System.Uri.TryCreate(baseUrl, UriKind.Absolute, out var baseUri) && baseUri.Scheme != "about" && baseUri.Scheme != "data"
+                && System.Uri.TryCreate(baseUri, href, out var combined))
+                return combined.AbsoluteUri;
+            return null;
         }
 
         /// <summary>
@@ -338,6 +344,8 @@ namespace Android.Webkit
             if (href != null && href.StartsWith("#"))
                 return false;
             var url = Resolve(href);
+            if (url == null)
+                return false;
             if (WebViewClient != null && WebViewClient.ShouldOverrideUrlLoading(this, new WebResourceRequest(url, true, true)))
                 return true;
             LoadUrl(url);

@@ -230,7 +230,9 @@ namespace Android.Widget
                 Attach(buffer);
                 text = buffer;
             }
-            else if (!(text is Java.Lang.String) && !(text is ISpanned))
+            else if (text is ISpanned spanned)
+                text = new SpannedString(spanned);
+            else if (!(text is Java.Lang.String))
                 text = new Java.Lang.String(text.ToString());
             _text = text;
             if (DefaultEditable)
@@ -537,6 +539,8 @@ namespace Android.Widget
 
         void Focus()
         {
+            if (!Enabled)
+                throw new InvalidOperationException(this + " is disabled and takes no input");
             if (!IsFocused)
                 RequestFocus();
             if (SelectionStart < 0)
@@ -2084,6 +2088,17 @@ namespace Android.Widget
 
         public void SetGroupIndicator(Drawable groupIndicator) => GroupIndicator = groupIndicator;
         public void SetChildIndicator(Drawable childIndicator) => ChildIndicator = childIndicator;
+
+        /// <summary>Where the group indicator is drawn, from the left and right of a row.</summary>
+        public (int left, int right) IndicatorBounds { get; private set; }
+
+        public void SetIndicatorBounds(int left, int right) => IndicatorBounds = (left, right);
+
+        public void SetIndicatorBoundsRelative(int start, int end) => IndicatorBounds = (start, end);
+
+        public (int left, int right) ChildIndicatorBounds { get; private set; }
+
+        public void SetChildIndicatorBounds(int left, int right) => ChildIndicatorBounds = (left, right);
 
         /// <summary>Shows the groups of the adapter; its rows go through a flat list adapter, as on Android.</summary>
         public void SetAdapter(IExpandableListAdapter adapter)

@@ -1,8 +1,9 @@
 // Stand-in for AndroidX.Core (ContextCompat, ActivityCompat, NotificationCompat,
-// NotificationManagerCompat, ViewCompat, AccessibilityNodeInfoCompat) and for the notification
-// types of Android.App that its builder makes. Permissions are asked of the device
-// (ContextCompat.GrantedPermissions); a notification posted goes to the device's notification
-// list, unless the device has not granted the permission to post notifications (Android 13+).
+// NotificationManagerCompat, ViewCompat, HandlerCompat, TextViewCompat and
+// AccessibilityNodeInfoCompat) and for the notification types of Android.App that its builder
+// makes. Permissions are asked of the device (ContextCompat.GrantedPermissions); a notification
+// posted goes to the device's notification list, unless the device has not granted the
+// permission to post notifications (Android 13 and later).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -314,6 +315,31 @@ namespace AndroidX.Core.View
         public static float GetElevation(Android.Views.View view) => view.Elevation;
 
         public static int GenerateViewId() => Android.Views.View.GenerateViewId();
+    }
+}
+
+namespace AndroidX.Core.OS
+{
+    [Register("androidx/core/os/HandlerCompat", DoNotGenerateAcw = true)]
+    public sealed class HandlerCompat : Java.Lang.Object
+    {
+        HandlerCompat() { }
+
+        /// <summary>A handler on the looper; posts to it are not held back by layout, which the device does not do anyway.</summary>
+        public static Handler CreateAsync(Looper looper) => new Handler(looper ?? throw new ArgumentNullException(nameof(looper)));
+    }
+}
+
+namespace AndroidX.Core.Widget
+{
+    [Register("androidx/core/widget/TextViewCompat", DoNotGenerateAcw = true)]
+    public sealed class TextViewCompat : Java.Lang.Object
+    {
+        TextViewCompat() { }
+
+        public static void SetTextAppearance(Android.Widget.TextView textView, int resId) => textView.SetTextAppearance(resId);
+
+        public static int GetMaxLines(Android.Widget.TextView textView) => textView.MaxLines;
     }
 }
 
