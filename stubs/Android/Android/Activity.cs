@@ -56,7 +56,9 @@ namespace Android.App
 
         public virtual void SetTheme(int resId) => Theme.ApplyStyle(resId, true);
 
-        public Window Window { get; } = new Window();
+        public Window Window => _window ??= new Window(this);
+
+        Window _window;
 
         public IWindowManager WindowManager => Device.Phone.WindowManager;
 
@@ -187,7 +189,7 @@ namespace Android.App
 
         public virtual void InvalidateOptionsMenu()
         {
-            var menu = new Menu(this);
+            var menu = new MenuBuilder(this);
             if (OnCreateOptionsMenu(menu) && OnPreparePanel(0, null, menu))
                 _optionsMenu = menu;
             else

@@ -22,7 +22,9 @@ namespace Android.App
         }
 
         public Context Context { get; }
-        public Window Window { get; } = new Window();
+        public Window Window => _window ??= new Window(Context);
+
+        Window _window;
         public bool IsShowing { get; private set; }
         public bool Cancelable { get; private set; } = true;
         public string Title { get; private set; }

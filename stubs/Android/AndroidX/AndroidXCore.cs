@@ -78,11 +78,9 @@ namespace AndroidX.Core.App
     {
         protected ActivityCompat() { }
 
-        public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) =>
-            throw new NotSupportedException("ActivityCompat.RequestPermissions: the device's permission dialog is not written yet");
-
-        public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission) =>
-            throw new NotSupportedException("ActivityCompat.ShouldShowRequestPermissionRationale");
+        /// <summary>Asks the device's user for the permissions; the answer reaches the activity's OnRequestPermissionsResult.</summary>
+        public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode) =>
+            activity.RequestPermissions(permissions, requestCode);
     }
 
     [Register("androidx/core/app/NotificationCompat", DoNotGenerateAcw = true)]

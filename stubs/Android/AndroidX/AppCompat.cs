@@ -132,7 +132,7 @@ namespace AndroidX.AppCompat.View
         internal ActionMode(Context context, ICallback callback)
         {
             _callback = callback;
-            Menu = new Android.Views.Menu(context);
+            Menu = new Android.Views.MenuBuilder(context);
         }
 
         public string Title { get; set; }
@@ -265,8 +265,8 @@ namespace AndroidX.AppCompat.Widget
 
         IOnMenuItemClickListener _menuItemClickListener;
 
-        public Toolbar(Context context) : base(context) { Menu = new Android.Views.Menu(context); }
-        public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { Menu = new Android.Views.Menu(context); }
+        public Toolbar(Context context) : base(context) { Menu = new Android.Views.MenuBuilder(context); }
+        public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { Menu = new Android.Views.MenuBuilder(context); }
 
         public string Title { get; set; }
         public IMenu Menu { get; }

@@ -18,7 +18,6 @@ namespace Device
         static readonly List<Activity> _activities = new List<Activity>();
         static readonly List<Dialog> _dialogs = new List<Dialog>();
         static readonly Dictionary<Activity, Action<int, Intent>> _resultCallbacks = new Dictionary<Activity, Action<int, Intent>>();
-        static readonly HashSet<string> _granted = new HashSet<string>();
         static AndroidX.AppCompat.View.ActionMode _actionMode;
 
         /// <summary>The activities from the bottom of the stack to the top.</summary>
@@ -31,10 +30,7 @@ namespace Device
 
         public static AndroidX.AppCompat.View.ActionMode ActionMode => _actionMode;
 
-        public static IWindowManager WindowManager { get; } = new WindowManagerImpl();
-
-        /// <summary>Permissions the user has granted; the device asks for the others.</summary>
-        public static ISet<string> GrantedPermissions => _granted;
+        public static IWindowManager WindowManager => Android.Views.WindowManagerImpl.Instance;
 
         /// <summary>A permission prompt waiting for the user's answer.</summary>
         public static (Activity activity, string[] permissions, int requestCode)? PermissionRequest { get; private set; }
@@ -227,7 +223,7 @@ namespace Device
 
         internal static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
         {
-            var missing = permissions.Where(p => !_granted.Contains(p)).ToArray();
+            var missing = permissions.Where(p => !Granted(p)).ToArray();
             if (missing.Length == 0)
                 Post(() => activity.PerformRequestPermissionsResult(requestCode, permissions, permissions.Select(_ => Permission.Granted).ToArray()));
             else
@@ -241,18 +237,16 @@ namespace Device
             PermissionRequest = null;
             if (grant)
                 foreach (var permission in request.permissions)
-                    _granted.Add(permission);
-            var results = request.permissions.Select(p => _granted.Contains(p) ? Permission.Granted : Permission.Denied).ToArray();
+                    AndroidX.Core.Content.ContextCompat.SetPermissionGranted(permission, true);
+            var results = request.permissions.Select(p => Granted(p) ? Permission.Granted : Permission.Denied).ToArray();
             request.activity.PerformRequestPermissionsResult(request.requestCode, request.permissions, results);
         }
 
         #endregion
 
-        static void Post(Action action) => new Handler(Looper.MainLooper).Post(action);
+        static bool Granted(string permission) =>
+            AndroidX.Core.Content.ContextCompat.CheckSelfPermission(Application.Context, permission) == Permission.Granted;
 
-        sealed class WindowManagerImpl : Java.Lang.Object, IWindowManager
-        {
-            public Display DefaultDisplay { get; } = new Display();
-        }
+        static void Post(Action action) => new Handler(Looper.MainLooper).Post(action);
     }
 }

@@ -165,14 +165,14 @@ namespace Device
             if (item != null)
             {
                 if (!activity.OnOptionsItemSelected(item))
-                    item.PerformClick();
+                    (item as MenuItemImpl)?.PerformClick();
                 return;
             }
             item = toolbar == null ? null : Items(toolbar.Menu).FirstOrDefault(i => Matches(i, key));
             if (item == null)
                 throw new ArgumentException($"No menu item '{key}'");
             if (!toolbar.PerformMenuItemClick(item))
-                item.PerformClick();
+                (item as MenuItemImpl)?.PerformClick();
         }
 
         static bool Matches(IMenuItem item, string key)

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Android.App;
+using Android.Content;
 using Android.Views;
 using Android.Widget;
 
@@ -147,7 +148,7 @@ namespace Device
             var line = Line(view);
             if (line != null)
                 text.Append(' ', depth * 2).AppendLine(line);
-            if (view is AdapterView adapterView && !(view is Spinner) && adapterView.Adapter != null)
+            if (view is AdapterView adapterView && !(view is Spinner) && adapterView.RawAdapter != null)
             {
                 DrawRows(adapterView, text, depth + 1);
                 return;
@@ -159,7 +160,7 @@ namespace Device
 
         static void DrawRows(AdapterView list, StringBuilder text, int depth)
         {
-            var adapter = list.Adapter;
+            var adapter = list.RawAdapter;
             for (int position = 0; position < adapter.Count; position++)
             {
                 var row = adapter.GetView(position, null, list);
@@ -177,7 +178,7 @@ namespace Device
             switch (view)
             {
                 case Android.Webkit.WebView web:
-                    return tag + "web: " + web.Text;
+                    return tag + "web: " + web.PageText + string.Concat(web.Links.Select(l => $" [{l.Text} -> {l.Href}]"));
                 case EditText edit:
                     return $"{tag}[{(string.IsNullOrEmpty(edit.Text) ? "(" + edit.Hint + ")" : edit.Text)}]";
                 case CheckBox check:
@@ -187,7 +188,7 @@ namespace Device
                 case TextView label:
                     return string.IsNullOrEmpty(label.Text) ? null : tag + label.Text;
                 case Spinner spinner:
-                    return spinner.Adapter == null || spinner.SelectedItemPosition < 0 ? tag + "<>" : $"{tag}<{spinner.SelectedItem}>";
+                    return spinner.RawAdapter == null || spinner.SelectedItemPosition < 0 ? tag + "<>" : $"{tag}<{spinner.SelectedItem}>";
                 case AdapterView list:
                     return tag + "list:";
                 default:
