@@ -1091,6 +1091,44 @@ namespace Android.Widget
         }
     }
 
+    /// <summary>A frame of one child that scrolls horizontally; held at the child's ends as on Android.</summary>
+    [Register("android/widget/HorizontalScrollView", DoNotGenerateAcw = true)]
+    public class HorizontalScrollView : FrameLayout
+    {
+        public HorizontalScrollView(Context context) : base(context) { FocusableInTouchMode = true; }
+        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { FocusableInTouchMode = true; }
+        public HorizontalScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { FocusableInTouchMode = true; }
+        protected HorizontalScrollView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public bool FillViewport { get; set; }
+
+        public override void AddView(View child, int index, ViewGroup.LayoutParams @params)
+        {
+            if (ChildCount > 0)
+                throw new InvalidOperationException("HorizontalScrollView can host only one direct child");
+            base.AddView(child, index, @params);
+        }
+
+        public override void ScrollTo(int x, int y)
+        {
+            if (ChildCount == 0)
+                return;
+            var child = GetChildAt(0);
+            int my = Width - PaddingLeft - PaddingRight;
+            x = my >= child.Width || x < 0 ? 0 : my + x > child.Width ? child.Width - my : x;
+            base.ScrollTo(x, 0);
+        }
+
+        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
+
+        protected override void MeasureChild(View child, int parentWidthMeasureSpec, int parentHeightMeasureSpec)
+        {
+            var p = child.LayoutParameters ?? GenerateDefaultLayoutParams();
+            child.Measure(View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified),
+                GetChildMeasureSpec(parentHeightMeasureSpec, PaddingTop + PaddingBottom, p.Height));
+        }
+    }
+
     #endregion
 
     #region Adapters
