@@ -109,6 +109,14 @@ namespace Android.App
             get { lock (_shown) return new Dictionary<int, string>(_shown); }
         }
 
+        readonly Dictionary<string, NotificationChannel> _channels = new Dictionary<string, NotificationChannel>();
+
+        public void CreateNotificationChannel(NotificationChannel channel)
+        {
+            lock (_channels)
+                _channels[channel.Id] = channel;
+        }
+
         internal void Show(int id, string text)
         {
             lock (_shown)

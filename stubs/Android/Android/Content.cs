@@ -67,6 +67,11 @@ namespace Android.Content
 
         public virtual Java.Lang.Object GetSystemService(string name) => Device.Phone.SystemService(name);
 
+        public Java.Lang.Object GetSystemService(Java.Lang.Class serviceClass) =>
+            serviceClass.Type == typeof(Android.App.NotificationManager) ? GetSystemService(NotificationService)
+            : serviceClass.Type == typeof(Android.Net.ConnectivityManager) ? GetSystemService(ConnectivityService)
+            : throw new NotSupportedException("System service " + serviceClass.Name);
+
         public string GetString(int resId) => Resources.GetString(resId);
 
         public virtual void StartActivity(Intent intent) => Device.Phone.StartActivity(this, intent);

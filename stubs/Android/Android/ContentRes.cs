@@ -12,10 +12,21 @@ using Android.Util;
 
 namespace Android.Content.Res
 {
+    [Flags]
+    public enum UiMode
+    {
+        TypeNormal = 0x01,
+        NightNo = 0x10,
+        NightYes = 0x20,
+        NightMask = 0x30,
+    }
+
     [Register("android/content/res/Configuration", DoNotGenerateAcw = true)]
     public sealed class Configuration : Java.Lang.Object
     {
         public float FontScale { get; set; } = 1f;
+        public UiMode UiMode { get; set; } = UiMode.TypeNormal | UiMode.NightNo;
+        public Android.OS.LocaleList Locales => new Android.OS.LocaleList(Locale);
         public Java.Util.Locale Locale { get; set; } = new Java.Util.Locale("ru", "RU");
     }
 
@@ -143,12 +154,64 @@ namespace Android.Content.Res
             public IReadOnlyList<int> Styles => _styles;
 
             public void ApplyStyle(int resId, bool force) => _styles.Add(resId);
+
+            /// <summary>An attribute of the theme: the app's own attributes and the framework's have no value set here.</summary>
+            public bool ResolveAttribute(int resid, TypedValue outValue, bool resolveRefs) => false;
         }
+    }
+}
+
+namespace Android.OS
+{
+    [Register("android/os/LocaleList", DoNotGenerateAcw = true)]
+    public sealed class LocaleList : Java.Lang.Object
+    {
+        readonly Java.Util.Locale _locale;
+
+        internal LocaleList(Java.Util.Locale locale) { _locale = locale; }
+
+        public Java.Util.Locale Get(int index) => index == 0 ? _locale : null;
+        public int Size() => 1;
     }
 }
 
 namespace Android.Util
 {
+    [Register("android/util/TypedValue", DoNotGenerateAcw = true)]
+    public class TypedValue : Java.Lang.Object
+    {
+        public int Data { get; set; }
+        public int ResourceId { get; set; }
+
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
+        {
+            metrics ??= Device.Phone.DisplayMetrics;
+            switch (unit)
+            {
+                case ComplexUnitType.Px: return value;
+                case ComplexUnitType.Dip: return value * metrics.Density;
+                case ComplexUnitType.Sp: return value * metrics.ScaledDensity;
+                default: throw new NotSupportedException("TypedValue.ApplyDimension " + unit);
+            }
+        }
+
+        public static int ComplexToDimensionPixelSize(int data, DisplayMetrics metrics) => data;
+    }
+
+    public static class Log
+    {
+        public static int Debug(string tag, string msg) => Write("D", tag, msg);
+        public static int Info(string tag, string msg) => Write("I", tag, msg);
+        public static int Warn(string tag, string msg) => Write("W", tag, msg);
+        public static int Error(string tag, string msg) => Write("E", tag, msg);
+
+        static int Write(string level, string tag, string msg)
+        {
+            System.Diagnostics.Debug.WriteLine($"{level}/{tag}: {msg}");
+            return 0;
+        }
+    }
+
     [Register("android/util/DisplayMetrics", DoNotGenerateAcw = true)]
     public class DisplayMetrics : Java.Lang.Object
     {

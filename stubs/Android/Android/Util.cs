@@ -11,6 +11,7 @@ namespace Android.Util
         int AttributeCount { get; }
         string GetAttributeName(int index);
         string GetAttributeValue(int index);
+        string GetAttributeValue(string namespaceUri, string name);
     }
 
     [Register("android/util/SparseArray", DoNotGenerateAcw = true)]

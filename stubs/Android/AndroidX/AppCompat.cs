@@ -265,8 +265,14 @@ namespace AndroidX.AppCompat.Widget
 
         IOnMenuItemClickListener _menuItemClickListener;
 
-        public Toolbar(Context context) : base(context) { Menu = new Android.Views.MenuBuilder(context); }
-        public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { Menu = new Android.Views.MenuBuilder(context); }
+        public Toolbar(Context context) : this(context, null) { }
+
+        public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            var menu = new Android.Views.MenuBuilder(context);
+            menu.Callback = item => _menuItemClickListener != null && _menuItemClickListener.OnMenuItemClick(item);
+            Menu = menu;
+        }
 
         public string Title { get; set; }
         public IMenu Menu { get; }
@@ -280,6 +286,13 @@ namespace AndroidX.AppCompat.Widget
 
         /// <summary>A tap on one of the toolbar's menu items.</summary>
         public bool PerformMenuItemClick(IMenuItem item) => _menuItemClickListener != null && _menuItemClickListener.OnMenuItemClick(item);
+    }
+
+    [Register("androidx/appcompat/widget/SearchView", DoNotGenerateAcw = true)]
+    public class SearchView : Android.Widget.SearchView
+    {
+        public SearchView(Context context) : base(context) { }
+        public SearchView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public static class TooltipCompat

@@ -90,6 +90,9 @@ namespace Device
                 case Context.LocationService: return new Android.Locations.LocationManager();
                 case Context.NotificationService: return _notifications;
                 case Context.TelephonyService: return new Android.Telephony.TelephonyManager();
+                case Context.LayoutInflaterService: return Android.Views.LayoutInflater.From(Application.Context);
+                case Context.WindowService: return Android.Views.WindowManagerImpl.Instance;
+                case Context.InputMethodService: return Android.Views.InputMethods.InputMethodManager.Instance;
                 default: throw new NotSupportedException("System service " + name);
             }
         }

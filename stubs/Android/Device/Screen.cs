@@ -49,6 +49,7 @@ namespace Device
                     text.AppendLine("menu: " + string.Join(" | ", items.Select(i => i.TitleFormatted?.ToString() ?? i.ToString())));
                 if (_actionMode != null)
                     text.AppendLine("action mode: " + _actionMode.Title + " | " + string.Join(" | ", Items(_actionMode.Menu).Select(i => i.TitleFormatted?.ToString())));
+                LayOut(activity.ContentRoot);
                 Draw(activity.ContentRoot, text, 0);
             }
             foreach (var dialog in _dialogs)
@@ -138,7 +139,10 @@ namespace Device
                     text.AppendLine("  (" + button.Value + ")");
             }
             if (dialog.ContentView != null)
+            {
+                LayOut(dialog.ContentView);
                 Draw(dialog.ContentView, text, 1);
+            }
         }
 
         static void Draw(View view, StringBuilder text, int depth)
@@ -158,12 +162,22 @@ namespace Device
                     Draw(group.GetChildAt(i), text, depth + (line == null ? 0 : 1));
         }
 
+        /// <summary>Measures and lays out a view tree on the device's display, as a frame is drawn.</summary>
+        static void LayOut(View root)
+        {
+            var width = View.MeasureSpec.MakeMeasureSpec(DisplayMetrics.WidthPixels, MeasureSpecMode.Exactly);
+            var height = View.MeasureSpec.MakeMeasureSpec(DisplayMetrics.HeightPixels, MeasureSpecMode.Exactly);
+            root.Measure(width, height);
+            root.Layout(0, 0, DisplayMetrics.WidthPixels, DisplayMetrics.HeightPixels);
+        }
+
         static void DrawRows(AdapterView list, StringBuilder text, int depth)
         {
             var adapter = list.RawAdapter;
+            var rows = (list as ListView)?.RowViews;
             for (int position = 0; position < adapter.Count; position++)
             {
-                var row = adapter.GetView(position, null, list);
+                var row = rows != null && position < rows.Count ? rows[position] : adapter.GetView(position, null, list);
                 var rowText = new StringBuilder();
                 Draw(row, rowText, 0);
                 var flat = string.Join(" ", rowText.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
