@@ -47,6 +47,7 @@ namespace ru.meldenix.customs.handbook.Common
 
   public enum UserThemeFlags
   {
+    utUndefined = -1,
     // ReSharper disable once InconsistentNaming
     utDefault,
     utBlue,
@@ -204,6 +205,7 @@ namespace ru.meldenix.customs.handbook.Common
   [Flags()]
   public enum CalculatePaymentsFlags
   {
+    pfDefault = 0,
     pfExpertMode = 1 << 0,
     pfCalcImputation = 1 << 1,
     pfCalcWarranties = 1 << 2

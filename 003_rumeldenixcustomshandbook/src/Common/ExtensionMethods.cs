@@ -30,6 +30,20 @@ namespace ru.meldenix.customs.handbook.Common
     }
   }
 
+  /// <summary>
+  /// A C# object carried where a Java object is expected; JavaObjectConvertExtensions.Cast
+  /// takes it back out through Instance.
+  /// </summary>
+  public class BindlessJavaObject<T> : Java.Lang.Object where T : class
+  {
+    public BindlessJavaObject(T instance)
+    {
+      Instance = instance;
+    }
+
+    public T Instance { get; }
+  }
+
   static public class AssetExtensions
   {
     public static string ReadAsStringFromAssets(this AssetManager assetManager, string assetFileName)
@@ -58,6 +72,7 @@ namespace ru.meldenix.customs.handbook.Common
     }
   }
 
+#if OBSOLETE_BUNDLE_MODELS
   static public class BundleOptionalExtensions
   {
     /// <summary>
@@ -140,6 +155,8 @@ namespace ru.meldenix.customs.handbook.Common
     }
   }
 
+#endif
+
   static public class CollectionExtensions
   {
     /// <summary>
@@ -163,6 +180,13 @@ namespace ru.meldenix.customs.handbook.Common
       if (predicate == null) throw new ArgumentNullException(nameof(predicate));
       return collection.AsQueryable().RecompilePredicate(predicate).ToList();
     }
+  }
+
+  static public class QueryableExtensions
+  {
+    /// <summary>The query filtered by the predicate, compiled anew for this query's provider.</summary>
+    public static IQueryable<TItem> RecompilePredicate<TItem>(this IQueryable<TItem> query, Expression<Func<TItem, bool>> predicate) =>
+      query.Where(Expression.Lambda<Func<TItem, bool>>(predicate.Body, predicate.Parameters));
   }
 
   static public class BookSearchExtensions

@@ -1173,7 +1173,7 @@ namespace ru.meldenix.customs.handbook.Common
             // writes go through GoodsInfoParts and store the enum as an int.
             _goodsInfoParts = (GoodsInfoPartFlags)Settings.GetInt(GoodsInfoPartsKey, 1032190);
             _calculatePayments = (CalculatePaymentsFlags)Settings.GetInt(CalculatePaymentsKey, (int)CalculatePaymentsFlags.pfDefault);
-            _dataBaseUpdateMode = (DataBaseUpdateFlags)Settings.GetInt(DataBaseUpdateKey, (int)DataBaseUpdateFlags.Manual);
+            _dataBaseUpdateMode = (DataBaseUpdateFlags)Settings.GetInt(DataBaseUpdateKey, (int)DataBaseUpdateFlags.ufAny);
             _userTheme = (UserThemeFlags)Settings.GetInt(UserThemeKey, (int)UserThemeFlags.utDefault);
             _supportDarkTheme = Settings.GetBoolean(SupportDarkThemeKey, false);
             _regCustomsCode = Settings.GetString(RegCustomsCodeKey, string.Empty);

@@ -83,21 +83,21 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         private void updateMode_ItemSelected(object sender, ItemSelectedEventArgs e)
         {
-            // Any position above 1 maps to umAll.
-            DataBaseUpdateFlags value = e.Position == 0 ? DataBaseUpdateFlags.umNone : e.Position == 1 ? DataBaseUpdateFlags.umFinanceOnly : DataBaseUpdateFlags.umAll;
+            // Any position above 1 maps to ufWiFi.
+            DataBaseUpdateFlags value = e.Position == 0 ? DataBaseUpdateFlags.ufNone : e.Position == 1 ? DataBaseUpdateFlags.ufAny : DataBaseUpdateFlags.ufWiFi;
             if (_updateModeValue != value)
             {
                 _updateModeValue = value;
                 // Turning updates off only warns, for 5 units of toast duration; nothing is
                 // written until Completed.
-                if (_updateModeValue == DataBaseUpdateFlags.umNone)
+                if (_updateModeValue == DataBaseUpdateFlags.ufNone)
                 {
                     Tools.ShowToast(Activity, "Не рекомендуется полностью отключать обновление! Таможенная нормативно-справочная информация очень динамична и быстро устаревает", 5);
                     return;
                 }
                 // When the stored mode is still none, an update job starts at once on switching to
                 // another mode, before Completed saves it.
-                if (Options.DataBaseUpdateMode == DataBaseUpdateFlags.umNone)
+                if (Options.DataBaseUpdateMode == DataBaseUpdateFlags.ufNone)
                 {
                     UpdateCommon.RunUpdateJob(false);
                     return;

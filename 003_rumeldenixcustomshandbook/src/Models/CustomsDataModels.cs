@@ -102,15 +102,4 @@ namespace ru.meldenix.customs.handbook.Models
         DateTime BeginDate { get; set; }
         DateTime EndDate { get; set; }
     }
-
-    /// <summary>
-    /// A currency that the rate letter is read for (table RateUpdateRules).
-    /// </summary>
-    public class RateUpdateRulesModel
-    {
-        public int _id { get; set; }
-        public string Code { get; set; }
-        public string AlphaCode { get; set; }
-        public string Name { get; set; }
-    }
 }

@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using ru.meldenix.customs.handbook.Common;
-using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
 
 namespace ru.meldenix.customs.handbook.Update
@@ -181,6 +180,17 @@ namespace ru.meldenix.customs.handbook.Update
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// A currency that the rate letter is read for (table RateUpdateRules).
+    /// </summary>
+    public class RateUpdateRulesModel
+    {
+        public int _id { get; set; }
+        public string Code { get; set; }
+        public string AlphaCode { get; set; }
+        public string Name { get; set; }
     }
 
     /// <summary>

@@ -117,6 +117,14 @@ namespace ru.meldenix.customs.handbook.Utils
 
         #endregion
 
+        #region Lists
+
+        /// <summary>A copy of the list holding a clone of each item.</summary>
+        public static object Clone<T>(this List<T> list) where T : ICloneable =>
+            list.Select(item => (T)item?.Clone()).ToList();
+
+        #endregion
+
         #region Links
 
         /// <summary>A link to another part or app: "prefix:value" (tnv:code, doc:id).</summary>

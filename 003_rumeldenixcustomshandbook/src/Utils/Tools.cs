@@ -1,10 +1,12 @@
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
+using Android.Content.Res;
 using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
 using Android.Telephony;
+using Android.Text;
 using Android.Util;
 using Android.Views;
 using Android.Widget;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using Android.Runtime;
 
@@ -56,6 +57,45 @@ namespace Android.Content.PM
         /// <summary>Only this app is installed on the device.</summary>
         public Intent GetLaunchIntentForPackage(string packageName) => null;
 
+        /// <summary>The activities that handle an intent: no other app is installed to handle one from outside.</summary>
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) => new List<ResolveInfo>();
+
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, ResolveInfoFlags flags) => new List<ResolveInfo>();
+
+        public ActivityInfo GetActivityInfo(ComponentName component, PackageInfoFlags flags) => GetActivityInfo(component);
+
+        public ActivityInfo GetActivityInfo(ComponentName component, ComponentInfoFlags flags) => GetActivityInfo(component);
+
+        /// <summary>An activity of the app as its [Activity] attribute declares it: its label resource among others.</summary>
+        ActivityInfo GetActivityInfo(ComponentName component)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(component.ClassName, false)).FirstOrDefault(t => t != null)
+                ?? throw new NameNotFoundException(component.ClassName);
+            var attribute = (Android.App.ActivityAttribute)Attribute.GetCustomAttribute(type, typeof(Android.App.ActivityAttribute));
+            var label = attribute?.Label;
+            return new ActivityInfo
+            {
+                Name = component.ClassName,
+                PackageName = component.PackageName,
+                ApplicationInfo = new ApplicationInfo { PackageName = component.PackageName },
+                LabelRes = label != null && label.StartsWith("@string/") ? Android.Content.Res.Resources.System.IdOf("String", label.Substring(8)) : 0,
+            };
+        }
+
+        public sealed class ResolveInfoFlags : Java.Lang.Object
+        {
+            ResolveInfoFlags(long value) { Value = value; }
+            public long Value { get; }
+            public static ResolveInfoFlags Of(long value) => new ResolveInfoFlags(value);
+        }
+
+        public sealed class ComponentInfoFlags : Java.Lang.Object
+        {
+            ComponentInfoFlags(long value) { Value = value; }
+            public long Value { get; }
+            public static ComponentInfoFlags Of(long value) => new ComponentInfoFlags(value);
+        }
+
         public class NameNotFoundException : Java.Lang.Exception
         {
             public NameNotFoundException(string name) : base(name) { }
@@ -83,5 +123,35 @@ namespace Android.Content.PM
         Multiple = 0,
         SingleTop = 1,
         SingleTask = 2,
+    }
+}
+
+namespace Android.Content.PM
+{
+    public class PackageItemInfo : Java.Lang.Object
+    {
+        public string Name { get; set; }
+        public string PackageName { get; set; }
+        public int LabelRes { get; set; }
+    }
+
+    public class ApplicationInfo : PackageItemInfo
+    {
+    }
+
+    public class ComponentInfo : PackageItemInfo
+    {
+        public ApplicationInfo ApplicationInfo { get; set; }
+    }
+
+    public class ActivityInfo : ComponentInfo
+    {
+    }
+
+    public class ResolveInfo : Java.Lang.Object
+    {
+        public ActivityInfo ActivityInfo { get; set; }
+        public int Icon { get; set; }
+        public string LoadLabel(PackageManager pm) => ActivityInfo?.Name;
     }
 }

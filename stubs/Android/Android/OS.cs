@@ -63,10 +63,10 @@ namespace Android.OS
         public static void PrepareMainLooper()
         {
             _current = _main;
-            _main.Thread = System.Threading.Thread.CurrentThread;
+            _main.Thread = Java.Lang.Thread.CurrentThread();
         }
 
-        public System.Threading.Thread Thread { get; private set; }
+        public Java.Lang.Thread Thread { get; private set; }
 
         internal void Enqueue(Action action, long delayMillis)
         {
@@ -214,5 +214,52 @@ namespace Android.OS
     {
         public static long UptimeMillis() => System.Environment.TickCount64;
         public static long ElapsedRealtime() => System.Environment.TickCount64;
+    }
+}
+
+namespace Android.OS
+{
+    /// <summary>Counts down on the main looper: a tick each interval, then the finish.</summary>
+    [Register("android/os/CountDownTimer", DoNotGenerateAcw = true)]
+    public abstract class CountDownTimer : Java.Lang.Object
+    {
+        readonly long _millisInFuture;
+        readonly long _countDownInterval;
+        readonly Handler _handler = new Handler(Looper.MainLooper);
+        long _end;
+        bool _cancelled;
+
+        protected CountDownTimer(long millisInFuture, long countDownInterval)
+        {
+            _millisInFuture = millisInFuture;
+            _countDownInterval = countDownInterval;
+        }
+
+        public abstract void OnTick(long millisUntilFinished);
+        public abstract void OnFinish();
+
+        public CountDownTimer Start()
+        {
+            _cancelled = false;
+            _end = SystemClock.ElapsedRealtime() + _millisInFuture;
+            _handler.Post(Step);
+            return this;
+        }
+
+        public void Cancel() => _cancelled = true;
+
+        void Step()
+        {
+            if (_cancelled)
+                return;
+            var left = _end - SystemClock.ElapsedRealtime();
+            if (left <= 0)
+            {
+                OnFinish();
+                return;
+            }
+            OnTick(left);
+            _handler.PostDelayed(Step, Math.Min(left, _countDownInterval));
+        }
     }
 }

@@ -218,6 +218,11 @@ namespace Java.Lang
 
         public string Name => _thread.Name;
         public long Id => _thread.ManagedThreadId;
+
+        public override bool Equals(object obj) => obj is Thread other && other._thread == _thread;
+        public override int GetHashCode() => _thread.GetHashCode();
+        public static bool operator ==(Thread left, Thread right) => Equals(left, right);
+        public static bool operator !=(Thread left, Thread right) => !Equals(left, right);
     }
 
     [Register("java/lang/Enum", DoNotGenerateAcw = true)]
