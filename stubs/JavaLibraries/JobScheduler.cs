@@ -260,7 +260,8 @@ namespace JavaLibraries.Job
                 throw new ArgumentNullException(nameof(context));
             lock (typeof(JobManager))
             {
-                if (_instance == null)
+                // Another application object is another run of the app: a process starts with no manager.
+                if (_instance == null || _instance.Context != context && context is Android.App.Application && _instance.Context is Android.App.Application)
                 {
                     _instance = new JobManager(context);
                     Device.Phone.Jobs = () => _instance?.RunDueJobs(Device.Phone.NetworkConnected);

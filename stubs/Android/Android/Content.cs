@@ -192,45 +192,53 @@ namespace Android.Content
         ISharedPreferencesEditor Edit();
     }
 
-    /// <summary>Preferences kept in a JSON file of the device's data folder, written on Apply.</summary>
+    /// <summary>
+    /// Preferences kept in a JSON file of the device's data folder, written on Apply. The file is
+    /// that of the device's current data folder, read again when the app is started on another.
+    /// </summary>
     sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
     {
         static readonly Dictionary<string, SharedPreferences> _open = new Dictionary<string, SharedPreferences>();
-        readonly string _file;
-        readonly Dictionary<string, JsonElement> _values;
+        readonly string _name;
+        string _file;
+        Dictionary<string, JsonElement> _loaded;
 
-        SharedPreferences(string file)
-        {
-            _file = file;
-            _values = File.Exists(file)
-                ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))
-                : new Dictionary<string, JsonElement>();
-        }
+        SharedPreferences(string name) { _name = name; }
 
         internal static SharedPreferences Open(string name)
         {
-            var file = Path.Combine(Device.Phone.DataFolder, "shared_prefs", name + ".json");
             lock (_open)
             {
-                if (!_open.TryGetValue(file, out var prefs))
-                    _open[file] = prefs = new SharedPreferences(file);
+                if (!_open.TryGetValue(name, out var prefs))
+                    _open[name] = prefs = new SharedPreferences(name);
                 return prefs;
             }
         }
 
-        internal static void Forget()
+        /// <summary>The values of the file of the current data folder.</summary>
+        Dictionary<string, JsonElement> _values
         {
-            lock (_open)
-                _open.Clear();
+            get
+            {
+                var file = Path.Combine(Device.Phone.DataFolder, "shared_prefs", _name + ".json");
+                if (_file != file)
+                {
+                    _loaded = File.Exists(file)
+                        ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))
+                        : new Dictionary<string, JsonElement>();
+                    _file = file;
+                }
+                return _loaded;
+            }
         }
 
         T Get<T>(string key, T defValue)
         {
-            lock (_values)
+            lock (this)
                 return _values.TryGetValue(key, out var value) ? value.Deserialize<T>() : defValue;
         }
 
-        public bool Contains(string key) { lock (_values) return _values.ContainsKey(key); }
+        public bool Contains(string key) { lock (this) return _values.ContainsKey(key); }
         public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
         public int GetInt(string key, int defValue) => Get(key, defValue);
         public long GetLong(string key, long defValue) => Get(key, defValue);
@@ -261,19 +269,20 @@ namespace Android.Content
 
             public bool Commit()
             {
-                lock (_owner._values)
+                lock (_owner)
                 {
+                    var values = _owner._values;
                     if (_clear)
-                        _owner._values.Clear();
+                        values.Clear();
                     foreach (var change in _changes)
                     {
                         if (change.Value.HasValue)
-                            _owner._values[change.Key] = change.Value.Value;
+                            values[change.Key] = change.Value.Value;
                         else
-                            _owner._values.Remove(change.Key);
+                            values.Remove(change.Key);
                     }
                     Directory.CreateDirectory(Path.GetDirectoryName(_owner._file));
-                    File.WriteAllText(_owner._file, JsonSerializer.Serialize(_owner._values));
+                    File.WriteAllText(_owner._file, JsonSerializer.Serialize(values));
                 }
                 return true;
             }

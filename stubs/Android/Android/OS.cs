@@ -98,6 +98,12 @@ namespace Android.OS
             }
         }
 
+        internal void Clear()
+        {
+            lock (_queue)
+                _queue.Clear();
+        }
+
         public int PendingCount
         {
             get { lock (_queue) return _queue.Count; }

@@ -35,6 +35,27 @@ namespace Device
         /// <summary>A permission prompt waiting for the user's answer.</summary>
         public static (Activity activity, string[] permissions, int requestCode)? PermissionRequest { get; private set; }
 
+        /// <summary>A new start of the device: no activity, dialog, prompt or pending work is left from before.</summary>
+        static void Reset()
+        {
+            foreach (var activity in _activities.ToList())
+                if (!activity.IsDestroyed)
+                    activity.PerformDestroy();
+            _activities.Clear();
+            _dialogs.Clear();
+            _resultCallbacks.Clear();
+            _actionMode = null;
+            PermissionRequest = null;
+            lock (OutsideIntents)
+                OutsideIntents.Clear();
+            _intentsShown = 0;
+            _toastsShown = Android.Widget.Toast.Shown.Count;
+            foreach (var id in Notifications.Shown.Keys.ToList())
+                Notifications.Cancel(id);
+            Jobs = null;
+            Looper.MainLooper.Clear();
+        }
+
         #region Starting and finishing
 
         /// <summary>Starts the app in the assembly: its application, then its launcher activity.</summary>

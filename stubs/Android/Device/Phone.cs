@@ -63,7 +63,7 @@ namespace Device
             DataFolder = Path.GetFullPath(dataFolder);
             Directory.CreateDirectory(DataFolder);
             Killed = false;
-            Android.Content.SharedPreferences.Forget();
+            Reset();
             var manager = new PackageManager(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml"));
             Package = (manager.PackageName, manager);
             Looper.PrepareMainLooper();
