@@ -414,7 +414,7 @@ namespace ru.meldenix.customs.handbook
 
         public void OnStartProgress(bool showPercentage)
         {
-            Globals.SplashState.Progress = showPercentage ? ProgressMode.pmPercentage : ProgressMode.pmExplicit;
+            Globals.SplashState.Progress = showPercentage ? ProgressMode.pmPercentage : ProgressMode.pmSpin;
             AnimationProgress(showPercentage, 0);
         }
 
