@@ -107,6 +107,27 @@ namespace Android.Content.Res
         public int IdOf(string kind, string name) =>
             _ids.FirstOrDefault(e => e.Value.kind == kind && e.Value.name == name.Replace('.', '_')).Key;
 
+        /// <summary>
+        /// The id of a resource by its name and type ("dimen", "string" ...), of the app or of the
+        /// framework (package "android"); 0 when there is none, as on Android.
+        /// </summary>
+        public int GetIdentifier(string name, string defType, string defPackage)
+        {
+            var reference = "@" + (defPackage == "android" ? "android:" : string.Empty) + defType + "/" + name;
+            try
+            {
+                return Android.Views.LayoutValues.ResourceId(reference);
+            }
+            catch (NotFoundException)
+            {
+                return 0;
+            }
+            catch (NotSupportedException)
+            {
+                return 0;
+            }
+        }
+
         XElement Value(int id, string kind)
         {
             var entry = NameOf(id);

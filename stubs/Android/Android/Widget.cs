@@ -596,7 +596,7 @@ namespace Android.Widget
 
     /// <summary>A two-state button. A click toggles it, and a change of state tells its listener.</summary>
     [Register("android/widget/CompoundButton", DoNotGenerateAcw = true)]
-    public abstract class CompoundButton : Button
+    public abstract class CompoundButton : Button, ICheckable
     {
         [Register("android/widget/CompoundButton$OnCheckedChangeListener", "", "Android.Widget.CompoundButton/IOnCheckedChangeListenerInvoker")]
         public interface IOnCheckedChangeListener : IJavaObject
@@ -709,6 +709,14 @@ namespace Android.Widget
             if (!Checked)
                 base.Toggle();
         }
+    }
+
+    /// <summary>A view with a checked state (the screen shows it as a check box).</summary>
+    [Register("android/widget/Checkable", "", "Android.Widget.ICheckableInvoker")]
+    public interface ICheckable : IJavaObject
+    {
+        bool Checked { get; set; }
+        void Toggle();
     }
 
     [Register("android/widget/ImageView", DoNotGenerateAcw = true)]

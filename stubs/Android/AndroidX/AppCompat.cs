@@ -369,13 +369,25 @@ namespace AndroidX.ViewPager.Widget
 
         internal event EventHandler Changed;
 
+        readonly List<Android.Database.DataSetObserver> _observers = new List<Android.Database.DataSetObserver>();
+
         public abstract int Count { get; }
         public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => throw new NotSupportedException("PagerAdapter.InstantiateItem");
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { }
         public abstract bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object);
         public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
         public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
-        public void NotifyDataSetChanged() => Changed?.Invoke(this, EventArgs.Empty);
+        /// <summary>Tells the view pager, then the registered observers (a tab strip), that the pages changed.</summary>
+        public void NotifyDataSetChanged()
+        {
+            Changed?.Invoke(this, EventArgs.Empty);
+            foreach (var observer in _observers.ToList())
+                observer.OnChanged();
+        }
+
+        public void RegisterDataSetObserver(Android.Database.DataSetObserver observer) => _observers.Add(observer);
+
+        public void UnregisterDataSetObserver(Android.Database.DataSetObserver observer) => _observers.Remove(observer);
     }
 
     /// <summary>Shows one page of its adapter at a time, with its neighbours kept ready.</summary>

@@ -1,7 +1,8 @@
 // The device: its text screen. After each input it shows the top activity's title and menu
 // items, then every visible view in tree order (texts, edit fields with their text or hint,
-// buttons, check boxes, spinner choices, each list row drawn through its adapter, the text and
-// links of a web view), then the open dialogs, pickers, prompts, notifications and toasts.
+// buttons, check boxes and checkable images, spinner choices, each list row drawn through its
+// adapter, the text and links of a web view, what a library view says it shows), then the open
+// dialogs, pickers, prompts, notifications and toasts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -191,6 +192,8 @@ namespace Device
             var tag = id == null ? string.Empty : "#" + id + " ";
             switch (view)
             {
+                case IShownView shown:
+                    return tag + shown.ScreenText;
                 case Android.Webkit.WebView web:
                     return tag + "web: " + web.PageText + string.Concat(web.Links.Select(l => $" [{l.Text} -> {l.Href}]"));
                 case EditText edit:
@@ -201,6 +204,8 @@ namespace Device
                     return $"{tag}({button.Text})";
                 case TextView label:
                     return string.IsNullOrEmpty(label.Text) ? null : tag + label.Text;
+                case ICheckable checkable:
+                    return $"{tag}[{(checkable.Checked ? "x" : " ")}]";
                 case Spinner spinner:
                     return spinner.RawAdapter == null || spinner.SelectedItemPosition < 0 ? tag + "<>" : $"{tag}<{spinner.SelectedItem}>";
                 case AdapterView list:
@@ -209,5 +214,11 @@ namespace Device
                     return id == null || view is ViewGroup ? null : tag.Trim();
             }
         }
+    }
+
+    /// <summary>A view of a library that tells the screen what it shows (a plot: its points).</summary>
+    public interface IShownView
+    {
+        string ScreenText { get; }
     }
 }
