@@ -12,7 +12,7 @@ using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
-using ru.meldenix.customs.handbook.Views.AnimatedExpandableListView;
+using static ru.meldenix.customs.handbook.Views.AnimatedExpandableListView;
 using Application = Android.App.Application;
 
 namespace ru.meldenix.customs.handbook.Adapters

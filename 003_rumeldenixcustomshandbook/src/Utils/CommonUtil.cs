@@ -27,7 +27,7 @@ namespace ru.meldenix.customs.handbook.Utils
 
         public static bool Empty(this string value) => string.IsNullOrEmpty(value);
 
-        public static bool Equal(double value1, double value2) => Math.Abs(value1 - value2) < Epsilon;
+        public static bool Equal(this double value1, double value2) => Math.Abs(value1 - value2) < Epsilon;
 
         /// <summary>Ordinal equality in which null and an empty string are equal.</summary>
         public static bool StringEqual(this string value, string other) => string.Equals(value ?? string.Empty, other ?? string.Empty, StringComparison.Ordinal);
