@@ -2502,6 +2502,8 @@ namespace Android.Widget
             public void OnDismiss() => Handler?.Invoke(this, EventArgs.Empty);
         }
 
+        static readonly List<PopupWindow> _showing = new List<PopupWindow>();
+
         IOnDismissListener _dismissListener;
         View.IOnTouchListener _touchInterceptor;
 
@@ -2524,6 +2526,12 @@ namespace Android.Widget
         }
 
         protected PopupWindow(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        /// <summary>The popups shown now, oldest first; the device's screen shows them.</summary>
+        public static IReadOnlyList<PopupWindow> Showing
+        {
+            get { lock (_showing) return _showing.ToList(); }
+        }
 
         public Context Context { get; }
         public View ContentView { get; set; }
@@ -2592,6 +2600,8 @@ namespace Android.Widget
             WindowManagerImpl.Instance.AddView(decor, p);
             DecorView = decor;
             IsShowing = true;
+            lock (_showing)
+                _showing.Add(this);
         }
 
         sealed class DecorTouch : Java.Lang.Object, View.IOnTouchListener
@@ -2635,6 +2645,8 @@ namespace Android.Widget
             if (!IsShowing)
                 return;
             IsShowing = false;
+            lock (_showing)
+                _showing.Remove(this);
             var decor = DecorView;
             DecorView = null;
             try

@@ -78,10 +78,11 @@ namespace Device
 
         static View Root => _dialogs.LastOrDefault()?.ContentView ?? TopActivity?.ContentRoot;
 
-        /// <summary>The visible view with this id name or this text, searched in the open dialog first.</summary>
+        /// <summary>The visible view with this id name or this text, searched in the open dialog first, then in the popups shown (the newest first).</summary>
         public static View FindView(string key)
         {
-            foreach (var root in new[] { _dialogs.LastOrDefault()?.ContentView, TopActivity?.ContentRoot })
+            var popups = PopupWindow.Showing.Reverse().Select(p => (View)p.DecorView);
+            foreach (var root in new[] { _dialogs.LastOrDefault()?.ContentView }.Concat(popups).Concat(new[] { TopActivity?.ContentRoot }))
             {
                 var found = root == null ? null : Find(root, key);
                 if (found != null)

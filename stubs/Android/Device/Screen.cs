@@ -2,7 +2,7 @@
 // items, then every visible view in tree order (texts, edit fields with their text or hint,
 // buttons, check boxes and checkable images, spinner choices, each list row drawn through its
 // adapter, the text and links of a web view, what a library view says it shows), then the open
-// dialogs, pickers, prompts, notifications and toasts.
+// dialogs and popup windows, pickers, prompts, notifications and toasts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,6 +55,8 @@ namespace Device
             }
             foreach (var dialog in _dialogs)
                 DrawDialog(dialog, text);
+            foreach (var popup in PopupWindow.Showing)
+                DrawPopup(popup, text);
             foreach (var picker in Pickers())
                 text.AppendLine("[picker] " + picker.Describe());
             if (PermissionRequest is var request && request != null)
@@ -144,6 +146,16 @@ namespace Device
                 LayOut(dialog.ContentView);
                 Draw(dialog.ContentView, text, 1);
             }
+        }
+
+        static void DrawPopup(PopupWindow popup, StringBuilder text)
+        {
+            var window = popup.DecorView;
+            if (window == null)
+                return;
+            text.AppendLine("[popup]");
+            LayOut(window);
+            Draw(window, text, 1);
         }
 
         static void Draw(View view, StringBuilder text, int depth)
