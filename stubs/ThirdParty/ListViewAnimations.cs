@@ -1,7 +1,7 @@
 // Stand-in for the ListViewAnimations binding (namespaces Com.Nhaarman.Listviewanimations.*): the
 // DynamicListView, a list view whose rows can be dragged to another place, and Swappable, the
-// adapter that swaps the rows the drag passes. The device drags a row with DragTo after the app
-// has started the drag (StartDragging).
+// adapter that swaps the rows the drag passes. The device's "drag" command moves a row with
+// DragTo after the app has started the drag (StartDragging, on a long tap of the row).
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -22,7 +22,7 @@ namespace Com.Nhaarman.Listviewanimations.Util
 namespace Com.Nhaarman.Listviewanimations.Itemmanipulation
 {
     [Register("com/nhaarman/listviewanimations/itemmanipulation/DynamicListView", DoNotGenerateAcw = true)]
-    public class DynamicListView : ListView
+    public class DynamicListView : ListView, Device.IDragList
     {
         bool _dragAndDropEnabled;
         int _draggedPosition = InvalidPosition;

@@ -1,7 +1,7 @@
 // The device: its input. One command a line, as a user acts on the phone: tap a view by id name or
-// visible text, long-tap, type into a field, tap a list row, choose a menu item, back, open the
-// drawer, answer a date or time picker, grant or deny a permission, set the location or the
-// network, wait for posted work and background threads, rotate, run due jobs, quit.
+// visible text, long-tap, type into a field, tap or long-tap a list row, drag a row, choose a menu
+// item, back, open the drawer, answer a date or time picker, grant or deny a permission, set the
+// location or the network, wait for posted work and background threads, rotate, run due jobs, quit.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -16,7 +16,8 @@ namespace Device
     public static partial class Phone
     {
         public const string Help =
-            "tap <id|text> | longtap <id|text> | type <id> <text> | row <list id> <n> | menu <item title|id> | back | drawer | " +
+            "tap <id|text> | longtap <id|text> | type <id> <text> | row <list id> <n> | longrow <list id> <n> | drag <list id> <n> | " +
+            "menu <item title|id> | back | drawer | " +
             "date <yyyy-MM-dd> | time <HH:mm> | grant | deny | location <lat> <lon> | network <off|wifi|mobile> | wait [seconds] | " +
             "rotate | jobs | screen | quit";
 
@@ -51,6 +52,8 @@ namespace Device
                 case "longtap": Tap(argument, true); break;
                 case "type": Type(argument); break;
                 case "row": Row(argument); break;
+                case "longrow": LongRow(argument); break;
+                case "drag": Drag(argument); break;
                 case "menu": Menu(argument); break;
                 case "back": Back(); break;
                 case "drawer": Drawer(); break;
@@ -149,6 +152,21 @@ namespace Device
             list.PerformItemClick(int.Parse(parts[1], CultureInfo.InvariantCulture));
         }
 
+        static void LongRow(string argument)
+        {
+            var parts = argument.Split(' ', 2);
+            var list = FindView(parts[0]) as AdapterView ?? throw new ArgumentException($"No list '{parts[0]}' on the screen");
+            list.PerformItemLongClick(int.Parse(parts[1], CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>Moves the row that the app started dragging (after a long tap) to the row given, and lifts the finger.</summary>
+        static void Drag(string argument)
+        {
+            var parts = argument.Split(' ', 2);
+            var list = FindView(parts[0]) as IDragList ?? throw new ArgumentException($"No list with draggable rows '{parts[0]}' on the screen");
+            list.DragTo(int.Parse(parts[1], CultureInfo.InvariantCulture));
+        }
+
         static void Menu(string key)
         {
             if (_actionMode != null)
@@ -244,6 +262,13 @@ namespace Device
         }
 
         #endregion
+    }
+
+    /// <summary>A list of a library whose rows can be dragged to another place.</summary>
+    public interface IDragList
+    {
+        /// <summary>Moves the row being dragged to position and ends the drag.</summary>
+        void DragTo(int position);
     }
 
     /// <summary>What the device needs of a picker shown on its screen: a description and an answer.</summary>
