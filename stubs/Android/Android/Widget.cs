@@ -596,7 +596,7 @@ namespace Android.Widget
 
     /// <summary>A two-state button. A click toggles it, and a change of state tells its listener.</summary>
     [Register("android/widget/CompoundButton", DoNotGenerateAcw = true)]
-    public abstract class CompoundButton : Button
+    public abstract class CompoundButton : Button, ICheckable
     {
         [Register("android/widget/CompoundButton$OnCheckedChangeListener", "", "Android.Widget.CompoundButton/IOnCheckedChangeListenerInvoker")]
         public interface IOnCheckedChangeListener : IJavaObject
@@ -709,6 +709,14 @@ namespace Android.Widget
             if (!Checked)
                 base.Toggle();
         }
+    }
+
+    /// <summary>A view with a checked state (the screen shows it as a check box).</summary>
+    [Register("android/widget/Checkable", "", "Android.Widget.ICheckableInvoker")]
+    public interface ICheckable : IJavaObject
+    {
+        bool Checked { get; set; }
+        void Toggle();
     }
 
     [Register("android/widget/ImageView", DoNotGenerateAcw = true)]
@@ -2494,6 +2502,8 @@ namespace Android.Widget
             public void OnDismiss() => Handler?.Invoke(this, EventArgs.Empty);
         }
 
+        static readonly List<PopupWindow> _showing = new List<PopupWindow>();
+
         IOnDismissListener _dismissListener;
         View.IOnTouchListener _touchInterceptor;
 
@@ -2516,6 +2526,12 @@ namespace Android.Widget
         }
 
         protected PopupWindow(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        /// <summary>The popups shown now, oldest first; the device's screen shows them.</summary>
+        public static IReadOnlyList<PopupWindow> Showing
+        {
+            get { lock (_showing) return _showing.ToList(); }
+        }
 
         public Context Context { get; }
         public View ContentView { get; set; }
@@ -2584,6 +2600,8 @@ namespace Android.Widget
             WindowManagerImpl.Instance.AddView(decor, p);
             DecorView = decor;
             IsShowing = true;
+            lock (_showing)
+                _showing.Add(this);
         }
 
         sealed class DecorTouch : Java.Lang.Object, View.IOnTouchListener
@@ -2627,6 +2645,8 @@ namespace Android.Widget
             if (!IsShowing)
                 return;
             IsShowing = false;
+            lock (_showing)
+                _showing.Remove(this);
             var decor = DecorView;
             DecorView = null;
             try
