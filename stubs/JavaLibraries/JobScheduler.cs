@@ -370,8 +370,9 @@ namespace JavaLibraries.Job
                 }
                 job.Context = Context;
                 job.Request = request;
-                job.Result = (JobResult)JavaSide.CallManaged(JavaSide.HandleOf(job), "onRunJob",
-                    "(Lcom/evernote/android/job/Job$Params;)Lcom/evernote/android/job/Job$Result;", new JobParams(request));
+                // Jobs run on the library's worker thread, never on the main one.
+                job.Result = System.Threading.Tasks.Task.Run(() => (JobResult)JavaSide.CallManaged(JavaSide.HandleOf(job), "onRunJob",
+                    "(Lcom/evernote/android/job/Job$Params;)Lcom/evernote/android/job/Job$Result;", new JobParams(request))).Result;
                 ran.Add(job);
                 lock (_lock)
                     AfterRun(request, job.Result, Clock());

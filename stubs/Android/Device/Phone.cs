@@ -70,7 +70,7 @@ namespace Device
             var type = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ApplicationAttribute>() != null) ?? typeof(Application);
             var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), typeof(JniHandleOwnership) }, null);
             var application = ctor != null
-                ? (Application)ctor.Invoke(new object[] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer })
+                ? (Application)ctor.Invoke(new object[] { Java.Interop.JavaSide.NewPeerHandle(), JniHandleOwnership.DoNotTransfer })
                 : (Application)Activator.CreateInstance(type);
             application.OnCreate();
             return application;

@@ -70,6 +70,17 @@ namespace Java.Interop
             return NewHandle(target);
         }
 
+        /// <summary>A handle for a Java object that the host makes for a managed peer still to be constructed.</summary>
+        public static IntPtr NewPeerHandle()
+        {
+            lock (_lock)
+            {
+                var handle = new IntPtr(++_next);
+                _entries[handle] = new Entry();
+                return handle;
+            }
+        }
+
         /// <summary>A new handle whose Java-side object is the target.</summary>
         internal static IntPtr NewHandle(object target)
         {
@@ -110,6 +121,11 @@ namespace Java.Interop
                     throw new ArgumentException($"Unknown JNI handle 0x{handle.ToInt64():x}");
                 if (entry.Peer == null || entry.Peer.Handle != handle)
                     entry.Peer = peer;
+                if (entry.Target == null)
+                {
+                    entry.Target = peer;
+                    _handles[peer] = handle;
+                }
             }
         }
 

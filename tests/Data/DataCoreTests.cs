@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using ru.meldenix.customs.handbook.Common;
+using ru.meldenix.customs.handbook.DataBase;
+using Xunit;
+
+namespace CustomsHandbook.Tests.Data
+{
+    /// <summary>
+    /// The data core as the app's start joins it: the device creates the Application, and the test
+    /// plays the splash screen's part (it listens to the deploy and releases the splash lock).
+    /// </summary>
+    [Collection("Device")]
+    public class DataCoreTests
+    {
+        sealed class DeployListener : IDbDeployListener
+        {
+            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
+            public readonly List<string> Messages = new List<string>();
+            public bool Finished, Cancelled;
+
+            public void OnStartProgress(bool showPercentage) { }
+            public void OnShowProgress(int percentage) { }
+            public void OnShowMessage(string message) => Messages.Add(message);
+            public void OnShowAndGo() { }
+            public void OnTaskFinished() { Finished = true; Done.Set(); }
+            public void OnSetForceKill(bool value) { }
+            public void OnTaskCanceled() { Cancelled = true; Done.Set(); }
+        }
+
+        static DeployListener StartApp(AppOnDevice app)
+        {
+            var application = (ApplicationCommon)Device.Phone.StartApplication(AppOnDevice.App, app.DataFolder);
+            var listener = new DeployListener();
+            application.DbInitializer.DbDeployListener = listener;
+            ApplicationCommon.Globals.SplashLock.Set();
+            Assert.True(listener.Done.Wait(TimeSpan.FromSeconds(60)), "the deploy did not end");
+            return listener;
+        }
+
+        [Fact]
+        public void FirstStartDownloadsChecksUnpacksAndOpensTheDatabases()
+        {
+            using var app = new AppOnDevice();
+
+            var listener = StartApp(app);
+
+            Assert.True(listener.Finished);
+            Assert.True(ApplicationCommon.Globals.DataBaseIsOpen);
+            Assert.NotEmpty(ApplicationCommon.Globals.WorldCountriesQualifier);
+            Assert.NotEmpty(ApplicationCommon.Globals.MeasureUnitsQualifier);
+            Assert.NotEmpty(ApplicationCommon.Globals.CustomsModesQualifier);
+            Assert.True(File.Exists(DataBaseCommon.ReferenceDbFileName));
+            Assert.Contains(app.Server.Requests, r => r.Contains("/CustomsReference.zip?"));
+            Assert.Equal(DbDeployPlace.dpExtStorage, Options.DbPlace);
+            Assert.StartsWith("1.215|", NsiContent.DatabaseVersion);
+        }
+
+        [Fact]
+        public void QualifierSearchFindsRowsInAnyCase()
+        {
+            using var app = new AppOnDevice();
+            StartApp(app);
+
+            var found = AccreditedBanksContent.FindAccreditedBanksQualifierValueAsync(
+                new Options.QualifierSearchContent("СБЕРБАНК", 0, false), DateTime.Today, new CancellationTokenSource()).Result;
+
+            Assert.Equal(new[] { "ПАО Сбербанк" }, found.Select(b => b.ShortName));
+        }
+    }
+}
