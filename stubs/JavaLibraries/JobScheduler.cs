@@ -370,14 +370,36 @@ namespace JavaLibraries.Job
                 }
                 job.Context = Context;
                 job.Request = request;
-                // Jobs run on the library's worker thread, never on the main one.
-                job.Result = System.Threading.Tasks.Task.Run(() => (JobResult)JavaSide.CallManaged(JavaSide.HandleOf(job), "onRunJob",
-                    "(Lcom/evernote/android/job/Job$Params;)Lcom/evernote/android/job/Job$Result;", new JobParams(request))).Result;
+                job.Result = RunOnWorkerThread(job, request);
                 ran.Add(job);
                 lock (_lock)
                     AfterRun(request, job.Result, Clock());
             }
             return ran;
+        }
+
+        /// <summary>A job runs on the library's worker thread, never on the main one.</summary>
+        static JobResult RunOnWorkerThread(Job job, JobRequest request)
+        {
+            JobResult result = null;
+            Exception failure = null;
+            var worker = new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    result = (JobResult)JavaSide.CallManaged(JavaSide.HandleOf(job), "onRunJob",
+                        "(Lcom/evernote/android/job/Job$Params;)Lcom/evernote/android/job/Job$Result;", new JobParams(request));
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            });
+            worker.Start();
+            worker.Join();
+            if (failure != null)
+                throw new AggregateException(failure);
+            return result;
         }
 
         static bool MeetsRequirements(JobRequest request, bool networkConnected, bool batteryNotLow) =>

@@ -9,8 +9,8 @@ using JavaJobManager = JavaLibraries.Job.JobManager;
 namespace CustomsHandbook.Tests.Bindings
 {
     /// <summary>The job scheduler binding, called the way the app's UpdateCommon calls it.</summary>
-    [Collection("JobManager")]
-    public class JobSchedulerTests
+    [Collection("Device")]
+    public class JobSchedulerTests : IDisposable
     {
         const string Tag = "test_tag";
         static readonly List<(string tag, bool periodic)> Runs = new List<(string, bool)>();
@@ -31,6 +31,14 @@ namespace CustomsHandbook.Tests.Bindings
         class Creator : Java.Lang.Object, IJobCreator
         {
             public Job Create(string tag) => tag == Tag ? new RecordingJob() : null;
+        }
+
+        readonly Func<long> _clock = JavaJobManager.Clock;
+
+        public void Dispose()
+        {
+            JavaJobManager.Clock = _clock;
+            JavaJobManager.Reset();
         }
 
         public JobSchedulerTests()

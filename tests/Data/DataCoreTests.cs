@@ -5,6 +5,8 @@ using System.Linq;
 using System.Threading;
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.DataBase;
+using ru.meldenix.customs.handbook.Update;
+using ru.meldenix.customs.handbook.Utils;
 using Xunit;
 
 namespace CustomsHandbook.Tests.Data
@@ -69,6 +71,27 @@ namespace CustomsHandbook.Tests.Data
                 new Options.QualifierSearchContent("СБЕРБАНК", 0, false), DateTime.Today, new CancellationTokenSource()).Result;
 
             Assert.Equal(new[] { "ПАО Сбербанк" }, found.Select(b => b.ShortName));
+        }
+    
+        [Fact]
+        public void UpdateJobStoresTheRatesAndDownloadsTheDatabaseUpdate()
+        {
+            using var app = new AppOnDevice();
+            StartApp(app);
+            var letterDate = CommonUtil.SQLiteDate(DateTime.Today.AddDays(1));
+            AndroidX.Core.Content.ContextCompat.SetPermissionGranted(Android.Manifest.Permission.PostNotifications, true);
+
+            UpdateCommon.RunUpdateJob(false);
+            Thread.Sleep(1100);
+            Device.Phone.Jobs();
+
+            var rates = ApplicationCommon.Globals.UserData.QueryUntyped("select rate from currencyrates where alphacode = ? and begindate = ?", "USD", letterDate);
+            Assert.Equal(2, rates.Count);
+            Assert.Contains(app.Server.Requests, r => r.StartsWith("/cbr/daily?date_req="));
+            Assert.Equal(new[] { "Update.zip" }, Options.DataBaseUpdateTask.FileList);
+            Assert.True(File.Exists(Path.Combine(Options.DataBaseUpdateTask.FolderName, "Update.zip")));
+            Assert.True(Device.Phone.Notifications.Shown.ContainsKey(362));
+            Assert.StartsWith("1.215|", NsiContent.DatabaseVersion);
         }
     }
 }

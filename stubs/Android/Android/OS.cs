@@ -52,17 +52,17 @@ namespace Android.OS
         static readonly Looper _main = new Looper();
         readonly List<(long due, Action action)> _queue = new List<(long, Action)>();
 
-        [ThreadStatic] static Looper _current;
+        System.Threading.Thread _thread;
 
         public static Looper MainLooper => _main;
 
         /// <summary>The looper of the calling thread: the main one on the thread that the device runs it on.</summary>
-        public static Looper MyLooper() => _current;
+        public static Looper MyLooper() => System.Threading.Thread.CurrentThread == _main._thread ? _main : null;
 
         /// <summary>Called by the device on the thread that runs the main looper.</summary>
         public static void PrepareMainLooper()
         {
-            _current = _main;
+            _main._thread = System.Threading.Thread.CurrentThread;
             _main.Thread = Java.Lang.Thread.CurrentThread();
         }
 

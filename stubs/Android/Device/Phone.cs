@@ -60,6 +60,9 @@ namespace Device
         /// </summary>
         public static Application StartApplication(Assembly app, string dataFolder)
         {
+            // Another data folder is another installation of the app: it has no permission granted yet.
+            if (_dataFolder != Path.GetFullPath(dataFolder))
+                AndroidX.Core.Content.ContextCompat.GrantedPermissions = null;
             DataFolder = Path.GetFullPath(dataFolder);
             Directory.CreateDirectory(DataFolder);
             Killed = false;
