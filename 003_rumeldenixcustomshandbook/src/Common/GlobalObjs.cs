@@ -66,6 +66,8 @@ namespace ru.meldenix.customs.handbook.Common
 
         public SplashLockEvent SplashLock { get; } = new SplashLockEvent();
 
+        public GlossaryReceiver GlossaryReceiver { get; } = new GlossaryReceiver();
+
         public Activity CurrentActivity { get; private set; }
 
         public int ActivityCount => _activityCount;
