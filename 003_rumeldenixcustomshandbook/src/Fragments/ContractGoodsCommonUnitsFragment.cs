@@ -28,7 +28,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         /// The working copy of the goods, taken from the bundle arguments; IsValid writes weights
         /// and unit amounts here first and then copies them to _goods.
         /// </summary>
-        private CustomsGood _calcGoods => ContractBundle.Arguments[(int)BundleArgsTypes.bt_GoodsCalcControlData] as CustomsGood;
+        private CustomsGood _calcGoods => ContractBundle.Arguments[ArgsKeys.aaCalcGoods] as CustomsGood;
 
         private MeasureUnits _measureUnits => ContractBundle.MeasureUnits;
 

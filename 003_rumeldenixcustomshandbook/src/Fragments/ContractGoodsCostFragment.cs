@@ -45,7 +45,7 @@ namespace ru.meldenix.customs.handbook.Fragments
             get
             {
                 object value;
-                if (ContractBundle.Arguments.TryGetValue((int)BundleArgsTypes.bt_AggregateMemberTnvedCode, out value))
+                if (ContractBundle.Arguments.TryGetValue(ArgsKeys.aaAggregateTnvedCode, out value))
                     return (string)value;
                 return null;
             }
