@@ -94,7 +94,7 @@ namespace ru.meldenix.customs.handbook
         protected override void ViewRecord(System.Int32 recordId)
         {
             Intent it = new Intent(this, typeof(NsiViewFormActivity));
-            it.PutExtra("NsiQualifierType", (System.Int32)NsiContent.NsiQualifierType.qtAccreditedBanks);
+            it.PutExtra("NsiQualifierType", (System.Int32)EditViewModelTypes.mtAccreditedBanks);
             it.PutExtra("NsiRecordId", recordId);
             StartActivity(it);
         }

@@ -377,7 +377,7 @@ namespace ru.meldenix.customs.handbook
                 EditGoods((ContractGoodsModel)data);
                 return;
             }
-            if (et == ExchangeTypes.etSchemeChanged)
+            if (et == ExchangeTypes.etGoodsNotify)
                 GoodsChanged();
 
             onExchange?.Invoke(et, data);

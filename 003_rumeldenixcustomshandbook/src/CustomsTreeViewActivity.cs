@@ -148,7 +148,7 @@ namespace ru.meldenix.customs.handbook
         {
             SaveListViewPosition();
             Intent it = new Intent(this, typeof(NsiViewFormActivity));
-            it.PutExtra("NsiQualifierType", (System.Int32)NsiContent.NsiQualifierType.qtCustoms);
+            it.PutExtra("NsiQualifierType", (System.Int32)EditViewModelTypes.mtCustoms);
             it.PutExtra("NsiRecordId", recordId);
             StartActivity(it);
         }

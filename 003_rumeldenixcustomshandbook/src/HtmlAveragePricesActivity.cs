@@ -191,7 +191,7 @@ namespace ru.meldenix.customs.handbook
                 IsImport = savedInstanceState.GetBoolean(PopupMenuImportKey, false),
                 CountryCode = savedInstanceState.GetString(PopupMenuCountryKey, string.Empty),
                 DialogKind = (AveragePricesPopupDialogKind) savedInstanceState.GetInt(PopupDialogKindKey,
-                    (int) AveragePricesPopupDialogKind.AveragePricesDialogKind)
+                    (int) AveragePricesPopupDialogKind.dkNone)
             };
         }
 
@@ -227,7 +227,7 @@ namespace ru.meldenix.customs.handbook
                 // search dialog open instead of its own dialog.
                 if (SimpleAppCompatActivity.Globals.CurrentActivity is TnvedSearchActivity)
                 {
-                    outState.PutInt(PopupDialogKindKey, (int) AveragePricesPopupDialogKind.TnvedSearchDialogKind);
+                    outState.PutInt(PopupDialogKindKey, (int) AveragePricesPopupDialogKind.dkTnvedSelectIsAttach);
                 }
                 else
                 {

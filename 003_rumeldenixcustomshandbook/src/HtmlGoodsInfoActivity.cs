@@ -52,7 +52,7 @@ namespace ru.meldenix.customs.handbook
                 IsImport = savedInstanceState.GetBoolean(PopupMenuImportKey, true),
                 CountryCode = savedInstanceState.GetString(PopupMenuCountryKey, string.Empty),
                 DialogKind = (CustInfoPopupDialogKind) savedInstanceState.GetInt(PopupDialogKindKey,
-                    (int) CustInfoPopupDialogKind.CustomsInfoDialogKind)
+                    (int) CustInfoPopupDialogKind.dkNone)
             };
         }
 
@@ -167,7 +167,7 @@ namespace ru.meldenix.customs.handbook
                 IsImport = savedInstanceState.GetBoolean(PopupMenuImportKey, true),
                 CountryCode = savedInstanceState.GetString(PopupMenuCountryKey, string.Empty),
                 DialogKind = (CustInfoDirectPopupDialogKind) savedInstanceState.GetInt(PopupDialogKindKey,
-                    (int) CustInfoDirectPopupDialogKind.CustomsInfoDirectDialogKind)
+                    (int) CustInfoDirectPopupDialogKind.dkNone)
             };
         }
 
@@ -200,7 +200,7 @@ namespace ru.meldenix.customs.handbook
                 // search dialog open.
                 if (SimpleAppCompatActivity.Globals.CurrentActivity is TnvedSearchActivity)
                 {
-                    outState.PutInt(PopupDialogKindKey, (int) CustInfoDirectPopupDialogKind.TnvedSearchDialogKind);
+                    outState.PutInt(PopupDialogKindKey, (int) CustInfoDirectPopupDialogKind.dkTnvedSelectIsAttach);
                 }
                 else
                 {

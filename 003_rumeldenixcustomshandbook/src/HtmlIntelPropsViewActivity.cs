@@ -33,7 +33,7 @@ namespace ru.meldenix.customs.handbook
 
         protected override int HtmlInfoTitleMenuID
         {
-            get { return Resource.Id.menu_MainActivity_IntelPropsTitle; }
+            get { return Resource.Menu.menu_MainActivity_IntelPropsTitle; }
         }
 
         protected override HtmlViewClientCommon CreateHtmlViewClient()

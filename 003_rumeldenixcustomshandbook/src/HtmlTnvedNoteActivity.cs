@@ -43,7 +43,7 @@ namespace ru.meldenix.customs.handbook
 
         protected override int HtmlInfoTitleMenuID
         {
-            get { return Resource.Id.menu_MainActivity_TnvedNoteTitle; }
+            get { return Resource.Menu.menu_MainActivity_TnvedNoteTitle; }
         }
 
         private View _floatingActionView;

@@ -114,7 +114,7 @@ namespace ru.meldenix.customs.handbook
             SaveListViewPosition();
             Intent intent = new Intent(this, typeof(NsiViewFormActivity));
             // Tells NsiViewFormActivity which classifier table the record id belongs to.
-            intent.PutExtra(CommonConstants.NsiQualifierType, (int)NsiType.nweOkpD2);
+            intent.PutExtra(CommonConstants.NsiQualifierType, (int)EditViewModelTypes.mtOkpD2);
             intent.PutExtra(CommonConstants.NsiRecordId, recordId);
             StartActivity(intent);
         }

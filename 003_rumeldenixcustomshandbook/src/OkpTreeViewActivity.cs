@@ -98,8 +98,8 @@ namespace ru.meldenix.customs.handbook
         {
             SaveListViewPosition();
             Intent intent = new Intent(this, typeof(NsiViewFormActivity));
-            // The nweOkp type routes the viewer to the OKP table for this record id.
-            intent.PutExtra(CommonConstants.NsiQualifierType, (int)NsiType.nweOkp);
+            // The mtOkp type routes the viewer to the OKP table for this record id.
+            intent.PutExtra(CommonConstants.NsiQualifierType, (int)EditViewModelTypes.mtOkp);
             intent.PutExtra(CommonConstants.NsiRecordId, recordId);
             StartActivity(intent);
         }

@@ -393,7 +393,7 @@ namespace ru.meldenix.customs.handbook
         public void OnExchangeData(ExchangeTypes et, object data)
         {
             // Goods changes also refresh the Recalc item state before the pages are notified.
-            if (et == ExchangeTypes.etGoodsReady)
+            if (et == ExchangeTypes.etGoodsNotify)
             {
                 GoodsChanged();
             }

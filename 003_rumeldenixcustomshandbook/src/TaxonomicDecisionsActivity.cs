@@ -104,7 +104,7 @@ namespace ru.meldenix.customs.handbook
         {
             var viewActivity = new Intent(this, typeof(NsiViewFormActivity));
             // The viewer picks the record kind from NsiQualifierType and the row from NsiRecordId.
-            viewActivity.PutExtra("NsiQualifierType", (int)NsiType.TaxDecision);
+            viewActivity.PutExtra("NsiQualifierType", (int)EditViewModelTypes.mtTaxonomicDecisions);
             viewActivity.PutExtra("NsiRecordId", recordId);
             StartActivity(viewActivity);
         }

@@ -1,5 +1,6 @@
 using Android.App;
 using R = ru.meldenix.customs.handbook.Resource;
+using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.Fragments;
 
 namespace ru.meldenix.customs.handbook

@@ -97,7 +97,7 @@ namespace ru.meldenix.customs.handbook
         protected override void ViewRecord(int recordId)
         {
             var intent = new Intent(this, typeof(NsiViewFormActivity));
-            intent.PutExtra("NsiQualifierType", (int)NsiTypes.ContryList);
+            intent.PutExtra("NsiQualifierType", (int)EditViewModelTypes.mtWorldCountries);
             intent.PutExtra("NsiRecordId", recordId);
             StartActivity(intent);
         }

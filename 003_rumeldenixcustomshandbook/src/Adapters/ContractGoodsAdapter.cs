@@ -120,7 +120,7 @@ namespace ru.meldenix.customs.handbook.Adapters
             tag.CustomsCost.Text = CustomsRuleLibrary.GetCostVisual(model.CustomsCost);
             // An empty contract currency falls back to the rouble code.
             tag.CurrencyName.Text = string.IsNullOrEmpty(model.Owner.CurrencyAlpha) ? CustomsRuleTypes.RusCurrencyCode_A :
-                NsiContent.CurrencyName(model.Owner.CurrencyAlpha, model.Owner.ContractDate, half: true);
+                NsiContent.CurrencyName(model.Owner.CurrencyAlpha, model.Owner.ContractDate, shortForm: true);
 
             if (string.IsNullOrEmpty(model.OriginCountryAlpha))
             {

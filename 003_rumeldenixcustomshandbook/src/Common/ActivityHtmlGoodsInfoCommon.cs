@@ -43,7 +43,7 @@ namespace ru.meldenix.customs.handbook.Common
 
 		protected override string HtmlInfoFragmentTag => HtmlFragmentTag;
 
-		protected override int HtmlInfoTitleMenuID => Resource.Id.action_html_info_help;
+		protected override int HtmlInfoTitleMenuID => Resource.Menu.action_html_info_help;
 
 		protected class HtmlViewClient : HtmlViewClientCommon
 		{

@@ -102,7 +102,7 @@ namespace ru.meldenix.customs.handbook.Dialogs
         /// </summary>
         public override void OnNsiSelected(SelectedNsiTypes nt, Object selected)
         {
-            if (nt == SelectedNsiTypes.snt_tnved)
+            if (nt == SelectedNsiTypes.ntTnved)
             {
                 _tnved.Text = (string) selected;
                 _tnved.SetSelection(_tnved.Text.TrimEnd().Length);

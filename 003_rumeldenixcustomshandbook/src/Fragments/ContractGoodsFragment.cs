@@ -112,7 +112,7 @@ namespace ru.meldenix.customs.handbook.Fragments
             {
                 // The list is refreshed before any scrolling, so the changed item is drawn in its
                 // new state.
-                case ExchangeTypes.etGoodsSelected:
+                case ExchangeTypes.etGoodsNotify:
                 {
                     ((BaseAdapter) _goodsListView.Adapter).NotifyDataSetChanged();
                     // Only a non-null OrderNumber payload runs the recalculation check and the

@@ -206,7 +206,7 @@ namespace ru.meldenix.customs.handbook.Fragments
           _direction.SpinnerText = CustomsRuleLibrary.DirectionName(Contract.Direction);
 
           _date.Text = Contract.ContractDate.ToString(CommonConstants.DateFormat);
-          _currency.Text = NsiContent.CurrencyName(Contract.CurrencyAlpha, Contract.ContractDate);
+          _currency.Text = NsiContent.CurrencyName(Contract.CurrencyAlpha, Contract.ContractDate, false);
 
           _currencyRate.Text = CustomsRuleLibrary.CurrencyRateTypographicView(Contract.CurrencyRate, Contract.CurrencyRateFactor, Contract.CurrencyRateDate);
 
@@ -369,7 +369,7 @@ namespace ru.meldenix.customs.handbook.Fragments
           {
             Contract.CurrencyAlpha = (string)selected;
             UpdateCurrencyRate(false);
-            _currency.Text = NsiContent.CurrencyName(Contract.CurrencyAlpha, Contract.ContractDate);
+            _currency.Text = NsiContent.CurrencyName(Contract.CurrencyAlpha, Contract.ContractDate, false);
             _currencyRate.Text = CustomsRuleLibrary.CurrencyRateTypographicView(Contract.CurrencyRate, Contract.CurrencyRateFactor, Contract.CurrencyRateDate);
             _exchangeDataCallBack.OnExchangeData(ExchangeTypes.etGoodsNotify, null);
           }

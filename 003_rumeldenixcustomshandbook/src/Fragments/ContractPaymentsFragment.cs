@@ -33,7 +33,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         protected override void ExchangeData(ExchangeTypes et, object data)
         {
           // Only a contract notification refreshes this screen; other exchange types are ignored.
-          if (et == ExchangeTypes.etContractNotify)
+          if (et == ExchangeTypes.etGoodsNotify)
           {
             AssignData();
           }

@@ -291,7 +291,7 @@ namespace ru.meldenix.customs.handbook.Fragments
               contractGoodsModel.Owner.CalculatePayPaids();
             }
             int? data = _isNew ? Goods.OrderNumber : (int?) null;
-            _exchangeDataCallBack.OnExchangeData(ExchangeTypes.etModify, data);
+            _exchangeDataCallBack.OnExchangeData(ExchangeTypes.etGoodsNotify, data);
           }
           // Clears the recalculation flag even when nothing changed, so unchanged items are not
           // flagged again.
@@ -339,7 +339,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
     private ContractCommonGoodsFragment CreateNextTabFragment()
     {
-      if (_currentPage.Mode == GoodsFragmentDialogMode.dmTnved)
+      if (_currentPage.Mode == GoodsFragmentDialogMode.dmGoods)
         return new ContractGoodsCostFragment();
       if (_currentPage.Mode == GoodsFragmentDialogMode.dmCustomsCost)
       {

@@ -65,12 +65,12 @@ namespace ru.meldenix.customs.handbook.Fragments
         private int _savedScrollPos;
 
         /// <summary>
-        /// Only etGoodsChanged is handled here; every other exchange type is ignored by this
+        /// Only etGoodsNotify is handled here; every other exchange type is ignored by this
         /// fragment.
         /// </summary>
         protected override void ExchangeData(ExchangeTypes et, object data)
         {
-            if (et == ExchangeTypes.etGoodsChanged)
+            if (et == ExchangeTypes.etGoodsNotify)
                 GoodsChanged();
             else
                 return;

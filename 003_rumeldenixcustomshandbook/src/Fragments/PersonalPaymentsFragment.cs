@@ -42,7 +42,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         protected override void ExchangeData(ExchangeTypes et, object data)
         {
-            if (et == ExchangeTypes.etGoodsChanged)
+            if (et == ExchangeTypes.etGoodsNotify)
                 AssignData();
             else
                 return;

@@ -154,25 +154,25 @@ namespace ru.meldenix.customs.handbook.Fragments
 					// Nothing to trim when the last page already has the announced mode and, for
 					// the calculator, the user stands on the last page.
 					if ((lastMode == mode) &&
-						((mode != GoodsFragmentDialogMode.dmCalculator) || (_lastPos >= (_adapter.Count - 1)))) return;
+						((mode != GoodsFragmentDialogMode.dmGoods) || (_lastPos >= (_adapter.Count - 1)))) return;
 
 					// Pops pages from the end until the last page has the announced mode; for a
 					// calculator change it also pops every page past the one the user is on.
 					while ((lastMode != mode) ||
-							((mode == GoodsFragmentDialogMode.dmCalculator) && (_lastPos < (_adapter.Count - 1))))
+							((mode == GoodsFragmentDialogMode.dmGoods) && (_lastPos < (_adapter.Count - 1))))
 					{
 						_adapter.RemoveFragment(_adapter.Count - 1);
 
 						// Removing a calculator page steps the current table back by one and
 						// clears the choice made in the table it leaves, so the next forward step
 						// reloads it.
-						if (lastMode == GoodsFragmentDialogMode.dmCalculator)
+						if (lastMode == GoodsFragmentDialogMode.dmGoods)
 							_personalUses[(int) (_currentPU--)].ValidId = 0;
 
 						lastMode = ((ContractCommonGoodsFragment) _adapter[_adapter.Count - 1]).Mode;
 					}
 
-					if (mode == GoodsFragmentDialogMode.dmCalculator) Tools.ShowToast(Activity, "Изменился выбор товара");
+					if (mode == GoodsFragmentDialogMode.dmGoods) Tools.ShowToast(Activity, "Изменился выбор товара");
 					else if (mode == GoodsFragmentDialogMode.dmAutoMeasureUnits) Tools.ShowToast(Activity, "Изменился возраст автомобиля");
 				}
 			}
@@ -243,7 +243,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
 							// Only a new item passes its order number to the hosting screen; an
 							// edit passes null.
-							_exchangeDataCallBack.OnExchangeData(ExchangeTypes.etGoodsItem, _isNew ? (int?) Goods.OrderNumber : null);
+							_exchangeDataCallBack.OnExchangeData(ExchangeTypes.etGoodsNotify, _isNew ? (int?) Goods.OrderNumber : null);
 						}
 						Goods.Owner.ContractGoods.First(x => x.OrderNumber == Goods.OrderNumber).ShouldReCalc = false;
 
@@ -270,7 +270,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 		/* Есть шанс, что GoodsCode будет выбран так, что количество единиц измерения будет разным на wizard и gather калькуляторах! */
 		private ContractCommonGoodsFragment CreateNextTabFragment()
 		{
-			if ((_currentPage.Mode == GoodsFragmentDialogMode.dmCalculator) && (_currentPU < PersonalNsiTableTypes.ttPrices)) // Таблицы 0, 1, 2
+			if ((_currentPage.Mode == GoodsFragmentDialogMode.dmGoods) && (_currentPU < PersonalNsiTableTypes.ttPrices)) // Таблицы 0, 1, 2
 			{
 				// Takes the choice from the current table, then moves to the next table and loads
 				// only the rows that belong to that choice on the contract date.

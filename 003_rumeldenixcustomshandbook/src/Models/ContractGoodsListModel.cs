@@ -21,5 +21,10 @@ namespace ru.meldenix.customs.handbook.Models
 			result.OrderNumber = Count;
 			return result;
 		}
+
+		/// <summary>
+		/// Exchanges the items at the two positions, as a row is dragged over its neighbour.
+		/// </summary>
+		public void Swap(int p0, int p1) => (this[p0], this[p1]) = (this[p1], this[p0]);
 	}
 }

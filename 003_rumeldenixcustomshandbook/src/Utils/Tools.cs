@@ -577,7 +577,7 @@ namespace ru.meldenix.customs.handbook.Utils
                     {
                         message += string.Format(". Необходимо либо обновить курсы вручную, либо {0}дождаться завершения автоматического обновления. Отменить расчет?", string.Format("включить Wi-Fi и "));
                     }
-                    else if (connectivity == UpdateCommon.ValidConnectivity.vcAll)
+                    else if (connectivity == UpdateCommon.ValidConnectivity.vcNone)
                     {
                         message += string.Format(". Необходимо либо обновить курсы вручную, либо {0}дождаться завершения автоматического обновления. Отменить расчет?", string.Format("включить Wi-Fi или интернет и "));
                     }
