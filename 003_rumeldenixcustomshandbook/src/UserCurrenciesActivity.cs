@@ -15,8 +15,8 @@ using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Fragments;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
+using ru.meldenix.customs.handbook.Views;
 using Fragment = AndroidX.Fragment.App.Fragment;
-using Globals = ru.meldenix.customs.handbook.Common.SimpleAppCompatActivity.Globals;
 
 namespace ru.meldenix.customs.handbook
 {

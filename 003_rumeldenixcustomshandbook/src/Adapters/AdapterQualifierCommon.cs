@@ -1,10 +1,13 @@
 using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics.Drawables;
+using Android.Text;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Core.Content;
+using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.Models;
+using ru.meldenix.customs.handbook.Utils;
 using Application = Android.App.Application;
 
 namespace ru.meldenix.customs.handbook.Adapters
@@ -112,6 +115,33 @@ namespace ru.meldenix.customs.handbook.Adapters
         {
             tag.Code.Text = string.IsNullOrEmpty(model._CodeView) ? " -" : model._CodeView;
             tag.Text.Text = model._Text;
+        }
+
+        /// <summary>
+        /// Shows the text with every word of the search marked wherever it occurs; a text that
+        /// holds none of them is shown plain.
+        /// </summary>
+        protected static void ShowSearched(TextView view, string text, Options.QualifierSearchContent searchContent)
+        {
+            text ??= string.Empty;
+            var comparison = searchContent.CaseSensitive ? System.StringComparison.Ordinal : System.StringComparison.OrdinalIgnoreCase;
+            var span = new SpannableString(text);
+            var found = false;
+            foreach (var word in CommonUtil.CharOne(' ', searchContent.SearchValue).Split(' '))
+            {
+                var find = CommonUtil.PreparingDirtyFind(word);
+                if (find.Length == 0)
+                    continue;
+                for (var index = text.IndexOf(find, comparison); index >= 0; index = text.IndexOf(find, index + find.Length, comparison))
+                {
+                    span.SetSpan(ViewUtils.SearchedDecorate, index, index + find.Length, SpanTypes.ExclusiveExclusive);
+                    found = true;
+                }
+            }
+            if (found)
+                view.TextFormatted = span;
+            else
+                view.Text = text;
         }
 
         #endregion

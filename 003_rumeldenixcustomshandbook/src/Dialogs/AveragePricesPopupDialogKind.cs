@@ -6,7 +6,6 @@ using static ru.meldenix.customs.handbook.Common.Options;
 using ru.meldenix.customs.handbook.Fragments;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.Utils;
-using Android.OS.Storage;
 
 // ReSharper disable ConditionIsAlwaysTrueOrFalse
 

@@ -14,7 +14,6 @@ using ru.meldenix.customs.handbook.Utils;
 using Math = System.Math;
 using StringComparison = System.StringComparison;
 using View = Android.Views.View;
-using ListPopupWindow = AndroidX.AppCompat.Widget.ListPopupWindow;
 using DatePickerDialog = Com.Calrario.Materialdatetimepicker.Date.DatePickerDialog;
 using DialogFragment = AndroidX.Fragment.App.DialogFragment;
 
@@ -43,6 +42,36 @@ namespace ru.meldenix.customs.handbook.Dialogs
         /// shown, so that it can be restored later.
         /// </summary>
         private string TnvedDialogPosition => (((FragmentActivity) _owner).SupportFragmentManager.FindFragmentByTag(TnvedDialogTag) is TnvedSelectDialogFragment dialog) ? dialog.CurrentIndex : string.Empty;
+
+        /// <summary>
+        /// The popup starts from the options its last confirmation saved, with no child dialog
+        /// open.
+        /// </summary>
+        public CustInfoDirectMenuPopup(Context context, View anchorView) : this(context, anchorView, new CustInfoDirectMenuPopupInstanceState()
+            {
+                IsImport = Options.CustomsInfoDirectIsImport,
+                TnvedCode = Options.CustomsInfoDirectTnvedCode,
+                CustInfoDate = Options.CustomsInfoDirectDate,
+                CountryCode = Options.CustomsInfoDirectCountryCode,
+                DialogKind = CustInfoDirectPopupDialogKind.dkNone
+            }) {}
+
+        /// <summary>
+        /// The base applies the state before the code and date fields are found, so it is applied
+        /// again once they are.
+        /// </summary>
+        private CustInfoDirectMenuPopup(Context context, View anchorView, CustInfoDirectMenuPopupInstanceState instanceState)
+            : base(context, anchorView, Resource.Layout.CustInfoDirectPopupMenu, instanceState)
+        {
+            _tnved = ContentView.FindViewById<EditText>(Resource.Id.tnvedCode);
+            _date = ContentView.FindViewById<TextView>(Resource.Id.infoDate);
+            PutInstanceState(instanceState);
+            ContentView.FindViewById(Resource.Id.tnvedSelect).Click += (view, args) =>
+                new Handler(Looper.MainLooper).PostDelayed(CreateNsiSelectDialog(CustInfoDirectPopupDialogKind.dkTnvedSelectIsOpen), 200);
+            ContentView.FindViewById(Resource.Id.date_layout).Click += (view, args) =>
+                new Handler(Looper.MainLooper).PostDelayed(CreateNsiSelectDialog(CustInfoDirectPopupDialogKind.dkDateSelectIsOpen), 200);
+            ContentView.ViewTreeObserver.AddOnGlobalLayoutListener(new ViewUtils.OnSoftKeyboardLayoutListener(ContentView, this));
+        }
 
         /// <summary>
         /// Falls back to the stored option when no date view exists; otherwise the date is parsed

@@ -55,6 +55,10 @@ namespace ru.meldenix.customs.handbook.Utils
         public static DateTime StoD(this string value) =>
             DateTime.TryParseExact(value, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : DateTime.MinValue;
 
+        /// <summary>A date as the screens show it (CommonConstants.DateFormat); MinValue when it is unreadable.</summary>
+        public static DateTime CtoD(this string value) =>
+            DateTime.TryParseExact(value, CommonConstants.DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : DateTime.MinValue;
+
         public static int GetQuarter(DateTime date) => (date.Month - 1) / 3 + 1;
 
         #endregion

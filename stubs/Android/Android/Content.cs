@@ -280,6 +280,44 @@ namespace Android.Content
         }
     }
 
+    /// <summary>The device's clipboard: the clip copied last, which the app can read back.</summary>
+    [Register("android/content/ClipboardManager", DoNotGenerateAcw = true)]
+    public class ClipboardManager : Java.Lang.Object
+    {
+        internal ClipboardManager() { }
+
+        public ClipData PrimaryClip { get; set; }
+
+        public bool HasPrimaryClip => PrimaryClip != null;
+    }
+
+    [Register("android/content/ClipData", DoNotGenerateAcw = true)]
+    public class ClipData : Java.Lang.Object
+    {
+        readonly List<Item> _items = new List<Item>();
+
+        ClipData(string label, Item item)
+        {
+            Label = label;
+            _items.Add(item);
+        }
+
+        public string Label { get; }
+
+        public int ItemCount => _items.Count;
+
+        public Item GetItemAt(int index) => _items[index];
+
+        public static ClipData NewPlainText(string label, string text) => new ClipData(label, new Item(text));
+
+        public class Item : Java.Lang.Object
+        {
+            public Item(string text) { Text = text; }
+
+            public string Text { get; }
+        }
+    }
+
     [Register("android/content/DialogInterface", "", "")]
     public interface IDialogInterface : IJavaObject
     {

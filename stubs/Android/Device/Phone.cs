@@ -20,6 +20,7 @@ namespace Device
     {
         static readonly List<ConnectivityManager.NetworkCallback> _networkCallbacks = new List<ConnectivityManager.NetworkCallback>();
         static readonly NotificationManager _notifications = new NotificationManager();
+        static readonly ClipboardManager _clipboard = new ClipboardManager();
         static string _dataFolder;
 
         #region State
@@ -93,6 +94,7 @@ namespace Device
                 case Context.LayoutInflaterService: return Android.Views.LayoutInflater.From(Application.Context);
                 case Context.WindowService: return Android.Views.WindowManagerImpl.Instance;
                 case Context.InputMethodService: return Android.Views.InputMethods.InputMethodManager.Instance;
+                case Context.ClipboardService: return _clipboard;
                 default: throw new NotSupportedException("System service " + name);
             }
         }
