@@ -194,3 +194,39 @@ namespace Android.Content
         public bool IsChecked { get; }
     }
 }
+
+namespace Android.App
+{
+    /// <summary>The platform's date dialog: a date picker with OK and cancel; the device answers it like any picker.</summary>
+    [Register("android/app/DatePickerDialog", DoNotGenerateAcw = true)]
+    public class DatePickerDialog : AlertDialog, Device.IPicker
+    {
+        public interface IOnDateSetListener : IJavaObject
+        {
+            void OnDateSet(Android.Widget.DatePicker view, int year, int month, int dayOfMonth);
+        }
+
+        readonly IOnDateSetListener _listener;
+
+        public DatePickerDialog(Context context, int themeResId, IOnDateSetListener listener, int year, int monthOfYear, int dayOfMonth)
+            : base(context, themeResId)
+        {
+            _listener = listener;
+            DatePicker = new Android.Widget.DatePicker(context);
+            DatePicker.UpdateDate(year, monthOfYear, dayOfMonth);
+        }
+
+        public Android.Widget.DatePicker DatePicker { get; }
+
+        public string Describe() => $"date {DatePicker.Year:D4}-{DatePicker.Month + 1:D2}-{DatePicker.DayOfMonth:D2}";
+
+        /// <summary>The user picks a day (yyyy-MM-dd) and confirms it.</summary>
+        public void Answer(string value)
+        {
+            var date = DateTime.ParseExact(value, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+            DatePicker.UpdateDate(date.Year, date.Month - 1, date.Day);
+            _listener?.OnDateSet(DatePicker, date.Year, date.Month - 1, date.Day);
+            Dismiss();
+        }
+    }
+}

@@ -269,3 +269,40 @@ namespace Android.OS
         }
     }
 }
+
+namespace Android.OS
+{
+    [Register("android/os/VibrationEffect", DoNotGenerateAcw = true)]
+    public sealed class VibrationEffect : Java.Lang.Object
+    {
+        public const int DefaultAmplitude = -1;
+
+        VibrationEffect(long milliseconds) { Milliseconds = milliseconds; }
+
+        public long Milliseconds { get; }
+
+        public static VibrationEffect CreateOneShot(long milliseconds, int amplitude) => new VibrationEffect(milliseconds);
+    }
+
+    /// <summary>The device's vibrator: it keeps how long it last vibrated.</summary>
+    [Register("android/os/Vibrator", DoNotGenerateAcw = true)]
+    public class Vibrator : Java.Lang.Object
+    {
+        internal static readonly Vibrator Instance = new Vibrator();
+
+        internal Vibrator() { }
+
+        public long LastVibration { get; private set; }
+
+        public void Vibrate(long milliseconds) => LastVibration = milliseconds;
+        public void Vibrate(VibrationEffect effect) => LastVibration = effect.Milliseconds;
+    }
+
+    [Register("android/os/VibratorManager", DoNotGenerateAcw = true)]
+    public class VibratorManager : Java.Lang.Object
+    {
+        internal VibratorManager() { }
+
+        public Vibrator DefaultVibrator => Vibrator.Instance;
+    }
+}

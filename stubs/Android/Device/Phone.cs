@@ -96,6 +96,8 @@ namespace Device
                 case Context.TelephonyService: return new Android.Telephony.TelephonyManager();
                 case Context.LayoutInflaterService: return Android.Views.LayoutInflater.From(Application.Context);
                 case Context.WindowService: return Android.Views.WindowManagerImpl.Instance;
+                case Context.VibratorService: return Vibrator.Instance;
+                case Context.VibratorManagerService: return new VibratorManager();
                 case Context.InputMethodService: return Android.Views.InputMethods.InputMethodManager.Instance;
                 case Context.ClipboardService: return _clipboard;
                 default: throw new NotSupportedException("System service " + name);

@@ -79,11 +79,13 @@ namespace Device
         internal static IEnumerable<IPicker> Pickers()
         {
             var activity = TopActivity as AndroidX.Fragment.App.FragmentActivity;
+            var dialogs = _dialogs.OfType<IPicker>();
             if (activity == null)
-                return Enumerable.Empty<IPicker>();
+                return dialogs;
             return Fragments(activity.SupportFragmentManager)
                 .Select(f => f.Handle == IntPtr.Zero ? null : Java.Interop.JavaSide.Target(f.Handle) as IPicker)
-                .Where(p => p != null);
+                .Where(p => p != null)
+                .Concat(dialogs);
         }
 
         static IEnumerable<AndroidX.Fragment.App.Fragment> Fragments(AndroidX.Fragment.App.FragmentManager manager)

@@ -309,3 +309,16 @@ namespace Java.Lang
         public static Class FromType(Type type) => new Class(type);
     }
 }
+
+namespace Java.Lang.Ref
+{
+    [Register("java/lang/ref/WeakReference", DoNotGenerateAcw = true)]
+    public class WeakReference : Object
+    {
+        readonly System.WeakReference _target;
+
+        public WeakReference(Object referent) { _target = new System.WeakReference(referent); }
+
+        public Object Get() => _target.Target as Object;
+    }
+}
