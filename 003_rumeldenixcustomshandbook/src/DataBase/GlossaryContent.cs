@@ -120,7 +120,7 @@ public class GlossaryContent : NsiContentCommon
         {
             _id = row._id,
             HasChild = row.HasChild,
-            Level = (row.HasChild ? GlossaryLevel.TreeNode : GlossaryLevel.TreeLeaf),
+            Level = (row.HasChild ? GlossaryLevel.glGroup : GlossaryLevel.glTarget),
             Title = row.Code,
             Name = row.Name,
             DetailName = row.DetailName,
@@ -138,7 +138,7 @@ public class GlossaryContent : NsiContentCommon
             {
                 _id = row._id,
                 HasChild = row.HasChild,
-                Level = (row.HasChild ? GlossaryLevel.TreeNode : GlossaryLevel.TreeLeaf),
+                Level = (row.HasChild ? GlossaryLevel.glGroup : GlossaryLevel.glTarget),
                 Title = row.Code,
                 Name = row.Name,
                 DetailName = row.DetailName,
@@ -156,7 +156,7 @@ public class GlossaryContent : NsiContentCommon
         {
             _id = row._id,
             HasChild = row.HasChild,
-            Level = (row.HasChild ? GlossaryLevel.TreeNode : GlossaryLevel.TreeLeaf),
+            Level = (row.HasChild ? GlossaryLevel.glGroup : GlossaryLevel.glTarget),
             Title = row.Code,
             Name = row.Name,
             DetailName = row.DetailName,

@@ -209,6 +209,17 @@ namespace AndroidX.AppCompat.App
             }
         }
 
+        /// <summary>
+        /// The options menu shows on the support toolbar, so an item that the activity does not
+        /// handle reaches the toolbar's menu item click listener, as on Android.
+        /// </summary>
+        public override void InvalidateOptionsMenu()
+        {
+            base.InvalidateOptionsMenu();
+            if (OptionsMenu is Android.Views.MenuBuilder menu)
+                menu.Callback = item => SupportToolbar != null && SupportToolbar.PerformMenuItemClick(item);
+        }
+
         public AndroidX.AppCompat.View.ActionMode StartSupportActionMode(AndroidX.AppCompat.View.ActionMode.ICallback callback)
         {
             var mode = new AndroidX.AppCompat.View.ActionMode(this, callback);
