@@ -169,6 +169,7 @@ namespace ru.meldenix.customs.handbook.Common
         protected override void OnSaveInstanceState(Bundle outState)
         {
             base.OnSaveInstanceState(outState);
+            SaveListViewPosition();
             if (_searchView != null)
                 outState.PutString(QueryTextKey, _searchView.Query);
         }
@@ -323,18 +324,24 @@ namespace ru.meldenix.customs.handbook.Common
             _treeListView.Adapter = TreeViewAdapter(selectPosition);
             _treeListView.OnItemClickListener = this;
             _treeListView.OnItemLongClickListener = this;
-            if (selectPosition > 0)
-                _treeListView.SetSelection(selectPosition);
-            // A scroll position remembered for the level is used once.
+            // A scroll position remembered for the level is used once, and the list is shown as
+            // it was; without one, the list is scrolled to the row selected.
             if (ListViewPositions.TryGetValue(_parentIndex, out var scrollPosition))
             {
-                if (!scrollPosition.IsEmpty)
-                    _treeListView.SetSelectionFromTop(scrollPosition.ListIndex, scrollPosition.ItemTop);
+                _treeListView.SetSelectionFromTop(scrollPosition.ListIndex, scrollPosition.ItemTop);
                 ListViewPositions.Remove(_parentIndex);
+            }
+            else if (selectPosition > 0)
+            {
+                _treeListView.SetSelection(selectPosition);
             }
             _progress.StopSpinning();
             _progress.Visibility = ViewStates.Gone;
             _treeListView.Visibility = ViewStates.Visible;
+            // The floating button shows over a new level, which is scrolled from where it is shown.
+            _floatingActionsScrollOverlay.PreviousFirstVisibleItem = _treeListView.FirstVisiblePosition;
+            _floatingActionsScrollOverlay.LastScrollY = _treeListView.GetChildAt(0)?.Top ?? 0;
+            FloatingActionHome.Visibility = ViewStates.Visible;
             if (_searchView != null && !string.IsNullOrEmpty(_searchView.Query))
             {
                 _firstSearch = false;

@@ -298,6 +298,26 @@ namespace Android.Content
         public ClipData PrimaryClip { get; set; }
 
         public bool HasPrimaryClip => PrimaryClip != null;
+
+        public ClipDescription PrimaryClipDescription => PrimaryClip?.Description;
+    }
+
+    [Register("android/content/ClipDescription", DoNotGenerateAcw = true)]
+    public class ClipDescription : Java.Lang.Object
+    {
+        public const string MimetypeTextPlain = "text/plain";
+
+        readonly string[] _mimeTypes;
+
+        internal ClipDescription(string label, params string[] mimeTypes)
+        {
+            Label = label;
+            _mimeTypes = mimeTypes;
+        }
+
+        public string Label { get; }
+
+        public bool HasMimeType(string mimeType) => _mimeTypes.Contains(mimeType);
     }
 
     [Register("android/content/ClipData", DoNotGenerateAcw = true)]
@@ -305,19 +325,20 @@ namespace Android.Content
     {
         readonly List<Item> _items = new List<Item>();
 
-        ClipData(string label, Item item)
+        ClipData(ClipDescription description, Item item)
         {
-            Label = label;
+            Description = description;
             _items.Add(item);
         }
 
-        public string Label { get; }
+        public ClipDescription Description { get; }
 
         public int ItemCount => _items.Count;
 
         public Item GetItemAt(int index) => _items[index];
 
-        public static ClipData NewPlainText(string label, string text) => new ClipData(label, new Item(text));
+        public static ClipData NewPlainText(string label, string text) =>
+            new ClipData(new ClipDescription(label, ClipDescription.MimetypeTextPlain), new Item(text));
 
         public class Item : Java.Lang.Object
         {

@@ -140,7 +140,17 @@ namespace AndroidX.AppCompat.View
         public MenuInflater MenuInflater => new MenuInflater(Application.Context);
         public bool IsFinished { get; private set; }
 
-        internal bool Start() => _callback.OnCreateActionMode(this, Menu) && _callback.OnPrepareActionMode(this, Menu);
+        /// <summary>
+        /// The mode starts when its callback creates it; preparing it only tells whether the menu
+        /// was changed, as on Android.
+        /// </summary>
+        internal bool Start()
+        {
+            if (!_callback.OnCreateActionMode(this, Menu))
+                return false;
+            _callback.OnPrepareActionMode(this, Menu);
+            return true;
+        }
 
         /// <summary>A tap on one of the action mode's items.</summary>
         public bool PerformItemClick(IMenuItem item) => _callback.OnActionItemClicked(this, item);

@@ -188,9 +188,11 @@ namespace Device
         {
             var adapter = list.RawAdapter;
             var rows = (list as ListView)?.RowViews;
+            var first = list.FirstVisiblePosition;
             for (int position = 0; position < adapter.Count; position++)
             {
-                var row = rows != null && position < rows.Count ? rows[position] : adapter.GetView(position, null, list);
+                // The list's row views begin at its first visible row.
+                var row = rows != null && position >= first && position - first < rows.Count ? rows[position - first] : adapter.GetView(position, null, list);
                 var rowText = new StringBuilder();
                 Draw(row, rowText, 0);
                 var flat = string.Join(" ", rowText.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
