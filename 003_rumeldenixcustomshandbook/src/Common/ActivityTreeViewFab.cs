@@ -421,7 +421,13 @@ namespace ru.meldenix.customs.handbook.Common
                 defaultBehave = false;
                 return;
             }
-            if (Toolbar.HasExpandedActionView || _parentIndex == DefParentIndex)
+            if (Toolbar.HasExpandedActionView)
+            {
+                _searchMenuItem?.CollapseActionView();
+                defaultBehave = false;
+                return;
+            }
+            if (_parentIndex == DefParentIndex)
             {
                 base.OnBackButtonPressed(out defaultBehave);
                 return;

@@ -347,10 +347,20 @@ namespace AndroidX.Fragment.App
                 _backStack.Add(transaction);
         }
 
+        /// <summary>
+        /// Containers made known by the view that holds them, such as a view pager whose view is
+        /// still being built and cannot be found from the host yet.
+        /// </summary>
+        readonly Dictionary<int, ViewGroup> _knownContainers = new Dictionary<int, ViewGroup>();
+
+        internal void KnowContainer(ViewGroup container) => _knownContainers[container.Id] = container;
+
         ViewGroup Container(int containerId)
         {
             if (containerId == 0)
                 return null;
+            if (_knownContainers.TryGetValue(containerId, out var known))
+                return known;
             var view = _parent?.View?.FindViewById(containerId) ?? Host?.FindViewById(containerId);
             return view as ViewGroup ?? throw new Java.Lang.IllegalArgumentException($"No view found for id 0x{containerId:x} for fragment");
         }
@@ -605,6 +615,9 @@ namespace AndroidX.Fragment.App
                 return existing;
             var fragment = GetItem(position);
             _fragments[position] = fragment;
+            // The page goes into the pager that asks for it, even while the pager's own view is
+            // being built.
+            _manager.KnowContainer(container);
             _manager.BeginTransaction().Add(container.Id, fragment).CommitAllowingStateLoss();
             return fragment;
         }
