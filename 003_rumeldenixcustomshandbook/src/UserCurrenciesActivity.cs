@@ -125,7 +125,7 @@ namespace ru.meldenix.customs.handbook
                         {
                             _currentDataList = _qualifierDataList;
                         }
-                        _listView.Adapter.NotifyDataSetChanged();
+                        ((BaseAdapter)_listView.Adapter).NotifyDataSetChanged();
                         _currentActionMode.Finish();
                         _needRecreate = true;
                     });
@@ -369,7 +369,7 @@ namespace ru.meldenix.customs.handbook
                                 .First(x => x._id == changecurr._id).index;
                             _currentDataList[index] = changecurr;
                         }
-                        _listView.Adapter.NotifyDataSetChanged();
+                        ((BaseAdapter)_listView.Adapter).NotifyDataSetChanged();
                     }
                     _needRecreate = true;
                 } 

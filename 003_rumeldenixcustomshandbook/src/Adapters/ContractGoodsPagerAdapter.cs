@@ -80,8 +80,8 @@ namespace ru.meldenix.customs.handbook.Adapters
             base.DestroyItem(container, position, @object);
         }
 
-        public Fragment this[int position] => _retainFragments.ContainsKey(position)
-            ? (Fragment) _retainFragments[position] : null;
+        public ContractCommonGoodsFragment this[int position] => _retainFragments.ContainsKey(position)
+            ? (ContractCommonGoodsFragment) _retainFragments[position] : null;
 
         // добавить фрагмент
         public void AddFragment(Fragment fragment)

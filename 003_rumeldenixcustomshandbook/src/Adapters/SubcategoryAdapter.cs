@@ -79,7 +79,7 @@ internal class SubcategoryAdapter : BaseAdapter
                 holder = new ViewHolder();
             }
 
-            convertView.Tag = holder.Cast();
+            convertView.Tag = holder.ToJavaObject();
         }
 
 

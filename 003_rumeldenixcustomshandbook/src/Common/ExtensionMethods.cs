@@ -209,4 +209,19 @@ namespace ru.meldenix.customs.handbook.Common
         ss => str.Contains(ss, !caseSencitive ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
     }
   }
+
+  static public class MenuExtensions
+  {
+    /// <summary>Items in the overflow show their icons as well.</summary>
+    public static void SetShowIcon(this Android.Views.IMenu menu)
+    {
+      menu.GetType().GetMethod("SetOptionalIconsVisible")?.Invoke(menu, new object[] { true });
+    }
+  }
+
+  static public class HtmlExtensions
+  {
+    public static Android.Text.ISpanned FromHtml(this string html) => Utils.Tools.FromHtml(html);
+  }
 }
+

@@ -72,6 +72,8 @@ namespace ru.meldenix.customs.handbook.Common
 
         public int ActivityCount => _activityCount;
 
+        public string VersionName => _application.PackageManager.GetPackageInfo(_application.PackageName, 0).VersionName;
+
         public int VersionCode => _application.PackageManager.GetPackageInfo(_application.PackageName, 0).VersionCode;
 
         public bool DataBaseIsOpen

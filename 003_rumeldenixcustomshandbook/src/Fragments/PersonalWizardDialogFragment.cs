@@ -172,8 +172,8 @@ namespace ru.meldenix.customs.handbook.Fragments
 						lastMode = ((ContractCommonGoodsFragment) _adapter[_adapter.Count - 1]).Mode;
 					}
 
-					if (mode == GoodsFragmentDialogMode.dmGoods) Tools.ShowToast(Activity, "Изменился выбор товара");
-					else if (mode == GoodsFragmentDialogMode.dmAutoMeasureUnits) Tools.ShowToast(Activity, "Изменился возраст автомобиля");
+					if (mode == GoodsFragmentDialogMode.dmGoods) Tools.ShowToast(Activity, "Изменился выбор товара", 2);
+					else if (mode == GoodsFragmentDialogMode.dmAutoMeasureUnits) Tools.ShowToast(Activity, "Изменился возраст автомобиля", 2);
 				}
 			}
 		}

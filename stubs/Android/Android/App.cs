@@ -162,4 +162,33 @@ namespace Android.App.Job
     {
         protected JobScheduler(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
     }
+
 }
+
+namespace Android.App
+{
+    /// <summary>The styles a dialog fragment passes to SetStyle.</summary>
+    public enum DialogFragmentStyle
+    {
+        Normal = 0,
+        NoTitle = 1,
+        NoFrame = 2,
+        NoInput = 3
+    }
+
+    /// <summary>The search service: the searchable description of an activity.</summary>
+    [Register("android/app/SearchManager", DoNotGenerateAcw = true)]
+    public class SearchManager : Java.Lang.Object
+    {
+        public SearchableInfo GetSearchableInfo(ComponentName componentName) => new SearchableInfo(componentName);
+    }
+
+    [Register("android/app/SearchableInfo", DoNotGenerateAcw = true)]
+    public sealed class SearchableInfo : Java.Lang.Object
+    {
+        internal SearchableInfo(ComponentName searchActivity) { SearchActivity = searchActivity; }
+
+        public ComponentName SearchActivity { get; }
+    }
+}
+

@@ -102,7 +102,7 @@ namespace Android.Content
     }
 
     [Register("android/content/Intent", DoNotGenerateAcw = true)]
-    public class Intent : Java.Lang.Object
+    public class Intent : Java.Lang.Object, IParcelable
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
@@ -119,6 +119,11 @@ namespace Android.Content
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context context, Type type) { Component = new ComponentName(context.PackageName, type.FullName); ComponentType = type; }
         public Intent(Context context, Java.Lang.Class cls) : this(context, cls.Type) { }
+        public Intent(Intent o)
+        {
+            Action = o.Action; Data = o.Data; Type = o.Type; Package = o.Package; Component = o.Component;
+            ComponentType = o.ComponentType; Flags = o.Flags; _extras = o.Extras;
+        }
 
         public string Action { get; set; }
         public Android.Net.Uri Data { get; private set; }
@@ -142,6 +147,8 @@ namespace Android.Content
         public Intent PutExtra(string name, double value) { Values.PutDouble(name, value); return this; }
         public Intent PutExtra(string name, string[] value) { Values.PutStringArray(name, value); return this; }
         public Intent PutExtra(string name, Bundle value) { Values.PutBundle(name, value); return this; }
+        public Intent PutExtra(string name, Java.Lang.ICharSequence value) { Values.Put(name, value); return this; }
+        public Intent PutExtra(string name, IParcelable[] value) { Values.Put(name, value); return this; }
         public Intent PutExtras(Bundle extras) { foreach (var key in extras.KeySet()) Values.Put(key, extras.Get(key)); return this; }
         public bool HasExtra(string name) => _extras != null && _extras.ContainsKey(name);
         public void RemoveExtra(string name) => _extras?.Remove(name);
@@ -371,5 +378,12 @@ namespace Android.Content
     {
         public DialogClickEventArgs(int which) { Which = which; }
         public int Which { get; }
+    }
+
+    /// <summary>Thrown by StartActivity when no installed activity takes the intent.</summary>
+    [Register("android/content/ActivityNotFoundException", DoNotGenerateAcw = true)]
+    public class ActivityNotFoundException : Java.Lang.RuntimeException
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
     }
 }

@@ -154,4 +154,21 @@ namespace Android.Content.PM
         public int Icon { get; set; }
         public string LoadLabel(PackageManager pm) => ActivityInfo?.Name;
     }
+
+    /// <summary>An intent offered in a chooser under its own label and icon.</summary>
+    [Register("android/content/pm/LabeledIntent", DoNotGenerateAcw = true)]
+    public class LabeledIntent : Intent
+    {
+        public LabeledIntent(Intent origIntent, string sourcePackage, string nonLocalizedLabel, int icon) : base(origIntent)
+        {
+            SourcePackage = sourcePackage;
+            NonLocalizedLabel = nonLocalizedLabel;
+            IconResource = icon;
+        }
+
+        public string SourcePackage { get; }
+        public string NonLocalizedLabel { get; }
+        public int IconResource { get; }
+    }
 }
+

@@ -305,4 +305,8 @@ namespace Android.OS
 
         public Vibrator DefaultVibrator => Vibrator.Instance;
     }
+
+    /// <summary>A value that can travel in a bundle between components.</summary>
+    public interface IParcelable : IJavaObject { }
 }
+

@@ -2966,6 +2966,11 @@ namespace Android.Widget
 
         public void SetOnQueryTextListener(IOnQueryTextListener listener) => _queryListener = listener;
 
+        /// <summary>The activity that the view's searches go to.</summary>
+        public Android.App.SearchableInfo SearchableInfo { get; private set; }
+
+        public void SetSearchableInfo(Android.App.SearchableInfo searchable) => SearchableInfo = searchable;
+
         public void SetOnCloseListener(IOnCloseListener listener) => _closeListener = listener;
 
         QueryImplementor QueryEvents

@@ -100,6 +100,7 @@ namespace Device
                 case Context.VibratorManagerService: return new VibratorManager();
                 case Context.InputMethodService: return Android.Views.InputMethods.InputMethodManager.Instance;
                 case Context.ClipboardService: return _clipboard;
+                case Context.SearchService: return new Android.App.SearchManager();
                 default: throw new NotSupportedException("System service " + name);
             }
         }
