@@ -15,12 +15,15 @@ namespace ru.meldenix.customs.handbook.Common
   static public class JavaObjectConvertExtensions
   {
     /// <summary>
-    /// Unwraps a wrapper through its "Instance" property via reflection; returns null when the
-    /// object has no such property or the value is not a T.
+    /// Unwraps a wrapper through its "Instance" property via reflection; an object without one
+    /// is wrapped when a Java object is asked for, otherwise the result is null. A value that is
+    /// not a T is null as well.
     /// </summary>
     public static T Cast<T>(this object obj) where T : class
     {
       var propertyInfo = obj.GetType().GetProperty("Instance");
+      if (propertyInfo == null && typeof(T).IsAssignableFrom(typeof(BindlessJavaObject<object>)))
+        return new BindlessJavaObject<object>(obj) as T;
       return propertyInfo == null ? null : propertyInfo.GetValue(obj, null) as T;
     }
 

@@ -64,6 +64,15 @@ namespace Android.OS
         {
             _main._thread = System.Threading.Thread.CurrentThread;
             _main.Thread = Java.Lang.Thread.CurrentThread();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new MainContext());
+        }
+
+        /// <summary>Continuations posted on the main thread run on the main looper, as on the device.</summary>
+        sealed class MainContext : System.Threading.SynchronizationContext
+        {
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => _main.Enqueue(() => d(state), 0);
+
+            public override System.Threading.SynchronizationContext CreateCopy() => this;
         }
 
         public Java.Lang.Thread Thread { get; private set; }

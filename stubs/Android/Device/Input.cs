@@ -63,7 +63,7 @@ namespace Device
                 case "deny": AnswerPermissions(false); break;
                 case "location": SetLocation(argument); break;
                 case "network": SetNetwork(argument); break;
-                case "wait": RunLooper(argument.Length > 0 ? double.Parse(argument, CultureInfo.InvariantCulture) : 5); return true;
+                case "wait": var seconds = argument.Length > 0 ? double.Parse(argument, CultureInfo.InvariantCulture) : 5; RunLooper(seconds, seconds); return true;
                 case "rotate": RecreateActivity(TopActivity ?? throw new InvalidOperationException("No activity")); break;
                 case "jobs": Jobs?.Invoke(); break;
                 case "screen": break;
