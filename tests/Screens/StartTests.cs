@@ -23,5 +23,17 @@ namespace CustomsHandbook.Tests.Screens
             Assert.DoesNotContain("[picker]", app.Do("back"));
             Assert.StartsWith("== MainActivity", app.Do("back"));
         }
+
+        [Fact]
+        public void AnArchiveWhoseChecksumDiffersIsRefusedWithTheCodesMessage()
+        {
+            using var app = new AppOnDevice(new CustomsServer.ServerOptions { WrongCrc = true });
+
+            app.Launch();
+            app.Do("grant");
+
+            Assert.Contains("Не совпадает контрольная сумма архива базы данных.", app.WaitFor("[dialog]", 60));
+            Assert.False(System.IO.File.Exists(ru.meldenix.customs.handbook.DataBase.DataBaseCommon.ReferenceDbFileName));
+        }
     }
 }
