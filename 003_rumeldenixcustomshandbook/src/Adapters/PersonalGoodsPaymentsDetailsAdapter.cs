@@ -68,7 +68,7 @@ public class PersonalGoodsPaymentsDetailsAdapter : BaseAdapter
                 PayRate = convertView.FindViewById<TextView>(Resource.Id.pay_item_rate),
                 PaySum = convertView.FindViewById<TextView>(Resource.Id.pay_item_pay_sum)
             };
-            convertView.Tag = tag.ToJavaObject();
+            convertView.Tag = tag.Cast<Java.Lang.Object>();
         }
         else
         {

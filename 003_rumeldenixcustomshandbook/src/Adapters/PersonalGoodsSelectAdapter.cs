@@ -50,7 +50,7 @@ public class PersonalGoodsSelectAdapter : AdapterCommon
             tag = new ViewHolder();
             tag.Name = convertView.FindViewById<TextView>(Resource.Id.name);
             // The holder is wrapped with Cast because a view tag must be a Java object.
-            convertView.Tag = tag.ToJavaObject();
+            convertView.Tag = tag.Cast<Java.Lang.Object>();
         }
         else
         {

@@ -79,7 +79,7 @@ internal class SubcategoryAdapter : BaseAdapter
                 holder = new ViewHolder();
             }
 
-            convertView.Tag = holder.ToJavaObject();
+            convertView.Tag = holder.Cast<Java.Lang.Object>();
         }
 
 

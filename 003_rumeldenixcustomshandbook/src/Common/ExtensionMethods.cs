@@ -227,4 +227,3 @@ namespace ru.meldenix.customs.handbook.Common
     public static Android.Text.ISpanned FromHtml(this string html) => Utils.Tools.FromHtml(html);
   }
 }
-

@@ -162,7 +162,6 @@ namespace Android.App.Job
     {
         protected JobScheduler(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
     }
-
 }
 
 namespace Android.App
@@ -191,4 +190,3 @@ namespace Android.App
         public ComponentName SearchActivity { get; }
     }
 }
-

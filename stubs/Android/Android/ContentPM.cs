@@ -159,16 +159,6 @@ namespace Android.Content.PM
     [Register("android/content/pm/LabeledIntent", DoNotGenerateAcw = true)]
     public class LabeledIntent : Intent
     {
-        public LabeledIntent(Intent origIntent, string sourcePackage, string nonLocalizedLabel, int icon) : base(origIntent)
-        {
-            SourcePackage = sourcePackage;
-            NonLocalizedLabel = nonLocalizedLabel;
-            IconResource = icon;
-        }
-
-        public string SourcePackage { get; }
-        public string NonLocalizedLabel { get; }
-        public int IconResource { get; }
+        public LabeledIntent(Intent origIntent, string sourcePackage, string nonLocalizedLabel, int icon) : base(origIntent) { }
     }
 }
-

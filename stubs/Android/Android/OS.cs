@@ -318,4 +318,3 @@ namespace Android.OS
     /// <summary>A value that can travel in a bundle between components.</summary>
     public interface IParcelable : IJavaObject { }
 }
-
