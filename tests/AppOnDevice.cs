@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using ru.meldenix.customs.handbook.Common;
@@ -53,6 +54,26 @@ namespace CustomsHandbook.Tests
             }
             while (!screen.Contains(text) && DateTime.UtcNow < end);
             return screen;
+        }
+
+        /// <summary>
+        /// Starts the app again in a process of its own, as after the phone closed it, runs the
+        /// commands in it and returns the screens it showed.
+        /// </summary>
+        public string Restart(params string[] commands)
+        {
+            var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var start = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "start", "bin", output.Parent.Name, output.Name, "start.dll");
+            var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            info.ArgumentList.Add(start);
+            info.ArgumentList.Add("--data");
+            info.ArgumentList.Add(DataFolder);
+            using var process = Process.Start(info);
+            process.StandardInput.Write(string.Join("\n", commands.Append("quit")) + "\n");
+            process.StandardInput.Close();
+            var screens = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return screens;
         }
 
         public void Dispose()

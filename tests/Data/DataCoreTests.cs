@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using ru.meldenix.customs.handbook.Common;
+using ru.meldenix.customs.handbook.Fragments;
+using ru.meldenix.customs.handbook.Models;
+using ru.meldenix.customs.handbook.ViewModels;
 using ru.meldenix.customs.handbook.DataBase;
 using ru.meldenix.customs.handbook.Update;
 using ru.meldenix.customs.handbook.Utils;
@@ -74,7 +77,7 @@ namespace CustomsHandbook.Tests.Data
         }
     
         [Fact]
-        public void UpdateJobStoresTheRatesAndDownloadsTheDatabaseUpdate()
+        public void UpdateJobStoresTheRatesAndTheNextStartAppliesTheDatabaseUpdate()
         {
             using var app = new AppOnDevice();
             StartApp(app);
@@ -92,6 +95,62 @@ namespace CustomsHandbook.Tests.Data
             Assert.True(File.Exists(Path.Combine(Options.DataBaseUpdateTask.FolderName, "Update.zip")));
             Assert.True(Device.Phone.Notifications.Shown.ContainsKey(362));
             Assert.StartsWith("1.215|", NsiContent.DatabaseVersion);
+
+            Assert.Contains("Обновление базы данных 1.216", app.Restart("wait 5"));
+            using var reference = new SQLite.SQLiteConnection(DataBaseCommon.ReferenceDbFileName);
+            Assert.Equal(6, reference.ExecuteScalar<int>("select count(*) from customsdues"));
+            Assert.False(Directory.Exists(Options.DataBaseUpdateTask.FolderName));
+        }
+
+        sealed class RecalcCallBack : RecalcContractFragment.IOnRecalcCallBack
+        {
+            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
+            public void OnRecalcReady() { }
+            public void OnRecalculated() => Done.Set();
+        }
+
+        /// <summary>
+        /// 1000 l of wine for 1000 EUR on 2026-12-05 (EUR 91.7264): duty 12.5 % but not less than
+        /// 0.3 EUR per litre, where the minimum wins; excise 36 RUB per litre; VAT 20 % of all.
+        /// </summary>
+        [Fact]
+        public void RecalculationGivesDutyExciseAndVatOfAForeignCurrencyContract()
+        {
+            using var app = new AppOnDevice();
+            StartApp(app);
+            var contract = new ContractModel();
+            contract.CreateDefault(false);
+            contract.ContractDate = new DateTime(2026, 12, 5);
+            contract.TradingCountryAlpha = contract.CountryAlpha = "DE";
+            contract.CurrencyAlpha = "EUR";
+            var rate = NsiContent.CurrencyRate("EUR", contract.ContractDate);
+            contract.CurrencyRate = rate.Rate;
+            contract.CurrencyRateFactor = rate.Factor;
+            var goods = contract.ContractGoods[0];
+            goods.OrderNumber = 1;
+            goods.GoodsCode = "2204219800";
+            goods.OriginCountryAlpha = "DE";
+            goods.CustomsCost = 1000;
+            goods.AdditionalUnitCode = "112";
+            goods.AdditionalUnitAmount = 1000;
+            ContractBundle.Contract = contract;
+            var callBack = new RecalcCallBack();
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            try
+            {
+                new RecalcContractViewModel { RecalcCallBack = callBack }.Recalculate();
+                Assert.True(callBack.Done.Wait(TimeSpan.FromSeconds(30)), "the recalculation did not end");
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+
+            double Sum(string code) => goods.ContractPayCalcs.Where(x => x.PaymentCode == code).Sum(x => x.PaymentSum);
+            Assert.Equal(27517.92, Sum("2010"), 2);
+            Assert.Equal(36000.00, Sum("5150"), 2);
+            Assert.Equal(31048.86, Sum("5010"), 2);
         }
     }
 }

@@ -483,8 +483,8 @@ INSERT INTO AlphabeticalIndex (_id, code, name, detailname, positionindex, group
 (7, '2204219800', 'Вино столовое', 'в сосудах емкостью 2 л или менее', 'В000100002', NULL),
 (8, NULL, 'Кофе', NULL, '    К0001', 1),
 (9, '0901110000', 'Кофе нежареный (зеленый)', 'с кофеином', 'К000100001', NULL),
-(10, '0901210000', 'Кофе жареный', 'с кофеином, в зернах или молотый', 'К000100002', NULL),
-(11, '0901220000', 'Кофе жареный', 'без кофеина', 'К000100003', NULL),
+(10, '0901210000', NULL, 'с кофеином, в зернах или молотый', 'К000100002', NULL),
+(11, '0901220000', NULL, 'без кофеина', 'К000100003', NULL),
 (12, NULL, 'Лошади', NULL, '    Л0001', 2),
 (13, '0101210000', 'Лошади чистопородные племенные', NULL, 'Л000100001', NULL),
 (14, '0101290000', 'Лошади прочие', 'спортивные, рабочие, на убой', 'Л000100002', NULL),
@@ -652,14 +652,14 @@ CREATE TABLE ImportDuty (
 INSERT INTO ImportDuty (_id, begincode, endcode, rate, ratesign, measureunitcode, addrate, addratesign, addmeasureunitcode, altrate, altratesign, altmeasureunitcode, applycountries, applyminvalue, applymaxvalue, applyminsign, paymentcode, preference, note, begindate, enddate, fk_customsdocuments) VALUES
 (1, '0101210000', '0101210000', 0.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Чистопородные племенные животные', '2022-01-01', NULL, 1),
 (2, '0101290000', '0101290000', 5.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
-(3, '0901110000', '0901120000', 0.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Кофе нежареный', '2022-01-01', NULL, 1),
-(4, '0901210000', '0901220000', 5.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Кофе жареный', '2022-01-01', NULL, 1),
+(3, '0901110000', '0901120000', 0.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
+(4, '0901210000', '0901220000', 5.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
 (5, '1001990000', '1001990000', 5.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
-(6, '2204210600', '2204210600', 0.3, 'EUR', '112', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, 'Специфическая ставка: 0,3 евро за 1 л', '2022-01-01', NULL, 1),
-(7, '2204219800', '2204219800', 12.5, '%', NULL, NULL, NULL, NULL, 0.3, 'EUR', '112', NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 12,5 %, но не менее 0,3 евро за 1 л', '2022-01-01', NULL, 1),
+(6, '2204210600', '2204210600', 0.3, 'EUR', '112', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
+(7, '2204219800', '2204219800', 12.5, '%', NULL, NULL, NULL, NULL, 0.3, 'EUR', '112', NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
 (8, '8517110000', '8517140000', 0.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
-(9, '8703231981', '8703231982', 15.0, '%', NULL, NULL, NULL, NULL, 0.25, 'EUR', '111', NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 15 %, но не менее 0,25 евро за 1 см3', '2022-01-01', NULL, 1),
-(10, '8703239000', '8703239000', 20.0, '%', NULL, NULL, NULL, NULL, 0.44, 'EUR', '111', NULL, NULL, NULL, 0, '2010', NULL, 'Комбинированная ставка: 20 %, но не менее 0,44 евро за 1 см3', '2022-01-01', NULL, 1);
+(9, '8703231981', '8703231982', 15.0, '%', NULL, NULL, NULL, NULL, 0.25, 'EUR', '111', NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1),
+(10, '8703239000', '8703239000', 20.0, '%', NULL, NULL, NULL, NULL, 0.44, 'EUR', '111', NULL, NULL, NULL, 0, '2010', NULL, NULL, '2022-01-01', NULL, 1);
 
 -- Same layout as ImportDuty; ApplyMinValue and ApplyMinSign are spelled as the app's schema
 -- upgrade adds them, so the upgrade finds them and does nothing.
@@ -688,7 +688,7 @@ CREATE TABLE ExportDuty (
     fk_customsdocuments INTEGER REFERENCES CustomsDocuments(_id)
 );
 INSERT INTO ExportDuty (_id, begincode, endcode, rate, ratesign, measureunitcode, addrate, addratesign, addmeasureunitcode, altrate, altratesign, altmeasureunitcode, applycountries, ApplyMinValue, applymaxvalue, ApplyMinSign, paymentcode, preference, note, begindate, enddate, fk_customsdocuments) VALUES
-(1, '1001990000', '1001990000', 10.0, '%', NULL, NULL, NULL, NULL, 15.0, 'EUR', '168', NULL, NULL, NULL, 0, '2020', NULL, 'Комбинированная ставка: 10 %, но не менее 15 евро за 1000 кг', '2024-01-01', NULL, 8);
+(1, '1001990000', '1001990000', 10.0, '%', NULL, NULL, NULL, NULL, 15.0, 'EUR', '168', NULL, NULL, NULL, 0, '2020', NULL, NULL, '2024-01-01', NULL, 8);
 
 CREATE TABLE Excise (
     _id INTEGER PRIMARY KEY,
@@ -716,7 +716,7 @@ CREATE TABLE Excise (
 );
 INSERT INTO Excise (_id, begincode, endcode, rate, ratesign, measureunitcode, addrate, addratesign, addmeasureunitcode, altrate, altratesign, altmeasureunitcode, applycountries, applyminvalue, applymaxvalue, applyminsign, paymentcode, preference, note, begindate, enddate, fk_customsdocuments) VALUES
 (1, '2204210600', '2204210600', 5.0, 'RUB', '112', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5150', NULL, 'Вина с защищенным наименованием места происхождения: 5 руб. за 1 л', '2025-01-01', NULL, 3),
-(2, '2204219800', '2204219800', 36.0, 'RUB', '112', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5150', NULL, 'Вина: 36 руб. за 1 л', '2025-01-01', NULL, 3),
+(2, '2204219800', '2204219800', 36.0, 'RUB', '112', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5150', NULL, NULL, '2025-01-01', NULL, 3),
 (3, '8703231981', '8703239000', 0.0, 'RUB', '251', NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0.0, 90.0, 0, '5060', NULL, 'Мощность двигателя не более 90 л.с.', '2025-01-01', NULL, 3),
 (4, '8703231981', '8703239000', 61.0, 'RUB', '251', NULL, NULL, NULL, NULL, NULL, NULL, NULL, 90.0, 150.0, 0, '5060', NULL, 'Мощность двигателя свыше 90 л.с. и до 150 л.с. включительно', '2025-01-01', NULL, 3),
 (5, '8703231981', '8703239000', 583.0, 'RUB', '251', NULL, NULL, NULL, NULL, NULL, NULL, NULL, 150.0, 200.0, 0, '5060', NULL, 'Мощность двигателя свыше 150 л.с. и до 200 л.с. включительно', '2025-01-01', NULL, 3),
@@ -726,6 +726,7 @@ INSERT INTO Excise (_id, begincode, endcode, rate, ratesign, measureunitcode, ad
 (9, '8703231981', '8703239000', 1879.0, 'RUB', '251', NULL, NULL, NULL, NULL, NULL, NULL, NULL, 500.0, 99999.0, 0, '5060', NULL, 'Мощность двигателя свыше 500 л.с.', '2025-01-01', NULL, 3);
 
 -- VAT: the ranges do not overlap and cover every code: 20 %, and 10 % for coffee and wheat.
+-- A note is the condition under which a rate applies ("Если это ..."): unconditional rates have none.
 CREATE TABLE VAT (
     _id INTEGER PRIMARY KEY,
     begincode TEXT,
@@ -751,11 +752,11 @@ CREATE TABLE VAT (
     fk_customsdocuments INTEGER REFERENCES CustomsDocuments(_id)
 );
 INSERT INTO VAT (_id, begincode, endcode, rate, ratesign, measureunitcode, addrate, addratesign, addmeasureunitcode, altrate, altratesign, altmeasureunitcode, applycountries, applyminvalue, applymaxvalue, applyminsign, paymentcode, preference, note, begindate, enddate, fk_customsdocuments) VALUES
-(1, '0000000000', '0900999999', 20.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, 'П. 3 ст. 164 НК РФ', '2019-01-01', NULL, 2),
-(2, '0901000000', '0901999999', 10.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, 'Пп. 1 п. 2 ст. 164 НК РФ (кофе)', '2019-01-01', NULL, 2),
-(3, '0902000000', '1000999999', 20.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, 'П. 3 ст. 164 НК РФ', '2019-01-01', NULL, 2),
-(4, '1001000000', '1001999999', 10.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, 'Пп. 1 п. 2 ст. 164 НК РФ (зерно)', '2019-01-01', NULL, 2),
-(5, '1002000000', '9999999999', 20.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, 'П. 3 ст. 164 НК РФ', '2019-01-01', NULL, 2);
+(1, '0000000000', '0900999999', 20.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, NULL, '2019-01-01', NULL, 2),
+(2, '0901000000', '0901999999', 10.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, NULL, '2019-01-01', NULL, 2),
+(3, '0902000000', '1000999999', 20.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, NULL, '2019-01-01', NULL, 2),
+(4, '1001000000', '1001999999', 10.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, NULL, '2019-01-01', NULL, 2),
+(5, '1002000000', '9999999999', 20.0, '%', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, '5010', NULL, NULL, '2019-01-01', NULL, 2);
 
 --------------------------------------------------------------------------------------------------
 -- Measures (requirements and licensing)
