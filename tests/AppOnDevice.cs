@@ -21,6 +21,8 @@ namespace CustomsHandbook.Tests
             Device.Phone.NetworkConnected = true;
             Device.Phone.NetworkWifi = true;
             Device.Phone.Location = null;
+            Device.Phone.Manufacturer = "Device";
+            Device.Phone.OutsideActivities.Clear();
         }
 
         public Srv Server { get; }

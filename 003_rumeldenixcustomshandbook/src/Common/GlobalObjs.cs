@@ -130,6 +130,9 @@ namespace ru.meldenix.customs.handbook.Common
         public void OnActivityCreated(Activity activity, Bundle savedInstanceState)
         {
             Interlocked.Increment(ref _activityCount);
+            // An activity is current from its OnCreate on: MainActivity shows the power-saver
+            // prompt there.
+            CurrentActivity = activity;
             // The splash shows the database deploy that the application started.
             if (activity is IDbDeployListener listener && ((ApplicationCommon)_application).DbInitializer is DBInitializer initializer)
                 initializer.DbDeployListener = listener;

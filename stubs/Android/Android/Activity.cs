@@ -99,7 +99,12 @@ namespace Android.App
 
         #region Lifecycle
 
-        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        /// <summary>As on Android, the application's callbacks hear of the creation here, in base.OnCreate.</summary>
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+            foreach (var callback in Callbacks)
+                callback.OnActivityCreated(this, savedInstanceState);
+        }
         protected virtual void OnPostCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
@@ -117,8 +122,6 @@ namespace Android.App
         internal virtual void PerformCreate(Bundle savedInstanceState)
         {
             OnCreate(savedInstanceState);
-            foreach (var callback in Callbacks)
-                callback.OnActivityCreated(this, savedInstanceState);
             if (savedInstanceState != null)
                 OnRestoreInstanceState(savedInstanceState);
             OnPostCreate(savedInstanceState);

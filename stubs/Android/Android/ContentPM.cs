@@ -45,7 +45,11 @@ namespace Android.Content.PM
                 VersionCode = int.TryParse((string)root?.Attribute(android + "versionCode"), out var code) ? code : 1,
                 VersionName = (string)root?.Attribute(android + "versionName") ?? "1.0",
             };
+            Label = (string)root?.Element("application")?.Attribute(android + "label");
         }
+
+        /// <summary>The application's label in the manifest: the title of an activity that has none.</summary>
+        internal string Label { get; }
 
         public string PackageName => _info.PackageName;
 
@@ -57,10 +61,12 @@ namespace Android.Content.PM
         /// <summary>Only this app is installed on the device.</summary>
         public Intent GetLaunchIntentForPackage(string packageName) => null;
 
-        /// <summary>The activities that handle an intent: no other app is installed to handle one from outside.</summary>
-        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) => new List<ResolveInfo>();
+        /// <summary>The activities of other apps on the device (Phone.OutsideActivities) that an intent names.</summary>
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) =>
+            Device.Phone.OutsideActivities.Where(a => intent.Component != null && a == intent.Component.PackageName + "/" + intent.Component.ClassName)
+                .Select(a => new ResolveInfo { ActivityInfo = new ActivityInfo { Name = intent.Component.ClassName, PackageName = intent.Component.PackageName } }).ToList();
 
-        public IList<ResolveInfo> QueryIntentActivities(Intent intent, ResolveInfoFlags flags) => new List<ResolveInfo>();
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, ResolveInfoFlags flags) => QueryIntentActivities(intent, (PackageInfoFlags)flags.Value);
 
         public ActivityInfo GetActivityInfo(ComponentName component, PackageInfoFlags flags) => GetActivityInfo(component);
 

@@ -3,6 +3,7 @@
 // delivers results, shows dialogs and action modes, and shows an intent for something outside
 // the app as opened.
 using System;
+using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
 using Android.App;
@@ -114,6 +115,9 @@ namespace Device
         static Activity Open(Type type, Intent intent, Activity caller, int requestCode, Action<int, Intent> callback)
         {
             var activity = (Activity)Activator.CreateInstance(type, true);
+            // As Android does, the title is the activity's label, else the application's.
+            var label = type.GetCustomAttribute<ActivityAttribute>()?.Label ?? Package.Manager.Label;
+            activity.Title = label != null && label.StartsWith("@string/") ? Android.Content.Res.Resources.System.GetString(Android.Content.Res.Resources.System.IdOf("String", label.Substring(8))) : label;
             activity.Intent = intent;
             activity.Caller = caller;
             activity.RequestCode = requestCode;

@@ -46,6 +46,9 @@ namespace Device
 
         public static NotificationManager Notifications => _notifications;
 
+        /// <summary>Activities of other apps installed on the device, as "package/class".</summary>
+        public static List<string> OutsideActivities { get; } = new List<string>();
+
         /// <summary>Intents for something outside the app, as the screen shows them opened.</summary>
         public static List<Intent> OutsideIntents { get; } = new List<Intent>();
 

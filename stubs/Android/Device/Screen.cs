@@ -174,7 +174,12 @@ namespace Device
             }
             if (view is ViewGroup group)
                 for (int i = 0; i < group.ChildCount; i++)
-                    Draw(group.GetChildAt(i), text, depth + (line == null ? 0 : 1));
+                {
+                    // A closed drawer is off the screen.
+                    var child = group.GetChildAt(i);
+                    if (!(group is AndroidX.DrawerLayout.Widget.DrawerLayout drawer && !drawer.IsOpen && child == drawer.DrawerView))
+                        Draw(child, text, depth + (line == null ? 0 : 1));
+                }
         }
 
         /// <summary>Measures and lays out a view tree on the device's display, as a frame is drawn.</summary>
