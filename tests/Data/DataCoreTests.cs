@@ -100,6 +100,9 @@ namespace CustomsHandbook.Tests.Data
             using var reference = new SQLite.SQLiteConnection(DataBaseCommon.ReferenceDbFileName);
             Assert.Equal(6, reference.ExecuteScalar<int>("select count(*) from customsdues"));
             Assert.False(Directory.Exists(Options.DataBaseUpdateTask.FolderName));
+            var thirdStart = app.Restart("wait 5");
+            Assert.Contains("#tnvedselect_listview", thirdStart);
+            Assert.DoesNotContain("Обновление базы данных 1.216", thirdStart);
         }
 
         sealed class RecalcCallBack : RecalcContractFragment.IOnRecalcCallBack

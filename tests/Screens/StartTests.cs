@@ -128,7 +128,9 @@ namespace CustomsHandbook.Tests.Screens
             app.Launch();
             app.Do("grant");
 
-            Assert.Contains("Не удалось установить соединение с сервером данных", app.WaitFor("[dialog]", 60));
+            var message = app.WaitFor("[dialog]", 60);
+            Assert.Contains("#installText Загрузка архива", message);
+            Assert.Contains("Не удалось установить соединение с сервером данных", message);
             Assert.Contains("(no app on the screen)", app.Do("tap ОК"));
             Assert.False(File.Exists(DataBaseCommon.ReferenceDbFileName));
         }
