@@ -55,7 +55,7 @@ namespace CustomsHandbook.Tests.Screens
             Assert.StartsWith("== Страны мира", app.Do("row menuList 2"));
             app.Do("back");
             Assert.Contains("#tvExpertMode Выкл.", app.Do("row left_drawer 3"));
-            app.Do("row left_drawer 4");
+            Assert.Contains("#video1 Видеоурок 1", app.Do("row left_drawer 4"));
             Assert.Contains("#databaseVersion 1.215", app.Do("tap О приложении"));
         }
 
