@@ -112,15 +112,9 @@ namespace CustomsHandbook.Tests.Data
             public void OnRecalculated() => Done.Set();
         }
 
-        /// <summary>
-        /// 1000 l of wine for 1000 EUR on 2026-12-05 (EUR 91.7264): duty 12.5 % but not less than
-        /// 0.3 EUR per litre, where the minimum wins; excise 36 RUB per litre; VAT 20 % of all.
-        /// </summary>
-        [Fact]
-        public void RecalculationGivesDutyExciseAndVatOfAForeignCurrencyContract()
+        /// <summary>A contract of one row for goods bought in euros on 2026-12-05 (EUR 91.7264) in Germany.</summary>
+        static ContractGoodsModel ContractRow(string goodsCode, double cost)
         {
-            using var app = new AppOnDevice();
-            StartApp(app);
             var contract = new ContractModel();
             contract.CreateDefault(false);
             contract.ContractDate = new DateTime(2026, 12, 5);
@@ -131,12 +125,16 @@ namespace CustomsHandbook.Tests.Data
             contract.CurrencyRateFactor = rate.Factor;
             var goods = contract.ContractGoods[0];
             goods.OrderNumber = 1;
-            goods.GoodsCode = "2204219800";
+            goods.GoodsCode = goodsCode;
             goods.OriginCountryAlpha = "DE";
-            goods.CustomsCost = 1000;
-            goods.AdditionalUnitCode = "112";
-            goods.AdditionalUnitAmount = 1000;
-            ContractBundle.Contract = contract;
+            goods.CustomsCost = cost;
+            return goods;
+        }
+
+        /// <summary>Recalculates the row's contract as the contract screen does, and returns the amount of each payment code.</summary>
+        static Func<string, double> Recalculate(ContractGoodsModel goods)
+        {
+            ContractBundle.Contract = goods.Owner;
             var callBack = new RecalcCallBack();
             var context = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
@@ -149,11 +147,49 @@ namespace CustomsHandbook.Tests.Data
             {
                 SynchronizationContext.SetSynchronizationContext(context);
             }
+            return code => goods.ContractPayCalcs.Where(x => x.PaymentCode == code).Sum(x => x.PaymentSum);
+        }
 
-            double Sum(string code) => goods.ContractPayCalcs.Where(x => x.PaymentCode == code).Sum(x => x.PaymentSum);
-            Assert.Equal(27517.92, Sum("2010"), 2);
-            Assert.Equal(36000.00, Sum("5150"), 2);
-            Assert.Equal(31048.86, Sum("5010"), 2);
+        /// <summary>
+        /// 1000 l of wine for 1000 EUR: duty 12.5 % but not less than 0.3 EUR per litre, where the
+        /// minimum wins; excise 36 RUB per litre; VAT 20 % of all.
+        /// </summary>
+        [Fact]
+        public void RecalculationGivesDutyExciseAndVatOfAForeignCurrencyContract()
+        {
+            using var app = new AppOnDevice();
+            StartApp(app);
+            var goods = ContractRow("2204219800", 1000);
+            goods.AdditionalUnitCode = "112";
+            goods.AdditionalUnitAmount = 1000;
+
+            var sum = Recalculate(goods);
+
+            Assert.Equal(27517.92, sum("2010"), 2);
+            Assert.Equal(36000.00, sum("5150"), 2);
+            Assert.Equal(31048.86, sum("5010"), 2);
+        }
+
+        /// <summary>
+        /// A car of 1998 cm3 and 150 hp for 20000 EUR: duty 15 % (more than 0.25 EUR per cm3);
+        /// excise from the band over 90 and up to 150 hp, 61 RUB per hp.
+        /// </summary>
+        [Fact]
+        public void TheCarExciseIsTakenFromTheBandOfTheEnginePower()
+        {
+            using var app = new AppOnDevice();
+            StartApp(app);
+            var goods = ContractRow("8703231981", 20000);
+            goods.DifferentUnitCode1 = "111";
+            goods.DifferentUnitAmount1 = 1998;
+            goods.DifferentUnitCode2 = "251";
+            goods.DifferentUnitAmount2 = 150;
+
+            var sum = Recalculate(goods);
+
+            Assert.Equal(275179.20, sum("2010"), 2);
+            Assert.Equal(9150.00, sum("5060"), 2);
+            Assert.Equal(423771.44, sum("5010"), 2);
         }
     }
 }

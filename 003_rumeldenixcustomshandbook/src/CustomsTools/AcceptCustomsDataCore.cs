@@ -307,7 +307,20 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             NsiQuery<IPaymentsModel>(
                 $"select p.*, d.docid as docid, d.name as name, d.comment as comment from {table} p left outer join CustomsDocuments d on p.fk_customsdocuments = d._id " +
                 $"where p.begincode <= ? and p.endcode >= ? and {DatedCondition("p.")} order by p._id",
-                context.CodeTo, context.CodeFrom, context.DateText, context.DateText);
+                context.CodeTo, context.CodeFrom, context.DateText, context.DateText).Where(InBounds).ToList();
+
+        /// <summary>
+        /// Whether the quantity of the good in the row's unit lies in (ApplyMinValue,
+        /// ApplyMaxValue], as the car excise is banded by engine power. A row without bounds, or a
+        /// good whose quantity in that unit is not given, is kept.
+        /// </summary>
+        private bool InBounds(IPaymentsModel row)
+        {
+            if (row.ApplyMaxValue <= 0)
+                return true;
+            double quantity = TaxedGood.Quantity(row.MeasureUnitCode);
+            return quantity <= 0 || quantity > row.ApplyMinValue && quantity <= row.ApplyMaxValue;
+        }
 
         private CustomsRate ToRate(GoodsContext context, PaymentType type, IPaymentsModel row)
         {
@@ -320,7 +333,8 @@ namespace ru.meldenix.customs.handbook.CustomsTools
                 Preference = row.Preference,
                 BeginDate = row.BeginDate,
                 EndDate = row.EndDate,
-                RegulatoryDoc = ToRegulatoryDoc(row.DocID, row.Name, row.Comment)
+                RegulatoryDoc = ToRegulatoryDoc(row.DocID, row.Name, row.Comment),
+                BoundsMet = row.ApplyMaxValue > 0 && TaxedGood.Quantity(row.MeasureUnitCode) > 0
             };
             SetRate(rate.Rate, row.Rate, row.RateSign, row.MeasureUnitCode);
             SetRate(rate.AltRate, row.AltRate, row.AltRateSign, row.AltMeasureUnitCode);
@@ -488,11 +502,12 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         /// <summary>
         /// The chosen rate: the one chosen before when it still exists; the only rate; or, for a
         /// calculation among several rates, none yet (-1). A calculation whose rates all carry a
-        /// condition also gets an empty rate, for goods that fit none of them.
+        /// condition that the good's quantity does not meet also gets an empty rate, for goods that
+        /// fit none of them.
         /// </summary>
         private void ChooseRate(CustomsPayment payment, Dictionary<PaymentType, int> presets)
         {
-            if (AcceptMode == AcceptMode.amPrecalc && payment.Rates.Count > 0 && payment.Rates.All(x => !string.IsNullOrEmpty(x.Note)))
+            if (AcceptMode == AcceptMode.amPrecalc && payment.Rates.Count > 0 && payment.Rates.All(x => !string.IsNullOrEmpty(x.Note) && !x.BoundsMet))
             {
                 payment.Rates.Add(new CustomsRate
                 {

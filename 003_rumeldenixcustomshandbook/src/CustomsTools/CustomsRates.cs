@@ -65,6 +65,9 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         public DateTime BeginDate { get; set; }
         public DateTime EndDate { get; set; }
 
+        /// <summary>The good's quantity lies in the bounds of the rate's row, which meets its condition.</summary>
+        internal bool BoundsMet { get; set; }
+
         /// <summary>
         /// The "no rate" entry offered among conditional rates: no value and no condition.
         /// </summary>

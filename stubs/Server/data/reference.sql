@@ -624,7 +624,8 @@ INSERT INTO RecyclingDeposit (_id, codes, name, qualification, vehicletype, base
 -- unit of measureunitcode. altrate/altratesign/altmeasureunitcode = the second part of a
 -- combined rate ("rate %, but not less than altrate per unit"); addrate... = a rate added to it. applycountries: NULL = every
 -- country, else a comma list of country alpha codes. For the car excise, applyminvalue <
--- quantity <= applymaxvalue bounds the engine power (in measureunitcode, horsepower).
+-- quantity <= applymaxvalue bounds the engine power (in measureunitcode, horsepower). note = the
+-- condition under which a rate applies ("Если это ..."): unconditional rates have none.
 CREATE TABLE ImportDuty (
     _id INTEGER PRIMARY KEY,
     begincode TEXT,
@@ -726,7 +727,6 @@ INSERT INTO Excise (_id, begincode, endcode, rate, ratesign, measureunitcode, ad
 (9, '8703231981', '8703239000', 1879.0, 'RUB', '251', NULL, NULL, NULL, NULL, NULL, NULL, NULL, 500.0, 99999.0, 0, '5060', NULL, 'Мощность двигателя свыше 500 л.с.', '2025-01-01', NULL, 3);
 
 -- VAT: the ranges do not overlap and cover every code: 20 %, and 10 % for coffee and wheat.
--- A note is the condition under which a rate applies ("Если это ..."): unconditional rates have none.
 CREATE TABLE VAT (
     _id INTEGER PRIMARY KEY,
     begincode TEXT,
