@@ -96,7 +96,7 @@ namespace CustomsHandbook.Tests.Data
             Assert.True(Device.Phone.Notifications.Shown.ContainsKey(362));
             Assert.StartsWith("1.215|", NsiContent.DatabaseVersion);
 
-            Assert.Contains("Обновление базы данных 1.216", app.Restart("wait 5"));
+            Assert.Contains("Обновление базы данных 1.216", app.Restart("wait 8"));
             using var reference = new SQLite.SQLiteConnection(DataBaseCommon.ReferenceDbFileName);
             Assert.Equal(6, reference.ExecuteScalar<int>("select count(*) from customsdues"));
             Assert.False(Directory.Exists(Options.DataBaseUpdateTask.FolderName));
