@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using Android.Content;
-using Android.Views;
 using ru.meldenix.customs.handbook.Models;
 
 namespace ru.meldenix.customs.handbook.Adapters
 {
     /// <summary>
-    /// Adapter for the tree of the OKPD2, the all-Russian classifier of products by economic activity.
+    /// Adapter for the tree of the OKPD2, the all-Russian classifier of products by economic
+    /// activity: its rows are drawn as the OKP's are.
     /// </summary>
-    public class OkpD2TreeViewAdapter : AdapterTreeViewCommon
+    public class OkpD2TreeViewAdapter : OkpTreeViewAdapter
     {
         public OkpD2TreeViewAdapter(Context context, List<CommonTreeViewQualifierModel> treeDataList, bool nextAll) : base(context, treeDataList, nextAll)
         {
@@ -17,21 +17,6 @@ namespace ru.meldenix.customs.handbook.Adapters
         public OkpD2TreeViewAdapter(Context context, List<CommonTreeViewQualifierModel> treeDataList, int selPosition)
             : base(context, treeDataList, selPosition)
         {
-        }
-
-        protected override void ShowData(ViewHolder tag, CommonTreeViewQualifierModel model)
-        {
-            tag.LogoIcon.Visibility = ViewStates.Gone;
-            ShowText(tag, model);
-        }
-
-        /// <summary>
-        /// Overridable so that a search variant can mark matches in the code and name.
-        /// </summary>
-        protected virtual void ShowText(ViewHolder tag, CommonTreeViewQualifierModel model)
-        {
-            tag.Title.Text = model.Title;
-            tag.Text.Text = model.Name;
         }
     }
 }
