@@ -155,7 +155,7 @@ namespace ru.meldenix.customs.handbook.Fragments
                         // A row matching on the left moves currentMin back; otherwise it must
                         // match on the right and moves currentMax forward.
                         if (loadedParent[position].EndDate.Equals(currentMin.AddDays(-1)))
-                            currentMin = loadedParent[position].BeginDate;
+                            currentMin = CommonUtil.Empty(loadedParent[position].BeginDate) ? CommonUtil.StoD(CommonConstants.CustomsSupportFromDtoS) : loadedParent[position].BeginDate;
                         else
                             currentMax = loadedParent[position].EndDate;
                         result.Add(new CodeHistory

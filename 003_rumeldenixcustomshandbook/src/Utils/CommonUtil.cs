@@ -52,8 +52,8 @@ namespace ru.meldenix.customs.handbook.Utils
         /// <summary>A date as a sortable string: yyyyMMdd.</summary>
         public static string DtoS(this DateTime date) => date.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
 
-        public static DateTime StoD(this string value) =>
-            DateTime.TryParseExact(value, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : DateTime.MinValue;
+        /// <summary>A date written by DtoS; a text that is no such date throws FormatException.</summary>
+        public static DateTime StoD(this string value) => DateTime.ParseExact(value, "yyyyMMdd", CultureInfo.InvariantCulture);
 
         /// <summary>A date as the screens show it (CommonConstants.DateFormat); MinValue when it is unreadable.</summary>
         public static DateTime CtoD(this string value) =>
@@ -134,13 +134,16 @@ namespace ru.meldenix.customs.handbook.Utils
         /// <summary>A link to another part or app: "prefix:value" (tnv:code, doc:id).</summary>
         public static string FormLinkRef(string prefix, string value) => prefix + ":" + value;
 
-        /// <summary>The value of a "prefix:value" link.</summary>
+        /// <summary>
+        /// The value of a "prefix:value" link, unescaped, without the quotes that a page's
+        /// img:"NAME" source keeps in it.
+        /// </summary>
         public static string ExtractLinkFromRef(string link)
         {
             if (string.IsNullOrEmpty(link))
                 return string.Empty;
             var colon = link.IndexOf(':');
-            return colon < 0 ? link : link.Substring(colon + 1).TrimStart('/');
+            return Uri.UnescapeDataString(colon < 0 ? link : link.Substring(colon + 1).TrimStart('/')).Trim('"');
         }
 
         /// <summary>The download address of a file fragment "id/name?key" of the data server.</summary>

@@ -36,9 +36,10 @@ namespace Android.App
         public bool IsFinishing { get; private set; }
         public bool IsDestroyed { get; internal set; }
         public ComponentName ComponentName => new ComponentName(PackageName, GetType().FullName);
-        public ComponentName CallingActivity => Caller == null ? null : Caller.ComponentName;
+        /// <summary>The activity that started this one for a result, or null, as on Android.</summary>
+        public ComponentName CallingActivity => Caller == null || (RequestCode < 0 && !Device.Phone.ExpectsResult(this)) ? null : Caller.ComponentName;
 
-        /// <summary>The activity that started this one for a result, and the request code.</summary>
+        /// <summary>The activity that started this one, and the request code when it asked for a result.</summary>
         internal Activity Caller { get; set; }
         internal int RequestCode { get; set; } = -1;
         internal Result ResultCode { get; private set; } = Result.Canceled;

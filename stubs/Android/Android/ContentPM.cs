@@ -58,8 +58,11 @@ namespace Android.Content.PM
 
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => GetPackageInfo(packageName, (int)flags);
 
-        /// <summary>Only this app is installed on the device.</summary>
-        public Intent GetLaunchIntentForPackage(string packageName) => null;
+        /// <summary>The main activity of another app on the device (the first of Phone.OutsideActivities in the package), or null.</summary>
+        public Intent GetLaunchIntentForPackage(string packageName) =>
+            Device.Phone.OutsideActivities.FirstOrDefault(a => a.StartsWith(packageName + "/", StringComparison.Ordinal)) is string activity
+                ? new Intent(Intent.ActionMain).AddCategory("android.intent.category.LAUNCHER").SetComponent(new ComponentName(packageName, activity.Substring(packageName.Length + 1)))
+                : null;
 
         /// <summary>The activities of other apps on the device (Phone.OutsideActivities) that an intent names.</summary>
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) =>

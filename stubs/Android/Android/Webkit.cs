@@ -142,8 +142,9 @@ namespace Android.Webkit
             void OnFindResultReceived(int activeMatchOrdinal, int numberOfMatches, bool isDoneCounting);
         }
 
-        static readonly Regex _resource = new Regex(@"<(img|script|link|source|iframe)\b[^>]*?\b(src|href)\s*=\s*(""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase | RegexOptions.Compiled);
-        static readonly Regex _link = new Regex(@"<a\b[^>]*?\bhref\s*=\s*(""([^""]*)""|'([^']*)')[^>]*>(.*?)</a\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Compiled);
+        // An attribute's value is quoted or, as browsers also read it, runs unquoted to a space or '>'.
+        static readonly Regex _resource = new Regex(@"<(img|script|link|source|iframe)\b[^>]*?\b(src|href)\s*=\s*(""([^""]*)""|'([^']*)'|([^\s>]+))", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        static readonly Regex _link = new Regex(@"<a\b[^>]*?\bhref\s*=\s*(""([^""]*)""|'([^']*)'|([^\s>]+))[^>]*>(.*?)</a\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Compiled);
         static readonly Regex _title = new Regex(@"<title[^>]*>(.*?)</title\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Compiled);
 
         readonly WebSettings _settings = new WebViewSettings();
@@ -193,7 +194,7 @@ namespace Android.Webkit
             Html == null
                 ? new List<(string, string)>()
                 : _link.Matches(Html).Cast<Match>()
-                    .Select(m => (Android.Text.Html.FromHtml(m.Groups[4].Value).ToString().Trim(), WebUtility.HtmlDecode(m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value)))
+                    .Select(m => (Android.Text.Html.FromHtml(m.Groups[5].Value).ToString().Trim(), WebUtility.HtmlDecode(AttributeValue(m.Groups[2], m.Groups[3], m.Groups[4]))))
                     .ToList();
 
         /// <summary>The resources the page asked for on its last load, with what the client answered (null: the web view loaded it).</summary>
@@ -203,6 +204,8 @@ namespace Android.Webkit
         public int ContentHeight => 0;
 
         public float Scale => 1f;
+
+        static string AttributeValue(params Group[] quotedOrNot) => quotedOrNot.First(g => g.Success).Value;
 
         static string BodyOf(string html)
         {
@@ -300,7 +303,7 @@ namespace Android.Webkit
             {
                 if (load != _load)
                     return;
-                var src = WebUtility.HtmlDecode(match.Groups[4].Success ? match.Groups[4].Value : match.Groups[5].Value);
+                var src = WebUtility.HtmlDecode(AttributeValue(match.Groups[4], match.Groups[5], match.Groups[6]));
                 var resolved = Resolve(src);
                 if (resolved == null)
                     continue;

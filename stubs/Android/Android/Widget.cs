@@ -2847,7 +2847,8 @@ namespace Android.Widget
         IOnQueryTextListener _queryListener;
         IOnCloseListener _closeListener;
         bool _iconified;
-        string _oldQuery = string.Empty;
+        bool _expandedInActionView;
+        string _oldQuery;
 
         public SearchView(Context context) : base(context) { Init(context); }
         public SearchView(Context context, IAttributeSet attrs) : base(context, attrs) { Init(context); }
@@ -2860,7 +2861,11 @@ namespace Android.Widget
             QueryTextView = new EditText(context) { InputTypeName = "text" };
             QueryTextView.SetSingleLine(true);
             QueryTextView.AddTextChangedListener(new QueryWatcher(this));
-            AddView(QueryTextView, new LinearLayout.LayoutParams(0, ViewGroup.LayoutParams.WrapContent, 1f));
+            // As on Android, the view's first child is the search bar, a horizontal row that
+            // holds the query field.
+            var searchBar = new LinearLayout(context) { Orientation = Orientation.Horizontal };
+            searchBar.AddView(QueryTextView, new LinearLayout.LayoutParams(0, ViewGroup.LayoutParams.WrapContent, 1f));
+            AddView(searchBar, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
             _iconified = IconifiedByDefault;
             UpdateViews();
         }
@@ -3018,8 +3023,13 @@ namespace Android.Widget
             }
         }
 
+        /// <summary>As on Android, expanding empties the field, which the query listener hears once.</summary>
         public virtual void OnActionViewExpanded()
         {
+            if (_expandedInActionView)
+                return;
+            _expandedInActionView = true;
+            QueryTextView.Text = string.Empty;
             IconifiedByDefault = false;
             _iconified = false;
             UpdateViews();
@@ -3033,6 +3043,7 @@ namespace Android.Widget
             _iconified = true;
             UpdateViews();
             IconifiedByDefault = true;
+            _expandedInActionView = false;
         }
     }
 

@@ -230,6 +230,17 @@ namespace AndroidX.AppCompat.App
                 menu.Callback = item => SupportToolbar != null && SupportToolbar.PerformMenuItemClick(item);
         }
 
+        /// <summary>As AppCompat's delegate does, back first collapses an expanded action view of the action bar.</summary>
+        public override void OnBackPressed()
+        {
+            var expanded = new[] { OptionsMenu, SupportToolbar?.Menu }.Where(m => m != null)
+                .SelectMany(m => Enumerable.Range(0, m.Size()).Select(m.GetItem)).FirstOrDefault(i => i.IsActionViewExpanded);
+            if (SupportToolbar != null && expanded != null)
+                expanded.CollapseActionView();
+            else
+                base.OnBackPressed();
+        }
+
         public AndroidX.AppCompat.View.ActionMode StartSupportActionMode(AndroidX.AppCompat.View.ActionMode.ICallback callback)
         {
             var mode = new AndroidX.AppCompat.View.ActionMode(this, callback);
@@ -297,7 +308,10 @@ namespace AndroidX.AppCompat.Widget
 
         public string Title { get; set; }
         public IMenu Menu { get; }
-        public bool HasExpandedActionView => false;
+        /// <summary>Whether an item of this toolbar's menu, or of the options menu it shows as the action bar, is expanded.</summary>
+        public bool HasExpandedActionView =>
+            new[] { Menu, (Context as AndroidX.AppCompat.App.AppCompatActivity)?.SupportToolbar == this ? ((Android.App.Activity)Context).OptionsMenu : null }
+                .Where(m => m != null).Any(m => Enumerable.Range(0, m.Size()).Any(i => m.GetItem(i).IsActionViewExpanded));
 
         public void SetTitle(int resId) => Title = Context.Resources.GetString(resId);
 

@@ -60,13 +60,17 @@ namespace Device
         #region Starting and finishing
 
         /// <summary>Starts the app in the assembly: its application, then its launcher activity.</summary>
-        public static Activity LaunchApp(System.Reflection.Assembly app, string dataFolder)
+        public static Activity LaunchApp(System.Reflection.Assembly app, string dataFolder, string extraText = null)
         {
             StartApplication(app, dataFolder);
             var launcher = app.GetTypes().FirstOrDefault(t =>
                 t.GetCustomAttributes(typeof(ActivityAttribute), false).OfType<ActivityAttribute>().Any(a => a.MainLauncher))
                 ?? throw new InvalidOperationException("The app has no launcher activity");
-            var activity = Launch(launcher, new Intent(Intent.ActionMain).SetComponent(new ComponentName(Package.Name, launcher.FullName)));
+            var intent = new Intent(Intent.ActionMain).SetComponent(new ComponentName(Package.Name, launcher.FullName));
+            // Another app that starts this one hands it a text.
+            if (extraText != null)
+                intent.PutExtra(Intent.ExtraText, extraText);
+            var activity = Launch(launcher, intent);
             RunLooper();
             return activity;
         }
@@ -86,6 +90,13 @@ namespace Device
             {
                 lock (OutsideIntents)
                     OutsideIntents.Add(intent);
+                return;
+            }
+            // Started from another thread, the activity comes up on the main thread, as Android
+            // brings it up there.
+            if (Looper.MyLooper() != Looper.MainLooper)
+            {
+                Looper.MainLooper.Enqueue(() => Open(type, intent, context as Activity, requestCode, null), 0);
                 return;
             }
             Open(type, intent, context as Activity, requestCode, null);
@@ -165,6 +176,9 @@ namespace Device
             }
             activity.PerformDestroy();
         }
+
+        /// <summary>Whether a result callback waits for the activity.</summary>
+        internal static bool ExpectsResult(Activity activity) => _resultCallbacks.ContainsKey(activity);
 
         static void Deliver(Activity finished, Activity next)
         {

@@ -1,7 +1,8 @@
 // The device: its input. One command a line, as a user acts on the phone: tap a view by id name or
-// visible text, long-tap, type into a field, tap or long-tap a list row, drag a row, choose a menu
-// item, back, open the drawer, answer a date or time picker, grant or deny a permission, set the
-// location or the network, wait for posted work and background threads, rotate, run due jobs, quit.
+// visible text, long-tap, type into a field, tap or long-tap a list row, drag a row, follow a link
+// in a web view, choose a menu item, back, open the drawer, answer a date or time picker, grant or
+// deny a permission, set the location or the network, wait for posted work and background threads,
+// rotate, run due jobs, quit.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -16,7 +17,7 @@ namespace Device
     public static partial class Phone
     {
         public const string Help =
-            "tap <id|text> | longtap <id|text> | type <id> <text> | row <list id> <n> | longrow <list id> <n> | drag <list id> <n> | " +
+            "tap <id|text> | longtap <id|text> | type <id> <text> | row <list id> <n> | longrow <list id> <n> | drag <list id> <n> | link <text> | " +
             "menu <item title|id> | back | drawer | " +
             "date <yyyy-MM-dd> | time <HH:mm> | grant | deny | location <lat> <lon> | network <off|wifi|mobile> | wait [seconds] | " +
             "rotate | jobs | screen | quit";
@@ -54,6 +55,7 @@ namespace Device
                 case "row": Row(argument); break;
                 case "longrow": LongRow(argument); break;
                 case "drag": Drag(argument); break;
+                case "link": Link(argument); break;
                 case "menu": Menu(argument); break;
                 case "back": Back(); break;
                 case "drawer": Drawer(); break;
@@ -141,7 +143,10 @@ namespace Device
         static void Type(string argument)
         {
             var parts = argument.Split(' ', 2);
-            var view = FindView(parts[0]) as EditText ?? throw new ArgumentException($"No edit field '{parts[0]}' on the screen");
+            // The query field of an expanded search item is named by the item.
+            var searchItem = TopActivity == null ? null : MenuItems(TopActivity).FirstOrDefault(i => i.IsActionViewExpanded && Matches(i, parts[0]));
+            var view = FindView(parts[0]) as EditText ?? (searchItem?.ActionView as SearchView)?.QueryTextView
+                ?? throw new ArgumentException($"No edit field '{parts[0]}' on the screen");
             view.Text = parts.Length > 1 ? parts[1] : string.Empty;
         }
 
@@ -167,6 +172,15 @@ namespace Device
             list.DragTo(int.Parse(parts[1], CultureInfo.InvariantCulture));
         }
 
+        /// <summary>Taps the link with this text (or address) in a web view on the screen.</summary>
+        static void Link(string key)
+        {
+            var roots = new[] { _dialogs.LastOrDefault()?.ContentView, TopActivity?.ContentRoot };
+            var web = roots.SelectMany(FindAll<Android.Webkit.WebView>).FirstOrDefault(w => w.Visibility == ViewStates.Visible && w.Links.Any(l => l.Text == key || l.Href == key))
+                ?? throw new ArgumentException($"No link '{key}' on the screen");
+            web.FollowLink(web.Links.First(l => l.Text == key || l.Href == key).Href);
+        }
+
         static void Menu(string key)
         {
             if (_actionMode != null)
@@ -185,6 +199,7 @@ namespace Device
             {
                 if (!activity.OnOptionsItemSelected(item))
                     (item as MenuItemImpl)?.PerformClick();
+                ExpandCollapsible(item);
                 return;
             }
             item = toolbar == null ? null : Items(toolbar.Menu).FirstOrDefault(i => Matches(i, key));
@@ -192,6 +207,14 @@ namespace Device
                 throw new ArgumentException($"No menu item '{key}'");
             if (!toolbar.PerformMenuItemClick(item))
                 (item as MenuItemImpl)?.PerformClick();
+            ExpandCollapsible(item);
+        }
+
+        /// <summary>As Android's menu does, an item with a collapsible action view expands it, whoever handled the tap.</summary>
+        static void ExpandCollapsible(IMenuItem item)
+        {
+            if (item is MenuItemImpl impl && impl.ShowAsAction.HasFlag(ShowAsAction.CollapseActionView))
+                impl.ExpandActionView();
         }
 
         static bool Matches(IMenuItem item, string key)

@@ -1,8 +1,8 @@
 // The device: its text screen. After each input it shows the top activity's title and menu
-// items, then every visible view in tree order (texts, edit fields with their text or hint,
+// items and an expanded search field, then every visible view in tree order (texts, edit fields with their text or hint,
 // buttons, check boxes and checkable images, spinner choices, each list row drawn through its
-// adapter, the text and links of a web view, what a library view says it shows), then the open
-// dialogs and popup windows, pickers, prompts, notifications and toasts.
+// adapter, the text, links and loaded resources of a web view, what a library view says it shows), then the open
+// dialogs and popup windows, pickers, prompts, notifications, a copy to the clipboard and toasts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,6 +48,13 @@ namespace Device
                 var items = MenuItems(activity).ToList();
                 if (items.Count > 0)
                     text.AppendLine("menu: " + string.Join(" | ", items.Select(i => i.TitleFormatted?.ToString() ?? i.ToString())));
+                // An expanded action view (a search field) shows in the action bar.
+                foreach (var expanded in items.Where(i => i.IsActionViewExpanded && i.ActionView != null))
+                {
+                    text.AppendLine("[" + expanded.TitleFormatted + "]");
+                    LayOut(expanded.ActionView);
+                    Draw(expanded.ActionView, text, 1);
+                }
                 if (_actionMode != null)
                     text.AppendLine("action mode: " + _actionMode.Title + " | " + string.Join(" | ", Items(_actionMode.Menu).Select(i => i.TitleFormatted?.ToString())));
                 LayOut(activity.ContentRoot);
@@ -63,6 +70,10 @@ namespace Device
                 text.AppendLine("[permission] allow: " + string.Join(", ", request.Value.permissions) + " ? (grant | deny)");
             foreach (var notification in Notifications.Shown)
                 text.AppendLine($"[notification {notification.Key}] {notification.Value}");
+            // A copy shows its text once, as the system's copy confirmation does.
+            if (_clipboard.PrimaryClip is var clip && clip != null && clip != _clipShown)
+                text.AppendLine($"[copied] {clip.Description.Label}: {clip.GetItemAt(0).Text}");
+            _clipShown = _clipboard.PrimaryClip;
             foreach (var toast in Toast.Shown.Skip(_toastsShown))
                 text.AppendLine("[toast] " + toast);
             _toastsShown = Toast.Shown.Count;
@@ -99,6 +110,7 @@ namespace Device
         }
 
         static int _toastsShown;
+        static ClipData _clipShown;
         static int _intentsShown;
 
         static string Describe(Intent intent)
@@ -216,7 +228,9 @@ namespace Device
                 case IShownView shown:
                     return tag + shown.ScreenText;
                 case Android.Webkit.WebView web:
-                    return tag + "web: " + web.PageText + string.Concat(web.Links.Select(l => $" [{l.Text} -> {l.Href}]"));
+                    return tag + "web: " + web.PageText + string.Concat(web.Links.Select(l => $" [{l.Text} -> {l.Href}]"))
+                        + (web.FindQuery == null ? string.Empty : $" (found \"{web.FindQuery}\": {web.ActiveMatch + 1} of {web.MatchCount})")
+                        + string.Concat(web.LoadedResources.Select(r => $" {{{r.Url}{(r.Response?.Data is var data && data != null && data.CanSeek ? $": {data.Length} bytes from the app" : string.Empty)}}}"));
                 case EditText edit:
                     return $"{tag}[{(string.IsNullOrEmpty(edit.Text) ? "(" + edit.Hint + ")" : edit.Text)}]";
                 case CheckBox check:
