@@ -25,6 +25,42 @@ namespace CustomsHandbook.Tests
             Device.Phone.OutsideActivities.Clear();
         }
 
+        static string _deployedFolder;
+
+        /// <summary>
+        /// The app on a copy of a data folder in which it has deployed its databases (once a run),
+        /// the app's static state as a new process has it.
+        /// </summary>
+        public static AppOnDevice Deployed()
+        {
+            if (_deployedFolder == null)
+            {
+                using var first = new AppOnDevice();
+                first.Launch();
+                first.Do("grant");
+                first.WaitFor("#tnvedselect_listview", 60);
+                _deployedFolder = first.DataFolder;
+            }
+            var app = new AppOnDevice(dataFolder: Path.Combine(Path.GetTempPath(), "handbook-device-" + Guid.NewGuid().ToString("N")));
+            foreach (var file in Directory.GetFiles(_deployedFolder, "*", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(app.DataFolder, Path.GetRelativePath(_deployedFolder, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            Options.TnvedViewDate = DateTime.Today;
+            foreach (var page in GlossaryCommon.GlossaryPages)
+                page.DataSet = null;
+            return app;
+        }
+
+        /// <summary>Starts the app (with a text handed by another app) and waits for its first screen.</summary>
+        public string Start(string extraText = null, string screen = "#tnvedselect_listview")
+        {
+            Device.Phone.LaunchApp(App, DataFolder, extraText);
+            return WaitFor(screen);
+        }
+
         public Srv Server { get; }
         public string DataFolder { get; }
 
