@@ -227,6 +227,9 @@ namespace Device
             {
                 case IShownView shown:
                     return tag + shown.ScreenText;
+                // A toolbar of its own (a dialog's) shows its title; the action bar's is the screen's header.
+                case AndroidX.AppCompat.Widget.Toolbar bar when !string.IsNullOrEmpty(bar.Title) && (TopActivity as AndroidX.AppCompat.App.AppCompatActivity)?.SupportToolbar != bar:
+                    return tag + "== " + bar.Title + " ==";
                 case Android.Webkit.WebView web:
                     return tag + "web: " + web.PageText + string.Concat(web.Links.Select(l => $" [{l.Text} -> {l.Href}]"))
                         + (web.FindQuery == null ? string.Empty : $" (found \"{web.FindQuery}\": {web.ActiveMatch + 1} of {web.MatchCount})")
