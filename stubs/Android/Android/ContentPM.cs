@@ -58,16 +58,26 @@ namespace Android.Content.PM
 
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => GetPackageInfo(packageName, (int)flags);
 
-        /// <summary>The main activity of another app on the device (the first of Phone.OutsideActivities in the package), or null.</summary>
+        /// <summary>
+        /// The activities of other apps on the device: Phone.OutsideActivities, each "package/class"
+        /// and then the actions that its intent filter takes, split by spaces.
+        /// </summary>
+        static IEnumerable<(string Package, string Class, string[] Actions)> OutsideActivities =>
+            Device.Phone.OutsideActivities.Select(a => a.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                .Select(a => (a[0].Substring(0, a[0].IndexOf('/')), a[0].Substring(a[0].IndexOf('/') + 1), a.Skip(1).ToArray()));
+
+        /// <summary>The main activity of another app on the device (its first activity listed), or null.</summary>
         public Intent GetLaunchIntentForPackage(string packageName) =>
-            Device.Phone.OutsideActivities.FirstOrDefault(a => a.StartsWith(packageName + "/", StringComparison.Ordinal)) is string activity
-                ? new Intent(Intent.ActionMain).AddCategory("android.intent.category.LAUNCHER").SetComponent(new ComponentName(packageName, activity.Substring(packageName.Length + 1)))
+            OutsideActivities.FirstOrDefault(a => a.Package == packageName) is var (package, activity, _) && package != null
+                ? new Intent(Intent.ActionMain).AddCategory("android.intent.category.LAUNCHER").SetComponent(new ComponentName(packageName, activity))
                 : null;
 
-        /// <summary>The activities of other apps on the device (Phone.OutsideActivities) that an intent names.</summary>
+        /// <summary>The activities of other apps on the device that an intent names, or, for an intent that names none, that take its action.</summary>
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) =>
-            Device.Phone.OutsideActivities.Where(a => intent.Component != null && a == intent.Component.PackageName + "/" + intent.Component.ClassName)
-                .Select(a => new ResolveInfo { ActivityInfo = new ActivityInfo { Name = intent.Component.ClassName, PackageName = intent.Component.PackageName } }).ToList();
+            OutsideActivities.Where(a => intent.Component != null
+                    ? a.Package == intent.Component.PackageName && a.Class == intent.Component.ClassName
+                    : intent.Action != null && a.Actions.Contains(intent.Action))
+                .Select(a => new ResolveInfo { ActivityInfo = new ActivityInfo { Name = a.Class, PackageName = a.Package } }).ToList();
 
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, ResolveInfoFlags flags) => QueryIntentActivities(intent, (PackageInfoFlags)flags.Value);
 

@@ -134,10 +134,14 @@ namespace Device
                 }
             }
             var view = FindView(key) ?? throw new ArgumentException($"No view '{key}' on the screen");
+            // As a touch does, the tap goes to the view, or up to the first of its parents that takes it.
+            var target = view;
+            while (target != null && !(longTap ? target.LongClickable : target.Clickable))
+                target = target.Parent as View;
             if (longTap)
-                view.PerformLongClick();
+                (target ?? view).PerformLongClick();
             else
-                view.PerformClick();
+                (target ?? view).PerformClick();
         }
 
         static void Type(string argument)
@@ -192,9 +196,26 @@ namespace Device
                     return;
                 }
             }
+            // The toolbar of the open dialog first.
+            foreach (var bar in FindAll<AndroidX.AppCompat.Widget.Toolbar>(_dialogs.LastOrDefault()?.ContentView))
+            {
+                var barItem = Items(bar.Menu).FirstOrDefault(i => i.IsVisible && Matches(i, key));
+                if (barItem != null)
+                {
+                    if (!bar.PerformMenuItemClick(barItem))
+                        (barItem as MenuItemImpl)?.PerformClick();
+                    return;
+                }
+            }
             var activity = TopActivity ?? throw new InvalidOperationException("No activity");
             var toolbar = (activity as AndroidX.AppCompat.App.AppCompatActivity)?.SupportToolbar;
             var item = Items(activity.OptionsMenu).FirstOrDefault(i => Matches(i, key));
+            // An item shown as a view of its own (not a collapsed search field) is that view: a tap clicks it.
+            if (item is MenuItemImpl shown && shown.ActionView != null && !shown.ShowAsAction.HasFlag(ShowAsAction.CollapseActionView))
+            {
+                shown.ActionView.PerformClick();
+                return;
+            }
             if (item != null)
             {
                 if (!activity.OnOptionsItemSelected(item))

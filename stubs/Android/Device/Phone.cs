@@ -46,7 +46,7 @@ namespace Device
 
         public static NotificationManager Notifications => _notifications;
 
-        /// <summary>Activities of other apps installed on the device, as "package/class".</summary>
+        /// <summary>Activities of other apps installed on the device, as "package/class" and the actions their filters take.</summary>
         public static List<string> OutsideActivities { get; } = new List<string>();
 
         /// <summary>Intents for something outside the app, as the screen shows them opened.</summary>

@@ -113,10 +113,15 @@ namespace Device
         static ClipData _clipShown;
         static int _intentsShown;
 
+        /// <summary>An intent as opened; a chooser shows its title, the intent it was made for and the others it offers.</summary>
         static string Describe(Intent intent)
         {
-            var target = intent.Target ?? intent;
-            var parts = new List<string> { target.Action ?? target.Component?.ClassName ?? "intent" };
+            if (intent.Target != null)
+                return $"chooser \"{intent.GetStringExtra("android.intent.extra.TITLE")}\": " + Describe(intent.Target)
+                    + string.Concat((intent.Extras?.Get(Intent.ExtraInitialIntents) as IEnumerable<Android.OS.IParcelable> ?? Enumerable.Empty<Android.OS.IParcelable>())
+                        .OfType<Intent>().Select(i => "\n  or " + Describe(i)));
+            var target = intent;
+            var parts = new List<string> { target.Component != null && target.Action != null ? target.Action + " " + target.Component.PackageName : target.Action ?? target.Component?.ClassName ?? "intent" };
             if (target.Data != null)
                 parts.Add(target.Data.ToString());
             if (target.Package != null)
@@ -227,9 +232,9 @@ namespace Device
             {
                 case IShownView shown:
                     return tag + shown.ScreenText;
-                // A toolbar of its own (a dialog's) shows its title; the action bar's is the screen's header.
+                // A toolbar of its own (a dialog's) shows its title and menu; the action bar's is the screen's header.
                 case AndroidX.AppCompat.Widget.Toolbar bar when !string.IsNullOrEmpty(bar.Title) && (TopActivity as AndroidX.AppCompat.App.AppCompatActivity)?.SupportToolbar != bar:
-                    return tag + "== " + bar.Title + " ==";
+                    return tag + "== " + bar.Title + " ==" + (Items(bar.Menu).Any(i => i.IsVisible) ? " menu: " + string.Join(" | ", Items(bar.Menu).Where(i => i.IsVisible).Select(i => i.TitleFormatted?.ToString())) : string.Empty);
                 case Android.Webkit.WebView web:
                     return tag + "web: " + web.PageText + string.Concat(web.Links.Select(l => $" [{l.Text} -> {l.Href}]"))
                         + (web.FindQuery == null ? string.Empty : $" (found \"{web.FindQuery}\": {web.ActiveMatch + 1} of {web.MatchCount})")
