@@ -67,6 +67,8 @@ namespace CustomsHandbook.Tests.Screens
             OpenLeaf(app, 4, 0, 0, 0, 0, 0, 0);
 
             Assert.Contains("web: Ввозная таможенная пошлина (базовая ставка)", app.Do("link link:ptDuty"));
+            Assert.Contains("Для товаров из наименее развитых стран применяется нулевая ставка пошлины", app.Do("link link:dutydetails"));
+            app.Do("back");
             Assert.Contains("web: Ввозная таможенная пошлина (история ставки)", app.Do("link hist:ptDuty"));
             app.Do("back");
             Assert.Contains("Код ТНВЭД: 8703 23 198 1", app.Do("back"));
