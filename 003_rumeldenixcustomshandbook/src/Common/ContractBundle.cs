@@ -44,11 +44,17 @@ namespace ru.meldenix.customs.handbook.Common
             Goods = null;
             PersonalGoods = null;
             ClearGoodsBundle();
+            Arguments.Clear();
         }
 
+        /// <summary>
+        /// Clears what the wizard of one good works with. The aggregate payment's code stays: the
+        /// goods wizard is handed it and stores it just before it clears the bundle.
+        /// </summary>
         public static void ClearGoodsBundle()
         {
-            Arguments.Clear();
+            foreach (var key in Arguments.Keys.Where(k => k != ContractBaseFragment.ArgsKeys.aaAggregateTnvedCode).ToList())
+                Arguments.Remove(key);
             MeasureUnits.Clear();
             Preferences.Clear();
             CurrentPayment = null;

@@ -47,7 +47,9 @@ namespace Device
                 text.AppendLine("== " + (toolbar?.Title ?? activity.Title ?? activity.GetType().Name) + " ==");
                 var items = MenuItems(activity).ToList();
                 if (items.Count > 0)
-                    text.AppendLine("menu: " + string.Join(" | ", items.Select(i => i.TitleFormatted?.ToString() ?? i.ToString())));
+                    text.AppendLine("menu: " + string.Join(" | ", items.Select(i => (i.TitleFormatted?.ToString() ?? i.ToString())
+                        // A text shown as the item's own view (a counter) shows beside its title.
+                        + (i.ActionView is TextView shown && !(shown is EditText) && !string.IsNullOrEmpty(shown.Text) ? " [" + shown.Text + "]" : string.Empty))));
                 // An expanded action view (a search field) shows in the action bar.
                 foreach (var expanded in items.Where(i => i.IsActionViewExpanded && i.ActionView != null))
                 {

@@ -899,8 +899,8 @@ INSERT INTO PersonalUseGoods (_id, name, goodsname, transitionsign, fk_PersonalU
 (5, 'Легковые автомобили с момента выпуска которых прошло более 5 лет', 'Легковой автомобиль', 4, 3, '2018-01-01', NULL),
 (6, 'Товары в международных почтовых отправлениях', 'Товары', 0, 4, '2020-01-01', NULL);
 
--- startpoint/pointsign: threshold and its unit (measure code or currency); altstartpoint/
--- altpointsign: the second threshold; endpoint: upper bound (0 = none). rate/ratesign/
+-- startpoint/pointsign: threshold and its unit (measure code or numeric currency code);
+-- altstartpoint/altpointsign: the second threshold; endpoint: upper bound (0 = none). rate/ratesign/
 -- measureunitcode as in ImportDuty; altrate/altratesign/altmeasureunitcode = "but not less than".
 CREATE TABLE PersonalUsePrices (
     _id INTEGER PRIMARY KEY,
@@ -925,11 +925,17 @@ CREATE TABLE PersonalUsePrices (
 );
 INSERT INTO PersonalUsePrices (_id, name, startpoint, pointsign, altstartpoint, altpointsign, endpoint, rate, ratesign, measureunitcode, altrate, altratesign, altmeasureunitcode, aggregatepaytnvedcode, fk_PersonalUseCategories, fk_PersonalUseGoods, fk_CustomsDocuments, begindate, enddate) VALUES
 (1, 'Свыше 3 л, но не более 5 л', 3.0, '112', NULL, NULL, 5.0, 10.0, 'EUR', '112', NULL, NULL, NULL, '2204219800', 1, 1, 13, '2018-01-01', NULL),
-(2, 'Стоимость свыше 10 000 евро и (или) вес свыше 50 кг', 10000.0, 'EUR', 50.0, '166', 0.0, 30.0, '%', NULL, 4.0, 'EUR', '166', NULL, 1, 2, 13, '2018-01-01', NULL),
-(3, 'Стоимость свыше 42 500 евро, но не более 85 000 евро', 42500.0, 'EUR', NULL, NULL, 85000.0, 48.0, '%', NULL, 5.5, 'EUR', '111', '8703231981', 2, 3, 13, '2018-01-01', NULL),
+(2, 'Стоимость свыше 10 000 евро и (или) вес свыше 50 кг', 10000.0, '978', 50.0, '166', 0.0, 30.0, '%', NULL, 4.0, '978', '166', NULL, 1, 2, 13, '2018-01-01', NULL),
+(3, 'Стоимость свыше 42 500 евро, но не более 85 000 евро', 42500.0, '978', NULL, NULL, 85000.0, 48.0, '%', NULL, 7.5, '978', '111', NULL, 2, 3, 13, '2018-01-01', NULL),
 (4, 'Рабочий объем двигателя свыше 1800 см3, но не более 2300 см3', 1800.0, '111', NULL, NULL, 2300.0, 2.7, 'EUR', '111', NULL, NULL, NULL, '8703231981', 2, 4, 13, '2018-01-01', NULL),
 (5, 'Рабочий объем двигателя свыше 1800 см3, но не более 2300 см3', 1800.0, '111', NULL, NULL, 2300.0, 4.8, 'EUR', '111', NULL, NULL, NULL, '8703239000', 2, 5, 13, '2018-01-01', NULL),
-(6, 'Стоимость свыше 200 евро и (или) вес свыше 31 кг', 200.0, 'EUR', 31.0, '166', 0.0, 15.0, '%', NULL, 2.0, 'EUR', '166', NULL, 3, 6, 13, '2020-01-01', NULL);
+(6, 'Стоимость свыше 200 евро и (или) вес свыше 31 кг', 200.0, '978', 31.0, '166', 0.0, 15.0, '%', NULL, 2.0, '978', '166', NULL, 3, 6, 13, '2020-01-01', NULL),
+-- New cars: cost bands of the flat rate.
+(7, 'Стоимость не более 8 500 евро', 0.01, '978', NULL, NULL, 8500.0, 54.0, '%', NULL, 2.5, '978', '111', NULL, 2, 3, 13, '2018-01-01', NULL),
+(8, 'Стоимость свыше 8 500 евро, но не более 16 700 евро', 8500.0, '978', NULL, NULL, 16700.0, 48.0, '%', NULL, 3.5, '978', '111', NULL, 2, 3, 13, '2018-01-01', NULL),
+(9, 'Стоимость свыше 16 700 евро, но не более 42 500 евро', 16700.0, '978', NULL, NULL, 42500.0, 48.0, '%', NULL, 5.5, '978', '111', NULL, 2, 3, 13, '2018-01-01', NULL),
+(10, 'Стоимость свыше 85 000 евро, но не более 169 000 евро', 85000.0, '978', NULL, NULL, 169000.0, 48.0, '%', NULL, 15.0, '978', '111', NULL, 2, 3, 13, '2018-01-01', NULL),
+(11, 'Стоимость свыше 169 000 евро', 169000.0, '978', NULL, NULL, 0.0, 48.0, '%', NULL, 20.0, '978', '111', NULL, 2, 3, 13, '2018-01-01', NULL);
 
 --------------------------------------------------------------------------------------------------
 -- Goods-info extras
