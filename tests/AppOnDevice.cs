@@ -73,6 +73,14 @@ namespace CustomsHandbook.Tests
             return Device.Phone.Screen();
         }
 
+        /// <summary>The row of a list on the screen that is drawn as the selected one, or -1.</summary>
+        public static int SelectedRow(string listId)
+        {
+            var list = (Android.Widget.ListView)Device.Phone.FindView(listId);
+            var index = list.RowViews.ToList().FindIndex(r => r.Background?.ResourceName == "drawable/list_background_state_selected");
+            return index < 0 ? -1 : list.FirstVisiblePosition + index;
+        }
+
         /// <summary>One input, then what the screen shows.</summary>
         public string Do(string command)
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Android.Widget;
 using ru.meldenix.customs.handbook.Common;
 using ru.meldenix.customs.handbook.DataBase;
 using Xunit;
@@ -28,15 +27,6 @@ namespace CustomsHandbook.Tests.Screens
             foreach (var row in rows)
                 screen = app.Do("row treeView " + row);
             return screen;
-        }
-
-        /// <summary>The row of the tree drawn as the selected one, or -1.</summary>
-        static int SelectedRow()
-        {
-            var list = (ListView)Device.Phone.FindView("treeView");
-            var rows = list.RowViews.ToList();
-            var index = rows.FindIndex(r => r.Background?.ResourceName == "drawable/list_background_state_selected");
-            return index < 0 ? -1 : list.FirstVisiblePosition + index;
         }
 
         [Fact]
@@ -70,7 +60,7 @@ namespace CustomsHandbook.Tests.Screens
 
             Assert.Contains("#treeViewExCaptionText 8517  Аппараты телефонные", app.Do("back"));
             Assert.Contains("#treeViewExCaptionText ГРУППА 85", app.Do("back"));
-            Assert.Equal(0, SelectedRow());
+            Assert.Equal(0, AppOnDevice.SelectedRow("treeView"));
         }
 
         [Fact]
@@ -106,7 +96,7 @@ namespace CustomsHandbook.Tests.Screens
 
             var tree = app.Do("row foundList 6");
             Assert.Contains("#treeViewExCaptionText   - аппараты телефонные", tree);
-            Assert.Equal(1, SelectedRow());
+            Assert.Equal(1, AppOnDevice.SelectedRow("treeView"));
             Assert.Equal("смартфоны лошади", Options.TnvedSearchHist[0].SearchValue);
         }
 
@@ -133,7 +123,7 @@ namespace CustomsHandbook.Tests.Screens
             var tree = app.Do("row bookmarksList 1");
             Assert.DoesNotContain("[dialog]", tree);
             Assert.Contains("#treeViewExCaptionText   - аппараты телефонные", tree);
-            Assert.Equal(1, SelectedRow());
+            Assert.Equal(1, AppOnDevice.SelectedRow("treeView"));
         }
 
         [Fact]
@@ -238,12 +228,12 @@ namespace CustomsHandbook.Tests.Screens
             var tree = app.Start("tnv:8517120000_20200615", "#treeView");
             Assert.Contains("#treeViewExCaptionText   - аппараты телефонные", tree);
             Assert.Contains(Phones, tree);
-            Assert.Equal(1, SelectedRow());
+            Assert.Equal(1, AppOnDevice.SelectedRow("treeView"));
             Assert.Equal(new DateTime(2020, 6, 15), Options.TnvedViewDate);
 
             tree = app.Start("tnv:8517130000_20261399", "#treeView");
             Assert.Contains(Smartphones, tree);
-            Assert.Equal(1, SelectedRow());
+            Assert.Equal(1, AppOnDevice.SelectedRow("treeView"));
             Assert.Equal(DateTime.Today, Options.TnvedViewDate);
         }
 

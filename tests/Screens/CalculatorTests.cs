@@ -1,0 +1,195 @@
+using System;
+using System.IO;
+using System.Linq;
+using ru.meldenix.customs.handbook.Common;
+using Xunit;
+
+namespace CustomsHandbook.Tests.Screens
+{
+    /// <summary>The customs payments calculators for contracts and for personal goods, and their journals, on the device.</summary>
+    [Collection("Device")]
+    public class CalculatorTests
+    {
+        const string Wine = "2204 21 060 0";
+        const string Car = "8703 23 198 1";
+
+        static string UserDb(AppOnDevice app) => Path.Combine(app.DataFolder, "sdcard", "files", "database", "UserData.DB");
+
+        /// <summary>Платежи, then a journal: 0 the contracts', 7 the personal one.</summary>
+        static string OpenJournal(AppOnDevice app, int row = 0)
+        {
+            app.Do("row left_drawer 1");
+            return app.Do("row pmMenu " + row);
+        }
+
+        /// <summary>1000 l of wine for 100 000 rub through the goods wizard, up to its payments.</summary>
+        static string AddWine(AppOnDevice app)
+        {
+            app.Do("menu Добавить товар");
+            app.Do("type contract_standard_tnvedTnvedCode 2204210600");
+            app.Do("tap next_button");
+            app.Do("type contract_goods_cost_value 100000");
+            app.Do("tap next_button");
+            app.Do("row goodsListView 0");
+            app.Do("tap next_button");
+            app.Do("type contract_goods_common_units_editor_unit_code11 1000");
+            app.Do("tap next_button");
+            return app.Do("tap next_button");
+        }
+
+        /// <summary>A contract of one wine row, recalculated and saved: the journal after it.</summary>
+        static string SaveWineContract(AppOnDevice app)
+        {
+            OpenJournal(app);
+            app.Do("menu Новый расчет");
+            AddWine(app);
+            app.Do("tap Готово");
+            app.Do("menu Пересчитать");
+            return app.Do("back");
+        }
+
+        [Fact]
+        public void ANewContractAsksAboutAStaleEuroRateTakesTwoGoodsIsRecalculatedAndSaved()
+        {
+            using var app = AppOnDevice.Deployed();
+            using (var user = new global::SQLite.SQLiteConnection(UserDb(app)))
+                user.Execute("delete from CurrencyRates where alphacode = 'EUR' and begindate >= ?", DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"));
+            app.Start();
+            OpenJournal(app);
+
+            Assert.Contains("Курсы валют не актуальны на текущую дату! Последнее обновление курса евро выполнялось", app.Do("menu Новый расчет"));
+            Assert.StartsWith("== Расчет платежей ==", app.Do("tap ОК"));
+            app.Do("tap Country");
+            Assert.Contains("#Country ГЕРМАНИЯ", app.Do("row CountryListView 3"));
+
+            app.Do("menu Добавить товар");
+            app.Do("type contract_standard_tnvedTnvedCode 1234567890");
+            Assert.Contains("Код товара не найден в классификаторе ТНВЭД!", app.Do("tap next_button"));
+            app.Do("tap ОК");
+            Assert.DoesNotContain("#ContractGoodsItemCodeView", app.Do("menu Закрыть"));
+
+            var payments = AddWine(app);
+            Assert.Contains("#title Акциз\n  #quantity 5 000.00", payments);
+            Assert.Contains("#ContractGoodsItemCodeView " + Wine, app.Do("tap Готово"));
+
+            app.Do("menu Добавить товар");
+            app.Do("tap contract_standard_tnvedTnvedCodeSearchBtn");
+            foreach (var row in new[] { 4, 0, 0, 0, 0, 0, 0 })
+                app.Do("row treeView " + row);
+            Assert.Contains("[8703 23 198 1 ]", app.Do("screen"));
+            app.Do("tap next_button");
+            app.Do("type contract_goods_cost_value 2000000");
+            app.Do("tap next_button");
+            app.Do("row goodsListView 1");
+            app.Do("tap next_button");
+            app.Do("row goodsListView 2");
+            app.Do("tap next_button");
+            app.Do("type goods_cars_volume 1998");
+            app.Do("type goods_cars_power 150");
+            app.Do("tap next_button");
+            payments = app.Do("tap next_button");
+            Assert.Contains("#title Таможенная пошлина\n  #quantity 300 000.00\n  #title Акциз\n  #quantity 9 150.00\n  #title НДС\n  #quantity 461 830.00\n  #title Утилизационный сбор\n  #quantity 667 400.00", payments);
+            Assert.Contains("1: #ContractGoodsItemIcon * #ContractGoodsItemOrderNumber 2 #ContractGoodsItemCodeView " + Car, app.Do("tap Готово"));
+
+            app.Do("menu Пересчитать");
+            Assert.Contains("#PrefixTitle Акциз\n#PrefixCode 14 150.00", app.Do("tap Платежи"));
+            Assert.Contains("#paymentCode 5060 #paymentName Акциз на автомобили легковые и мотоциклы #paymentSum 9 150.00", app.Do("tap BtnDetails"));
+            app.Do("back");
+            app.Do("tap Контракт");
+            app.Do("tap Date");
+            app.Do("date " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+            Assert.Contains("Для сохранения изменений необходимо пересчитать таможенные платежи!", app.Do("back"));
+            var journal = app.Do("tap ОК");
+            Assert.StartsWith("== Журнал контрактов ==", journal);
+            Assert.Contains("#country ГЕРМАНИЯ", journal);
+            Assert.Contains("#amountGoods 2 #goodsCodes " + Wine + ", " + Car, journal);
+            Assert.Equal(1, ApplicationCommon.Globals.UserData.ExecuteScalar<int>("select count(*) from ContractHead where PersonalUseSign = 0"));
+        }
+
+        [Fact]
+        public void ExpertModeAddsTheProcedureItsTermTheTradingCountryAndAPreference()
+        {
+            using var app = AppOnDevice.Deployed();
+            app.Start();
+            app.Do("row left_drawer 3");
+            Assert.Contains("#tvExpertMode Вкл.", app.Do("tap tvExpertMode"));
+            app.Do("back");
+            OpenJournal(app);
+            var head = app.Do("menu Новый расчет");
+            Assert.Contains("#tvCustomsMode 40", head);
+
+            app.Do("tap tvCustomsMode");
+            Assert.Contains("#tvTempImp 3", app.Do("row listView 2"));
+            Assert.Contains("#tvTempImp 4", app.Do("tap ibTempImpPlus"));
+            app.Do("tap tvTradingCountry");
+            Assert.Contains("#tvTradingCountry ГЕРМАНИЯ", app.Do("row CountryListView 3"));
+
+            app.Do("menu Добавить товар");
+            app.Do("type contract_standard_tnvedTnvedCode 2204210600");
+            app.Do("tap next_button");
+            app.Do("type contract_goods_cost_value 100000");
+            app.Do("tap next_button");
+            app.Do("row goodsListView 0");
+            app.Do("tap next_button");
+            app.Do("tap duty_pref_swith_button");
+            app.Do("tap next_button");
+            app.Do("type contract_goods_common_units_editor_unit_code11 1000");
+            app.Do("tap next_button");
+            var payments = app.Do("tap next_button");
+            Assert.Contains("#title Акциз", payments);
+            Assert.DoesNotContain("Таможенная пошлина", payments);
+        }
+
+        [Fact]
+        public void TheJournalCountsFiltersClonesReordersDeletesAndOpensItsContracts()
+        {
+            using var app = AppOnDevice.Deployed();
+            app.Start();
+            SaveWineContract(app);
+
+            app.Do("longrow dynamic_list_view 0");
+            Assert.Contains("#Name [Повторный расчет от", app.Do("menu Копировать"));
+            Assert.Contains("#ContractGoodsItemCodeView " + Wine, app.Do("tap Товары"));
+            var journal = app.Do("back");
+            Assert.Contains("Количество [Всего:  2]", journal);
+            Assert.Contains("1: #name Повторный расчет", journal);
+
+            app.Do("longrow dynamic_list_view 1");
+            app.Do("longrow dynamic_list_view 1");
+            app.Do("drag dynamic_list_view 0");
+            app.Do("back");
+            Assert.Contains("0: #name Повторный расчет", OpenJournal(app));
+
+            app.Do("menu Поиск");
+            var filtered = app.Do("type action_search повторный");
+            Assert.Contains("Количество [Всего:  1]", filtered);
+            app.Do("back");
+
+            app.Do("longrow dynamic_list_view 0");
+            Assert.Contains("[dialog] Удалить выбранную запись?", app.Do("menu Удалить"));
+            journal = app.Do("tap Удалить");
+            Assert.Contains("Количество [Всего:  1]", journal);
+            Assert.DoesNotContain("Повторный расчет", journal);
+
+            var contract = app.Do("row dynamic_list_view 0");
+            Assert.StartsWith("== Расчет платежей ==", contract);
+            Assert.Contains("#PrefixTitle Итого:", app.Do("tap Платежи"));
+        }
+
+        [Fact]
+        public void ContractSearchFindsAContractByItsCodeAndSelectsItInTheJournal()
+        {
+            using var app = AppOnDevice.Deployed();
+            app.Start();
+            SaveWineContract(app);
+
+            app.Do("menu Найти");
+            app.Do("type searchText 2204210600");
+            app.Do("tap searchGo");
+            var found = app.WaitFor("#foundCount", 10);
+            Assert.Contains("#foundCount Найдено: 1", found);
+            Assert.StartsWith("== Журнал контрактов ==", app.Do("row foundList 0"));
+            Assert.Equal(0, AppOnDevice.SelectedRow("dynamic_list_view"));
+        }
+    }
+}
