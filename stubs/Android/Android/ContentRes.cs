@@ -136,6 +136,22 @@ namespace Android.Content.Res
             return element;
         }
 
+        /// <summary>
+        /// An item of the app's style, or of the style it inherits (its parent, else the name before
+        /// its last dot); null when none of them sets it.
+        /// </summary>
+        public string StyleItem(string style, string item)
+        {
+            while (style != null && _values.TryGetValue("Style/" + style.Replace('.', '_'), out var element))
+            {
+                var value = element.Elements("item").FirstOrDefault(e => (string)e.Attribute("name") == item || (string)e.Attribute("name") == "android:" + item);
+                if (value != null)
+                    return value.Value.Trim();
+                style = (string)element.Attribute("parent") ?? (style.Contains('.') ? style.Substring(0, style.LastIndexOf('.')) : null);
+            }
+            return null;
+        }
+
         public string GetString(int id) => Unescape(Value(id, "String").Value);
 
         public string GetString(int id, params Java.Lang.Object[] formatArgs) => string.Format(GetString(id), formatArgs.Select(a => (object)a?.ToString()).ToArray());

@@ -196,7 +196,24 @@ namespace AndroidX.AppCompat.App
         public AppCompatActivity() { }
         protected AppCompatActivity(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
-        public ActionBar SupportActionBar { get; private set; }
+        ActionBar _supportActionBar;
+
+        /// <summary>
+        /// The toolbar set as the action bar, else, as AppCompat's delegate makes it, the window's
+        /// own when the activity's theme has one (its styles set no windowActionBar false).
+        /// </summary>
+        public ActionBar SupportActionBar
+        {
+            get
+            {
+                if (_supportActionBar == null && SupportToolbar == null
+                    && GetType().GetCustomAttributes(typeof(ActivityAttribute), true).FirstOrDefault() is ActivityAttribute { Theme: string theme }
+                    && theme.StartsWith("@style/") && Android.Content.Res.Resources.System.StyleItem(theme.Substring(7), "windowActionBar") != "false")
+                    SetSupportActionBar(new AndroidX.AppCompat.Widget.Toolbar(this));
+                return _supportActionBar;
+            }
+            private set => _supportActionBar = value;
+        }
 
         public AndroidX.AppCompat.Widget.Toolbar SupportToolbar { get; private set; }
 
