@@ -45,9 +45,11 @@ namespace Device
             {
                 var toolbar = (activity as AndroidX.AppCompat.App.AppCompatActivity)?.SupportToolbar;
                 text.AppendLine("== " + (toolbar?.Title ?? activity.Title ?? activity.GetType().Name) + " ==");
+                // The frame is laid out before it is drawn, so the toolbar shows what the layout told it (a record counter).
+                LayOut(activity.ContentRoot);
                 var items = MenuItems(activity).ToList();
                 if (items.Count > 0)
-                    text.AppendLine("menu: " + string.Join(" | ", items.Select(i => i.TitleFormatted?.ToString() ?? i.ToString())));
+                    text.AppendLine("menu: " + string.Join(" | ", items.Select(ItemText)));
                 // An expanded action view (a search field) shows in the action bar.
                 foreach (var expanded in items.Where(i => i.IsActionViewExpanded && i.ActionView != null))
                 {
@@ -57,7 +59,6 @@ namespace Device
                 }
                 if (_actionMode != null)
                     text.AppendLine("action mode: " + _actionMode.Title + " | " + string.Join(" | ", Items(_actionMode.Menu).Select(i => i.TitleFormatted?.ToString())));
-                LayOut(activity.ContentRoot);
                 Draw(activity.ContentRoot, text, 0);
             }
             foreach (var dialog in _dialogs)
@@ -132,6 +133,11 @@ namespace Device
                     parts.Add(key + "=" + extras.Get(key));
             return string.Join(" ", parts);
         }
+
+        /// <summary>An item's title; an item shown as a text view of its own (a record counter) shows that view's text.</summary>
+        static string ItemText(IMenuItem item) =>
+            item is MenuItemImpl shown && shown.ActionView is TextView view && !(view is EditText) && !string.IsNullOrEmpty(view.Text)
+                && !shown.ShowAsAction.HasFlag(ShowAsAction.CollapseActionView) ? view.Text : item.TitleFormatted?.ToString() ?? item.ToString();
 
         internal static IEnumerable<IMenuItem> MenuItems(Activity activity)
         {
