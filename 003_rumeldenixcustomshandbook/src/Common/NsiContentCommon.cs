@@ -11,14 +11,15 @@ namespace ru.meldenix.customs.handbook.Common
     /// <summary>
     /// Base of the tree contents. A tree row's position index is right-aligned in a fixed width
     /// and each level adds TreeViewOffsetWidth characters: the children of an index start with the
-    /// index shifted down one level, and a parent is the child's index shifted up.
+    /// index shifted down one level, and a parent is the child's index shifted up. An index that
+    /// fills the width (a customs post) has no level below it, so no row starts with its shift.
     /// </summary>
     public abstract class TreeViewContentCommon : NsiContentCommon
     {
         public const int TreeViewOffsetWidth = 2;
 
         protected static string ShiftPositionDown(string index) =>
-            index.Length > TreeViewOffsetWidth ? index.Substring(TreeViewOffsetWidth) : string.Empty;
+            index.Length > TreeViewOffsetWidth ? (index[0] == ' ' ? index.Substring(TreeViewOffsetWidth) : index + " ") : string.Empty;
 
         protected static string ShiftPositionUp(string index) =>
             new string(' ', TreeViewOffsetWidth) + index.Substring(0, index.Length - TreeViewOffsetWidth);
