@@ -10,7 +10,7 @@ namespace ru.meldenix.customs.handbook
     /// <summary>
     /// Search screen that shows a search fragment and a found fragment, each under its own tag.
     /// </summary>
-    [Activity(Label = "@string/ContractsSearchActivityName", Theme = "@style/AppTheme.NoActionBar")]
+    [Activity(Label = "@string/QualifierSearchActivityName", Theme = "@style/AppTheme.NoActionBar")]
     public class IntelPropsSearchActivity : ActivitySearchCommon
     {
         private const string SearchTag = "IntelPropsSearch";
