@@ -935,8 +935,9 @@ INSERT INTO PersonalUsePrices (_id, name, startpoint, pointsign, altstartpoint, 
 -- Goods-info extras
 --------------------------------------------------------------------------------------------------
 
--- pricesign: 1 import, 2 export; applycountry: country alpha code; prices in US dollars per
--- one unit of measureunitcode.
+-- pricesign: 1 import, 2 export; applycountry: country alpha code; prices in US dollars:
+-- averageprice per kilogram, averagepriceadd per the code's additional unit measureunitcode
+-- (NULL where the code has none).
 CREATE TABLE AveragePrices (
     _id INTEGER PRIMARY KEY,
     code TEXT,
@@ -954,13 +955,13 @@ CREATE TABLE AveragePrices (
     enddate TEXT
 );
 INSERT INTO AveragePrices (_id, code, name, shortname, pricesign, applycountry, measureunitcode, averageprice, averagedeflection, averagepriceadd, averagedeflectionadd, accountedgoods, begindate, enddate) VALUES
-(1, '0901210000', 'Кофе жареный, с кофеином', 'ГЕРМАНИЯ', 1, 'DE', '166', 11.85, 1.92, NULL, NULL, 148, '2026-10-01', NULL),
-(2, '0901210000', 'Кофе жареный, с кофеином', 'ИТАЛИЯ', 1, 'IT', '166', 13.40, 2.05, NULL, NULL, 97, '2026-10-01', NULL),
-(3, '8517130000', 'Смартфоны', 'КИТАЙ', 1, 'CN', '166', 412.30, 95.10, 185.60, 42.70, 2315, '2026-10-01', NULL),
-(4, '8703231981', 'Автомобили легковые новые, 1800-2300 см3', 'ГЕРМАНИЯ', 1, 'DE', '166', 21.75, 4.30, 31500.00, 6200.00, 56, '2026-10-01', NULL),
-(5, '8703231981', 'Автомобили легковые новые, 1800-2300 см3', 'КИТАЙ', 1, 'CN', '166', 12.10, 2.80, 18400.00, 3900.00, 884, '2026-10-01', NULL),
-(6, '2204219800', 'Вина виноградные натуральные прочие', 'ИТАЛИЯ', 1, 'IT', '166', 3.25, 0.85, 3.10, 0.80, 412, '2026-10-01', NULL),
-(7, '1001990000', 'Пшеница прочая', 'КИТАЙ', 2, 'CN', '166', 0.245, 0.018, NULL, NULL, 35, '2026-10-01', NULL);
+(1, '0901210000', 'Кофе жареный, с кофеином', 'ГЕРМАНИЯ', 1, 'DE', NULL, 11.85, 1.92, NULL, NULL, 148, '2026-10-01', NULL),
+(2, '0901210000', 'Кофе жареный, с кофеином', 'ИТАЛИЯ', 1, 'IT', NULL, 13.40, 2.05, NULL, NULL, 97, '2026-10-01', NULL),
+(3, '8517130000', 'Смартфоны', 'КИТАЙ', 1, 'CN', '796', 412.30, 95.10, 185.60, 42.70, 2315, '2026-10-01', NULL),
+(4, '8703231981', 'Автомобили легковые новые, 1800-2300 см3', 'ГЕРМАНИЯ', 1, 'DE', '796', 21.75, 4.30, 31500.00, 6200.00, 56, '2026-10-01', NULL),
+(5, '8703231981', 'Автомобили легковые новые, 1800-2300 см3', 'КИТАЙ', 1, 'CN', '796', 12.10, 2.80, 18400.00, 3900.00, 884, '2026-10-01', NULL),
+(6, '2204219800', 'Вина виноградные натуральные прочие', 'ИТАЛИЯ', 1, 'IT', '112', 3.25, 0.85, 3.10, 0.80, 412, '2026-10-01', NULL),
+(7, '1001990000', 'Пшеница прочая', 'КИТАЙ', 2, 'CN', NULL, 0.245, 0.018, NULL, NULL, 35, '2026-10-01', NULL);
 
 CREATE TABLE DeliveryPlacesHead (
     _id INTEGER PRIMARY KEY,
