@@ -49,6 +49,7 @@ namespace CustomsHandbook.Tests
                 File.Copy(file, copy);
             }
             Options.TnvedViewDate = DateTime.Today;
+            Options.CustomsViewDate = Options.BanksViewDate = Options.CountriesViewDate = Options.MeasureUnitsViewDate = Options.IntelPropsViewDate = DateTime.Today;
             foreach (var page in GlossaryCommon.GlossaryPages)
                 page.DataSet = null;
             return app;
