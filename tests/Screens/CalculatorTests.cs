@@ -151,7 +151,7 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("#Name [Повторный расчет от", app.Do("menu Копировать"));
             Assert.Contains("#ContractGoodsItemCodeView " + Wine, app.Do("tap Товары"));
             var journal = app.Do("back");
-            Assert.Contains("Количество [Всего:  2]", journal);
+            Assert.Contains("menu: Всего:  2 |", journal);
             Assert.Contains("1: #name Повторный расчет", journal);
 
             app.Do("longrow dynamic_list_view 1");
@@ -162,13 +162,13 @@ namespace CustomsHandbook.Tests.Screens
 
             app.Do("menu Поиск");
             var filtered = app.Do("type action_search повторный");
-            Assert.Contains("Количество [Всего:  1]", filtered);
+            Assert.Contains("menu: Всего:  1 |", filtered);
             app.Do("back");
 
             app.Do("longrow dynamic_list_view 0");
             Assert.Contains("[dialog] Удалить выбранную запись?", app.Do("menu Удалить"));
             journal = app.Do("tap Удалить");
-            Assert.Contains("Количество [Всего:  1]", journal);
+            Assert.Contains("menu: Всего:  1 |", journal);
             Assert.DoesNotContain("Повторный расчет", journal);
 
             var contract = app.Do("row dynamic_list_view 0");
