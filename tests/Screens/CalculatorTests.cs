@@ -191,5 +191,124 @@ namespace CustomsHandbook.Tests.Screens
             Assert.StartsWith("== Журнал контрактов ==", app.Do("row foundList 0"));
             Assert.Equal(0, AppOnDevice.SelectedRow("dynamic_list_view"));
         }
+
+        /// <summary>Personal goods other than alcohol, tobacco and vehicles for 1 500 000 rub and 60 kg, up to its total.</summary>
+        static string AddPersonalGoods(AppOnDevice app)
+        {
+            app.Do("menu Добавить товар");
+            foreach (var row in new[] { 0, 1, 0 })
+            {
+                app.Do("row personalgoodslvid " + row);
+                app.Do("tap nextView");
+            }
+            app.Do("type edCustomsCost 1500000");
+            app.Do("type edOtherUnits 60");
+            return app.Do("tap nextView");
+        }
+
+        /// <summary>A personal calculation of one goods row, recalculated and saved: the journal after it.</summary>
+        static string SavePersonal(AppOnDevice app)
+        {
+            OpenJournal(app, 7);
+            app.Do("menu Новый расчет");
+            Assert.Contains("#gd_valueid Стоимость не превышает сумму, эквивалентную 10 000 евро, и (или) вес не превышает 50 кг", AddPersonalGoods(app));
+            Assert.Contains("#pgp_txtvtypeid Единая ставка", app.Do("tap nextView"));
+            app.Do("tap Готово");
+            app.Do("menu Пересчитать");
+            return app.Do("back");
+        }
+
+        [Fact]
+        public void APersonalCalculationOfACarTakesItsAgeUnitsFlatRateAndRecyclingFeeAndIsSaved()
+        {
+            using var app = AppOnDevice.Deployed();
+            app.Start();
+            OpenJournal(app, 7);
+            Assert.Contains("#personal_header_name [Расчет для физлица от", app.Do("menu Новый расчет"));
+            app.Do("tap personal_header_country");
+            Assert.Contains("#personal_header_country ГЕРМАНИЯ", app.Do("row CountryListView 3"));
+
+            app.Do("menu Добавить товар");
+            app.Do("row personalgoodslvid 1");
+            app.Do("tap nextView");
+            app.Do("row personalgoodslvid 0");
+            app.Do("tap nextView");
+            app.Do("tap pgCarsDate");
+            app.Do("date 2024-06-01");
+            app.Do("tap nextView");
+            app.Do("type edCustomsCost 3000000");
+            app.Do("type edOtherUnits 1998");
+            app.Do("tap nextView");
+            var payments = app.Do("tap nextView");
+            Assert.Contains("#pgp_txtvtypeid Единая ставка\n  #pgp_txtvsumid 1 440 000.00\n  #pgp_txtvtypeid Утилизационный сбор\n  #pgp_txtvsumid 667 400.00", payments);
+            app.Do("tap Готово");
+
+            Assert.Contains("#personal_payment_table_Name Утилизационный сбор", app.Do("menu Пересчитать"));
+            Assert.Contains("#personal_header_goodsName Легковой автомобиль", app.Do("tap Расчет"));
+            var journal = app.Do("back");
+            Assert.StartsWith("== Журнал личных расчетов ==", journal);
+            Assert.Contains("0: #name Расчет для физлица от", journal);
+            Assert.Contains("#personal_goods_description Легковой автомобиль", journal);
+            Assert.Equal(1, ApplicationCommon.Globals.UserData.ExecuteScalar<int>("select count(*) from ContractHead where PersonalUseSign = 1"));
+        }
+
+        [Fact]
+        public void APersonalPriceWithAnAggregatePaymentIsWorkedOutInTheGoodsWizard()
+        {
+            using var app = AppOnDevice.Deployed();
+            app.Start();
+            OpenJournal(app, 7);
+            app.Do("menu Новый расчет");
+            app.Do("menu Добавить товар");
+            foreach (var row in new[] { 0, 0, 0 })
+            {
+                app.Do("row personalgoodslvid " + row);
+                app.Do("tap nextView");
+            }
+
+            var wizard = app.Do("tap nextView");
+            Assert.Contains("#toolbar == Совокупный платеж ==", wizard);
+            Assert.Contains("#contract_standard_tnvedTnvedCode [2204 21 980 0 ]", wizard);
+            app.Do("tap next_button");
+            app.Do("type contract_goods_cost_value 20000");
+            app.Do("tap next_button");
+            app.Do("type contract_goods_common_units_editor_unit_code11 5");
+            app.Do("tap next_button");
+            Assert.Contains("#title Акциз\n  #quantity 180.00", app.Do("tap next_button"));
+            Assert.Contains("#personal_payment_table_Name Итого:", app.Do("tap Готово"));
+        }
+
+        [Fact]
+        public void ThePersonalJournalListsClonesAndDeletesItsCalculations()
+        {
+            using var app = AppOnDevice.Deployed();
+            app.Start();
+            Assert.Contains("0: #name Расчет для физлица от", SavePersonal(app));
+
+            app.Do("longrow dynamic_list_view 0");
+            app.Do("menu Копировать");
+            var journal = app.Do("back");
+            Assert.Contains("menu: Всего:  2 |", journal);
+            Assert.Contains("1: #name Повторный расчет от", journal);
+
+            app.Do("longrow dynamic_list_view 1");
+            app.Do("menu Удалить");
+            Assert.Contains("menu: Всего:  1 |", app.Do("tap Удалить"));
+        }
+
+        [Fact]
+        public void PersonalSearchFindsACalculationByItsGoodsAndSelectsItInTheJournal()
+        {
+            using var app = AppOnDevice.Deployed();
+            app.Start();
+            SavePersonal(app);
+
+            app.Do("menu Найти");
+            app.Do("type searchText смартфоны");
+            app.Do("tap searchGo");
+            Assert.Contains("#foundCount Найдено: 1", app.WaitFor("#foundCount", 10));
+            Assert.StartsWith("== Журнал личных расчетов ==", app.Do("row foundList 0"));
+            Assert.Equal(0, AppOnDevice.SelectedRow("dynamic_list_view"));
+        }
     }
 }
