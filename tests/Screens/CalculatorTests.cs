@@ -166,6 +166,10 @@ namespace CustomsHandbook.Tests.Screens
             app.Do("back");
 
             app.Do("longrow dynamic_list_view 0");
+            Assert.Contains("action mode: 2 | Удалить | Снять выбор", app.Do("menu action_select_toggle"));
+            Assert.Contains("action mode: 0 | Удалить | Выбрать все", app.Do("menu action_select_toggle"));
+            app.Do("back");
+            app.Do("longrow dynamic_list_view 0");
             Assert.Contains("[dialog] Удалить выбранную запись?", app.Do("menu Удалить"));
             journal = app.Do("tap Удалить");
             Assert.Contains("menu: Всего:  1 |", journal);
