@@ -36,6 +36,18 @@ INSERT INTO CurrencyRates (_id, code, alphacode, rate, amount, begindate) VALUES
 (18, '978', 'EUR', 91.7264, 1, '2026-12-05'),
 (19, '156', 'CNY', 109.0913, 10, '2026-12-05'),
 (20, '756', 'CHF', 97.6230, 1, '2026-12-05');
+-- A year of US dollar rates before those, on the days the Bank of Russia sets rates (Tuesday to
+-- Saturday), for the rate chart's ranges up to a year.
+INSERT INTO CurrencyRates (code, alphacode, rate, amount, begindate)
+WITH RECURSIVE days(day) AS (
+    SELECT '2025-12-01'
+    UNION ALL
+    SELECT date(day, '+1 day') FROM days WHERE day < '2026-11-30'
+)
+SELECT '840', 'USD', round(78.1234 * (1 + 0.001 * (strftime('%j', day) % 7)), 4), 1, day
+FROM days WHERE strftime('%w', day) NOT IN ('0', '1');
+-- The newest rate of each code comes first in a "group by code" (the list of user currencies).
+CREATE INDEX CurrencyRatesCodeDate ON CurrencyRates (code, begindate DESC);
 
 -- "My currencies", in the user's order.
 CREATE TABLE UserCurrency (
