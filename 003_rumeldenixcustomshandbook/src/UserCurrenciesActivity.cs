@@ -243,6 +243,7 @@ namespace ru.meldenix.customs.handbook
             var userCur = new UserCurrencyQualifierModel()
             {
                 _id = editCur._id,
+                OrderNumber = editCur.OrderNumber,
                 Code = editCur.Code,
                 ShortName = editCur.ShortName,
                 AlphaCode = editCur.AlphaCode,
