@@ -1,7 +1,8 @@
 // Stand-in for the ListViewAnimations binding (namespaces Com.Nhaarman.Listviewanimations.*): the
 // DynamicListView, a list view whose rows can be dragged to another place, and Swappable, the
 // adapter that swaps the rows the drag passes. The device's "drag" command moves a row with
-// DragTo after the app has started the drag (StartDragging, on a long tap of the row).
+// DragTo after the app has started the drag (StartDragging, on a long tap of the row); any other
+// input lifts the finger (Lift).
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -61,6 +62,9 @@ namespace Com.Nhaarman.Listviewanimations.Itemmanipulation
                 return;
             _draggedPosition = position;
         }
+
+        /// <summary>Input: the finger lifts where it picked the row up, which ends the drag.</summary>
+        public void Lift() => _draggedPosition = InvalidPosition;
 
         /// <summary>
         /// Input: the finger moves the dragged row to position and lifts. The row passes the rows

@@ -47,6 +47,11 @@ namespace Device
             if (parts.Length == 0)
                 return true;
             var argument = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            // A drag lasts while the finger holds the row; any other input lifts it first.
+            if (parts[0].ToLowerInvariant() != "drag")
+                foreach (var root in _dialogs.Select(d => d.ContentView).Append(TopActivity?.ContentRoot))
+                    foreach (var list in FindAll<View>(root).OfType<IDragList>())
+                        list.Lift();
             switch (parts[0].ToLowerInvariant())
             {
                 case "tap": Tap(argument, false); break;
@@ -313,6 +318,9 @@ namespace Device
     {
         /// <summary>Moves the row being dragged to position and ends the drag.</summary>
         void DragTo(int position);
+
+        /// <summary>The finger lifts without moving the row: the drag ends.</summary>
+        void Lift();
     }
 
     /// <summary>What the device needs of a picker shown on its screen: a description and an answer.</summary>
