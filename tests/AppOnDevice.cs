@@ -49,6 +49,8 @@ namespace CustomsHandbook.Tests
                 File.Copy(file, copy);
             }
             Options.TnvedViewDate = DateTime.Today;
+            Options.UserCurrenciesViewDate = DateTime.Today;
+            Options.CurrencyCalcDate = DateTime.MinValue;
             foreach (var page in GlossaryCommon.GlossaryPages)
                 page.DataSet = null;
             return app;
