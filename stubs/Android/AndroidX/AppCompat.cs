@@ -506,6 +506,39 @@ namespace AndroidX.ViewPager.Widget
             Populate();
         }
 
+        /// <summary>A page whose view comes after the pages were laid out (a restored fragment's) shows if it is the current one.</summary>
+        protected override void OnViewAdded(View child)
+        {
+            if (_adapter != null)
+                child.Visibility = _items.TryGetValue(_currentItem, out var current) && _adapter.IsViewFromObject(child, current) ? ViewStates.Visible : ViewStates.Gone;
+        }
+
+        const string CurrentItemKey = "android:viewpager:";
+
+        /// <summary>Keeps the current page of each pager with an id in the view, as its saved view state does.</summary>
+        internal static void SaveCurrentItems(View view, Bundle state)
+        {
+            foreach (var pager in Pagers(view))
+                state.PutInt(CurrentItemKey + pager.Id, pager.CurrentItem);
+        }
+
+        internal static void RestoreCurrentItems(View view, Bundle state)
+        {
+            foreach (var pager in Pagers(view))
+                if (state.GetInt(CurrentItemKey + pager.Id, -1) is var item && item >= 0)
+                    pager.CurrentItem = item;
+        }
+
+        static IEnumerable<ViewPager> Pagers(View view)
+        {
+            if (view is ViewPager pager && pager.Id != 0)
+                yield return pager;
+            if (view is ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    foreach (var inner in Pagers(group.GetChildAt(i)))
+                        yield return inner;
+        }
+
         void Populate()
         {
             var first = Math.Max(0, _currentItem - OffscreenPageLimit);

@@ -40,6 +40,8 @@ namespace AndroidX.Fragment.App
         public bool IsVisible => IsAdded && !IsHidden && View != null;
         public bool IsStateSaved => FragmentManager?.IsStateSaved ?? false;
         internal State Current { get; set; }
+        /// <summary>The page this fragment is in a state pager adapter, or -1.</summary>
+        internal int PagerPosition { get; set; } = -1;
 
         public FragmentManager ChildFragmentManager => _childFragmentManager ??= new FragmentManager(this);
 
@@ -91,6 +93,8 @@ namespace AndroidX.Fragment.App
             {
                 container?.AddView(View);
                 OnViewCreated(View, savedInstanceState);
+                if (savedInstanceState != null)
+                    AndroidX.ViewPager.Widget.ViewPager.RestoreCurrentItems(View, savedInstanceState);
             }
         }
 
@@ -496,6 +500,10 @@ namespace AndroidX.Fragment.App
             {
                 var state = new Bundle();
                 fragment.OnSaveInstanceState(state);
+                if (fragment.PagerPosition >= 0)
+                    state.PutInt(PagerPositionKey, fragment.PagerPosition);
+                if (fragment.View != null)
+                    AndroidX.ViewPager.Widget.ViewPager.SaveCurrentItems(fragment.View, state);
                 saved.Add((fragment.GetType(), fragment.Tag, fragment.Id, fragment.IsHidden, fragment.Arguments, state, fragment.ViewModelStore));
             }
             return saved;
@@ -510,8 +518,18 @@ namespace AndroidX.Fragment.App
                 fragment.ViewModelStore = store;
                 fragment.IsHidden = hidden;
                 Add(fragment, id, tag, state, true);
+                if (state.GetInt(PagerPositionKey, -1) is var position && position >= 0)
+                    _restoredPages[(id, position)] = fragment;
             }
         }
+
+        const string PagerPositionKey = "android:pager:position";
+
+        /// <summary>Restored pages of state pager adapters by their pager and position, until the new adapter takes them.</summary>
+        readonly Dictionary<(int container, int position), Fragment> _restoredPages = new Dictionary<(int, int), Fragment>();
+
+        internal Fragment TakeRestoredPage(int containerId, int position) =>
+            _restoredPages.Remove((containerId, position), out var page) && _fragments.Contains(page) ? page : null;
 
         internal void RemoveAll()
         {
@@ -613,12 +631,19 @@ namespace AndroidX.Fragment.App
         {
             if (_fragments.TryGetValue(position, out var existing))
                 return existing;
-            var fragment = GetItem(position);
-            _fragments[position] = fragment;
             // The page goes into the pager that asks for it, even while the pager's own view is
             // being built.
             _manager.KnowContainer(container);
-            _manager.BeginTransaction().Add(container.Id, fragment).CommitAllowingStateLoss();
+            // After recreation the page that the manager restored is taken again, as the adapter's
+            // restored state gives it on Android.
+            var fragment = _manager.TakeRestoredPage(container.Id, position);
+            if (fragment == null)
+            {
+                fragment = GetItem(position);
+                _manager.BeginTransaction().Add(container.Id, fragment).CommitAllowingStateLoss();
+            }
+            fragment.PagerPosition = position;
+            _fragments[position] = fragment;
             return fragment;
         }
 

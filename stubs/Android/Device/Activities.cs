@@ -126,9 +126,7 @@ namespace Device
         static Activity Open(Type type, Intent intent, Activity caller, int requestCode, Action<int, Intent> callback)
         {
             var activity = (Activity)Activator.CreateInstance(type, true);
-            // As Android does, the title is the activity's label, else the application's.
-            var label = type.GetCustomAttribute<ActivityAttribute>()?.Label ?? Package.Manager.Label;
-            activity.Title = label != null && label.StartsWith("@string/") ? Android.Content.Res.Resources.System.GetString(Android.Content.Res.Resources.System.IdOf("String", label.Substring(8))) : label;
+            activity.Title = LabelOf(type);
             activity.Intent = intent;
             activity.Caller = caller;
             activity.RequestCode = requestCode;
@@ -146,6 +144,13 @@ namespace Device
             if (previous != null && !previous.IsFinishing)
                 previous.PerformStop();
             return activity;
+        }
+
+        /// <summary>As Android does, an activity's title is its label, else the application's.</summary>
+        static string LabelOf(Type type)
+        {
+            var label = type.GetCustomAttribute<ActivityAttribute>()?.Label ?? Package.Manager.Label;
+            return label != null && label.StartsWith("@string/") ? Android.Content.Res.Resources.System.GetString(Android.Content.Res.Resources.System.IdOf("String", label.Substring(8))) : label;
         }
 
         internal static void FinishActivity(Activity activity)
@@ -209,6 +214,7 @@ namespace Device
             activity.PerformStop();
             activity.PerformDestroy();
             var fresh = (Activity)Activator.CreateInstance(activity.GetType(), true);
+            fresh.Title = LabelOf(fresh.GetType());
             fresh.Intent = activity.Intent;
             fresh.Caller = activity.Caller;
             fresh.RequestCode = activity.RequestCode;
