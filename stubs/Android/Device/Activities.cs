@@ -88,6 +88,11 @@ namespace Device
             var type = intent.Target == null ? AppActivityType(intent) : null;
             if (type == null)
             {
+                // As Android does, an address that no app on the device takes throws; the device's
+                // browser takes the web's.
+                if (intent.Component == null && intent.Data?.Scheme is string scheme && scheme != "http" && scheme != "https"
+                    && Package.Manager.QueryIntentActivities(intent, (PackageInfoFlags)0).Count == 0)
+                    throw new ActivityNotFoundException("No Activity found to handle " + intent.Data);
                 lock (OutsideIntents)
                     OutsideIntents.Add(intent);
                 return;

@@ -129,7 +129,7 @@ namespace Device
             var extras = target.Extras;
             if (extras != null)
                 foreach (var key in extras.KeySet())
-                    parts.Add(key + "=" + extras.Get(key));
+                    parts.Add(key + "=" + (extras.Get(key) is string[] list ? string.Join(",", list) : extras.Get(key)));
             return string.Join(" ", parts);
         }
 
