@@ -3,6 +3,7 @@
 // delivers results, shows dialogs and action modes, and shows an intent for something outside
 // the app as opened.
 using System;
+using System.IO;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
@@ -286,8 +287,11 @@ namespace Device
             var request = PermissionRequest ?? throw new InvalidOperationException("No permission is being asked for");
             PermissionRequest = null;
             if (grant)
+            {
                 foreach (var permission in request.permissions)
                     AndroidX.Core.Content.ContextCompat.SetPermissionGranted(permission, true);
+                File.WriteAllLines(PermissionsFile(DataFolder), AndroidX.Core.Content.ContextCompat.GrantedPermissions);
+            }
             var results = request.permissions.Select(p => Granted(p) ? Permission.Granted : Permission.Denied).ToArray();
             request.activity.PerformRequestPermissionsResult(request.requestCode, request.permissions, results);
         }

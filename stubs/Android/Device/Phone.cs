@@ -1,6 +1,6 @@
 // The device: the stand-in of the phone that the app runs on. It holds the device's state (data
-// folder, network, SD card, location, free space), starts the app the way Android does (the
-// Application subclass first), and hands out the system services.
+// folder with the permissions granted to the app, network, SD card, location, free space), starts
+// the app the way Android does (the Application subclass first), and hands out the system services.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,9 +64,11 @@ namespace Device
         /// </summary>
         public static Application StartApplication(Assembly app, string dataFolder)
         {
-            // Another data folder is another installation of the app: it has no permission granted yet.
+            // Another data folder is another installation of the app: it has the permissions granted
+            // to that installation, which the device keeps in its folder.
             if (_dataFolder != Path.GetFullPath(dataFolder))
-                AndroidX.Core.Content.ContextCompat.GrantedPermissions = null;
+                AndroidX.Core.Content.ContextCompat.GrantedPermissions = File.Exists(PermissionsFile(dataFolder))
+                    ? new HashSet<string>(File.ReadAllLines(PermissionsFile(dataFolder))) : null;
             DataFolder = Path.GetFullPath(dataFolder);
             Directory.CreateDirectory(DataFolder);
             Killed = false;
@@ -84,6 +86,9 @@ namespace Device
         }
 
         internal static void KillApp() => Killed = true;
+
+        /// <summary>The permissions granted to the installation in a data folder, one a line.</summary>
+        static string PermissionsFile(string dataFolder) => Path.Combine(dataFolder, "granted_permissions.txt");
 
         #endregion
 
