@@ -147,6 +147,7 @@ namespace ru.meldenix.customs.handbook
                     else
                     {
                         AppRater.AppLaunched(this);
+                        Options.ReceiveMaxCount(this);
                     }
                 }
             }

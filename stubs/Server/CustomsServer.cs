@@ -1,7 +1,7 @@
 // Stand-in of the app's web server: an HTTP server on 127.0.0.1 that publishes the database
 // deploy files (selectors, install manifest, zip), the database update (manifest and zip) and the
-// currency rates (letter and daily page). Tests run it in-process; Program runs it from the
-// command line.
+// currency rates (letter and daily page), and answers the app's usage reports. Tests run it
+// in-process; Program runs it from the command line.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,6 +34,10 @@ namespace CustomsServer
         private readonly Dictionary<string, PublishedFile> _catalog = new Dictionary<string, PublishedFile>(StringComparer.Ordinal);
         private readonly List<string> _requests = new List<string>();
         private readonly object _requestsLock = new object();
+        private readonly object _usageLock = new object();
+        private int _usageReports;
+        private int _usageMaxCount;
+        private DateTime _usageMaxDate;
         private RateTable _rates;
         private DataPackage _data;
         private string _folder;
@@ -258,6 +262,10 @@ namespace CustomsServer
                 {
                     AnswerDailyPage(context, query);
                 }
+                else if (path == Fragments.UsagePath)
+                {
+                    AnswerUsage(context, query);
+                }
                 else
                 {
                     Respond(context, 404, "text/plain; charset=utf-8", Utf8("not found"));
@@ -288,6 +296,32 @@ namespace CustomsServer
                 return;
             }
             Respond(context, 200, "text/html; charset=utf-8", Utf8(RatePages.DailyPage(_rates, date, today)));
+        }
+
+        /// <summary>
+        /// Counts a usage report ("?count=N&amp;date=yyyyMMdd&amp;force=0|1") and answers with what it
+        /// has counted: "reports;date of the largest count (yyyyMMdd);largest count reported".
+        /// </summary>
+        private void AnswerUsage(HttpListenerContext context, string query)
+        {
+            if (!int.TryParse(QueryValue(query, "count"), NumberStyles.None, CultureInfo.InvariantCulture, out int count)
+                || !DateTime.TryParseExact(QueryValue(query, "date"), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
+            {
+                Respond(context, 400, "text/plain; charset=utf-8", Utf8("count and date (yyyyMMdd) are required"));
+                return;
+            }
+            string answer;
+            lock (_usageLock)
+            {
+                _usageReports++;
+                if (count >= _usageMaxCount)
+                {
+                    _usageMaxCount = count;
+                    _usageMaxDate = _options.CurrentDate;
+                }
+                answer = string.Format(CultureInfo.InvariantCulture, "{0};{1:yyyyMMdd};{2}", _usageReports, _usageMaxDate, _usageMaxCount);
+            }
+            Respond(context, 200, "text/plain; charset=utf-8", Utf8(answer));
         }
 
         private static string QueryValue(string query, string name)

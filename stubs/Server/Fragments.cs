@@ -31,6 +31,11 @@ namespace CustomsServer
         public const string CbrDailyPath = "cbr/daily";
 
         /// <summary>
+        /// Path of the usage report that the app's UsageReceiver sends.
+        /// </summary>
+        public const string UsagePath = "usage";
+
+        /// <summary>
         /// The database version that the update manifest announces and Update.DB carries.
         /// </summary>
         public const string UpdateDataBaseVersion = "1.216|10.12.2026";
