@@ -39,6 +39,9 @@ namespace CustomsHandbook.Tests
                 first.Launch();
                 first.Do("grant");
                 first.WaitFor("#tnvedselect_listview", 60);
+                // The first launch's usage report has its answer before the folder is copied.
+                for (var end = DateTime.UtcNow.AddSeconds(10); Options.MaxInfoForce && DateTime.UtcNow < end;)
+                    Device.Phone.RunLooper(0.2);
                 _deployedFolder = first.DataFolder;
             }
             var app = new AppOnDevice(dataFolder: Path.Combine(Path.GetTempPath(), "handbook-device-" + Guid.NewGuid().ToString("N")));
