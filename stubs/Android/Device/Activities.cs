@@ -3,6 +3,7 @@
 // delivers results, shows dialogs and action modes, and shows an intent for something outside
 // the app as opened.
 using System;
+using System.IO;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,6 +89,11 @@ namespace Device
             var type = intent.Target == null ? AppActivityType(intent) : null;
             if (type == null)
             {
+                // As Android does, an address that no app on the device takes throws; the device's
+                // browser takes the web's.
+                if (intent.Component == null && intent.Data?.Scheme is string scheme && scheme != "http" && scheme != "https"
+                    && Package.Manager.QueryIntentActivities(intent, (PackageInfoFlags)0).Count == 0)
+                    throw new ActivityNotFoundException("No Activity found to handle " + intent.Data);
                 lock (OutsideIntents)
                     OutsideIntents.Add(intent);
                 return;
@@ -126,9 +132,7 @@ namespace Device
         static Activity Open(Type type, Intent intent, Activity caller, int requestCode, Action<int, Intent> callback)
         {
             var activity = (Activity)Activator.CreateInstance(type, true);
-            // As Android does, the title is the activity's label, else the application's.
-            var label = type.GetCustomAttribute<ActivityAttribute>()?.Label ?? Package.Manager.Label;
-            activity.Title = label != null && label.StartsWith("@string/") ? Android.Content.Res.Resources.System.GetString(Android.Content.Res.Resources.System.IdOf("String", label.Substring(8))) : label;
+            activity.Title = LabelOf(type);
             activity.Intent = intent;
             activity.Caller = caller;
             activity.RequestCode = requestCode;
@@ -146,6 +150,13 @@ namespace Device
             if (previous != null && !previous.IsFinishing)
                 previous.PerformStop();
             return activity;
+        }
+
+        /// <summary>As Android does, an activity's title is its label, else the application's.</summary>
+        static string LabelOf(Type type)
+        {
+            var label = type.GetCustomAttribute<ActivityAttribute>()?.Label ?? Package.Manager.Label;
+            return label != null && label.StartsWith("@string/") ? Android.Content.Res.Resources.System.GetString(Android.Content.Res.Resources.System.IdOf("String", label.Substring(8))) : label;
         }
 
         internal static void FinishActivity(Activity activity)
@@ -209,6 +220,7 @@ namespace Device
             activity.PerformStop();
             activity.PerformDestroy();
             var fresh = (Activity)Activator.CreateInstance(activity.GetType(), true);
+            fresh.Title = LabelOf(fresh.GetType());
             fresh.Intent = activity.Intent;
             fresh.Caller = activity.Caller;
             fresh.RequestCode = activity.RequestCode;
@@ -275,8 +287,11 @@ namespace Device
             var request = PermissionRequest ?? throw new InvalidOperationException("No permission is being asked for");
             PermissionRequest = null;
             if (grant)
+            {
                 foreach (var permission in request.permissions)
                     AndroidX.Core.Content.ContextCompat.SetPermissionGranted(permission, true);
+                File.WriteAllLines(PermissionsFile(DataFolder), AndroidX.Core.Content.ContextCompat.GrantedPermissions);
+            }
             var results = request.permissions.Select(p => Granted(p) ? Permission.Granted : Permission.Denied).ToArray();
             request.activity.PerformRequestPermissionsResult(request.requestCode, request.permissions, results);
         }
