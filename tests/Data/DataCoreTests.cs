@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using ru.meldenix.customs.handbook.Common;
+using ru.meldenix.customs.handbook.CustomsTools;
 using ru.meldenix.customs.handbook.Fragments;
 using ru.meldenix.customs.handbook.Models;
 using ru.meldenix.customs.handbook.ViewModels;
@@ -152,7 +153,9 @@ namespace CustomsHandbook.Tests.Data
 
         /// <summary>
         /// 1000 l of wine for 1000 EUR: duty 12.5 % but not less than 0.3 EUR per litre, where the
-        /// minimum wins; excise 36 RUB per litre; VAT 20 % of all.
+        /// minimum wins; excise 36 RUB per litre; VAT 20 % of all. 1000 t of wheat exported for
+        /// 100 000 EUR, the tonnes given in the additional unit: 10 % but not less than 15 EUR per
+        /// tonne, where the minimum wins.
         /// </summary>
         [Fact]
         public void RecalculationGivesDutyExciseAndVatOfAForeignCurrencyContract()
@@ -168,6 +171,14 @@ namespace CustomsHandbook.Tests.Data
             Assert.Equal(27517.92, sum("2010"), 2);
             Assert.Equal(36000.00, sum("5150"), 2);
             Assert.Equal(31048.86, sum("5010"), 2);
+
+            goods = ContractRow("1001990000", 100000);
+            goods.Owner.Direction = CustomsRuleTypes.ExportDirection;
+            goods.Owner.CustomsMode = CustomsRuleTypes.ExportMode;
+            goods.Owner.CountryAlpha = "CN";
+            goods.AdditionalUnitCode = CustomsRuleTypes.TNUnitCode;
+            goods.AdditionalUnitAmount = 1000;
+            Assert.Equal(1375896.00, Recalculate(goods)("2020"), 2);
         }
 
         /// <summary>

@@ -92,8 +92,12 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("1: #ContractGoodsItemIcon * #ContractGoodsItemOrderNumber 2 #ContractGoodsItemCodeView " + Car, app.Do("tap Готово"));
 
             app.Do("menu Пересчитать");
-            Assert.Contains("#PrefixTitle Акциз\n#PrefixCode 14 150.00", app.Do("tap Платежи"));
-            Assert.Contains("#paymentCode 5060 #paymentName Акциз на автомобили легковые и мотоциклы #paymentSum 9 150.00", app.Do("tap BtnDetails"));
+            var recalculated = app.Do("tap Платежи");
+            Assert.Contains("#PrefixTitle Акциз\n#PrefixCode 14 150.00", recalculated);
+            Assert.Contains("#PrefixTitle Утилизационный сбор\n#PrefixCode 667 400.00", recalculated);
+            var details = app.Do("tap BtnDetails");
+            Assert.Contains("#paymentCode 5060 #paymentName Акциз на автомобили легковые и мотоциклы #paymentSum 9 150.00", details);
+            Assert.Contains("#paymentCode 1090 #paymentName Утилизационный сбор #paymentSum 667 400.00", details);
             app.Do("back");
             app.Do("tap Контракт");
             app.Do("tap Date");
@@ -222,6 +226,23 @@ namespace CustomsHandbook.Tests.Screens
             return app.Do("back");
         }
 
+        /// <summary>A car for personal use made on the date, with its cost in roubles and engine volume, up to the page after them.</summary>
+        static string AddPersonalCar(AppOnDevice app, DateTime made, string cost, string volume)
+        {
+            app.Do("menu Добавить товар");
+            app.Do("row personalgoodslvid 1");
+            app.Do("tap nextView");
+            app.Do("row personalgoodslvid 0");
+            app.Do("tap nextView");
+            app.Do("tap pgCarsDate");
+            app.Do("date " + made.ToString("yyyy-MM-dd"));
+            app.Do("tap nextView");
+            app.Do("type edCustomsCost " + cost);
+            app.Do("type edOtherUnits " + volume);
+            app.Do("tap nextView");
+            return app.Do("tap nextView");
+        }
+
         [Fact]
         public void APersonalCalculationOfACarTakesItsAgeUnitsFlatRateAndRecyclingFeeAndIsSaved()
         {
@@ -232,28 +253,26 @@ namespace CustomsHandbook.Tests.Screens
             app.Do("tap personal_header_country");
             Assert.Contains("#personal_header_country ГЕРМАНИЯ", app.Do("row CountryListView 3"));
 
-            app.Do("menu Добавить товар");
-            app.Do("row personalgoodslvid 1");
-            app.Do("tap nextView");
-            app.Do("row personalgoodslvid 0");
-            app.Do("tap nextView");
-            app.Do("tap pgCarsDate");
-            app.Do("date 2024-06-01");
-            app.Do("tap nextView");
-            app.Do("type edCustomsCost 3000000");
-            app.Do("type edOtherUnits 1998");
-            app.Do("tap nextView");
-            var payments = app.Do("tap nextView");
-            Assert.Contains("#pgp_txtvtypeid Единая ставка\n  #pgp_txtvsumid 1 440 000.00\n  #pgp_txtvtypeid Утилизационный сбор\n  #pgp_txtvsumid 667 400.00", payments);
+            var payments = AddPersonalCar(app, new DateTime(2024, 6, 1), "3000000", "1998");
+            Assert.Contains("#pgp_txtvtypeid Единая ставка\n  #pgp_txtvsumid 1 440 000.00\n  #pgp_txtvtypeid Утилизационный сбор\n  #pgp_txtvsumid 3 400.00", payments);
             app.Do("tap Готово");
 
             Assert.Contains("#personal_payment_table_Name Утилизационный сбор", app.Do("menu Пересчитать"));
+            Assert.Contains("#paymentCode 5030 #paymentName Единая ставка таможенных пошлин, налогов", app.Do("tap personal_payment_table_100"));
+            app.Do("back");
             Assert.Contains("#personal_header_goodsName Легковой автомобиль", app.Do("tap Расчет"));
             var journal = app.Do("back");
             Assert.StartsWith("== Журнал личных расчетов ==", journal);
             Assert.Contains("0: #name Расчет для физлица от", journal);
             Assert.Contains("#personal_goods_description Легковой автомобиль", journal);
             Assert.Equal(1, ApplicationCommon.Globals.UserData.ExecuteScalar<int>("select count(*) from ContractHead where PersonalUseSign = 1"));
+
+            // A car of 3 to 5 years pays the aggregate payment of a used car's code.
+            app.Do("menu Новый расчет");
+            Assert.Contains("#contract_standard_tnvedTnvedCode [8703 23 900 0 ]", AddPersonalCar(app, DateTime.Today.AddYears(-4), "2500000", "2000"));
+            for (int page = 0; page < 8 && !payments.Contains("#title Итого:"); page++)
+                payments = app.Do("tap next_button");
+            Assert.Contains("#title НДС\n  #quantity 600 000.00", payments);
         }
 
         [Fact]

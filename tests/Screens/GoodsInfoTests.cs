@@ -57,6 +57,21 @@ namespace CustomsHandbook.Tests.Screens
             app.Do("back");
             app.Do("longrow treeView 1");
             Assert.Contains("Код ТНВЭД: 2204 21 980 0", app.Do("menu tnv_common_rule_item"));
+
+            // A measure that its row limits to import is not shown for export.
+            app.Do("back");
+            for (int level = 0; level < 8 && !app.Do("back").Contains("#tnvedselect_listview"); level++)
+            {
+            }
+            page = OpenLeaf(app, 1, 0, 0, 1, 0);
+            Assert.Contains("Код ТНВЭД: 0901 21 000 0", page);
+            Assert.Contains("Направление перемещения: Экспорт", page);
+            Assert.DoesNotContain("Контроль таможенной стоимости", page);
+            app.Do("back");
+            for (int level = 0; level < 8 && !app.Do("back").Contains("#tnvedselect_listview"); level++)
+            {
+            }
+            Assert.Contains("Представление документов\nФитосанитарный сертификат - требуется", OpenLeaf(app, 1, 1, 0, 0, 0));
         }
 
         [Fact]

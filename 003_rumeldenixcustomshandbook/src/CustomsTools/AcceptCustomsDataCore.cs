@@ -404,9 +404,10 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         /// <summary>
         /// The recycling fee for vehicles from table RecyclingDeposit: the goods info shows each
         /// category with the fee for new vehicles (Rate) and for those older than three years
-        /// (AltRate); a calculation offers both as separate rates, by the commercial rows or by
-        /// the personal-use ones (codes marked "!"), narrowed to the engine volume when it is
-        /// known.
+        /// (AltRate); a calculation offers both as separate rates, by the commercial rows (codes
+        /// marked "!", the rates that a personal car also pays when it is sold on) or by the
+        /// personal-use ones. The calculation keeps the position of the rate chosen among all of
+        /// them, so they are not narrowed to the engine volume.
         /// </summary>
         private void AcceptRecycling(GoodsContext context)
         {
@@ -424,9 +425,6 @@ namespace ru.meldenix.customs.handbook.CustomsTools
                 context.DateText, context.DateText)
                 .Where(x => MatchesRecyclingCodes(x.Codes, code, personal))
                 .ToList();
-            double volume = TaxedGood.Quantity(CustomsRuleTypes.VLUnitCode);
-            if (AcceptMode != AcceptMode.amTaxed && volume > 0 && rows.Any(x => !string.IsNullOrEmpty(x.Qualification)))
-                rows = rows.Where(x => InVolumeRange(x.Qualification, volume)).ToList();
 
             var payment = TaxedGood.Payments.GetOrAdd(PaymentType.ptRecycling);
             foreach (var row in rows)
@@ -465,7 +463,7 @@ namespace ru.meldenix.customs.handbook.CustomsTools
 
         /// <summary>
         /// A code list matches when one of its codes and the goods code start one with the other;
-        /// codes marked "!" are the personal-use rows.
+        /// codes marked "!" are the commercial rows, the others the personal-use ones.
         /// </summary>
         private static bool MatchesRecyclingCodes(string codes, string code, bool personal)
         {
@@ -475,28 +473,13 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             {
                 var entry = item.Trim();
                 bool marked = entry.StartsWith("!", StringComparison.Ordinal);
-                if (marked != personal)
+                if (marked == personal)
                     continue;
                 entry = entry.TrimStart('!');
                 if (entry.Length > 0 && (entry.StartsWith(code, StringComparison.Ordinal) || code.StartsWith(entry, StringComparison.Ordinal)))
                     return true;
             }
             return false;
-        }
-
-        /// <summary>
-        /// "low-high", exclusive at the low end and inclusive at the high end; an empty range
-        /// takes every volume.
-        /// </summary>
-        private static bool InVolumeRange(string range, double volume)
-        {
-            if (string.IsNullOrEmpty(range))
-                return true;
-            var bounds = range.Split('-');
-            return bounds.Length == 2 &&
-                double.TryParse(bounds[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var low) &&
-                double.TryParse(bounds[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var high) &&
-                low < volume && volume <= high;
         }
 
         /// <summary>
@@ -528,8 +511,9 @@ namespace ru.meldenix.customs.handbook.CustomsTools
 
         /// <summary>
         /// The requirements of table Requirements (its requirement column is the
-        /// RequirementType) and the licences of table Licensing for the direction (its
-        /// requirement column: 1 import, 2 export, 3 both; the table has no dates).
+        /// RequirementType) for the direction, when their customs modes name one of it, and the
+        /// licences of table Licensing for the direction (its requirement column: 1 import, 2
+        /// export, 3 both; the table has no dates).
         /// </summary>
         private void AcceptRequirements(GoodsContext context)
         {
@@ -540,6 +524,8 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             foreach (var row in rows)
             {
                 if (!Enum.IsDefined(typeof(RequirementType), row.Requirement))
+                    continue;
+                if (!string.IsNullOrEmpty(row.CustomsModeCodes) && !row.CustomsModeCodes.Split(',').Any(x => CustomsRuleLibrary.ValidCustomsMode(x.Trim(), TaxedDoc.Direction, context.Date)))
                     continue;
                 var type = (RequirementType)row.Requirement;
                 var requirement = new Requirement

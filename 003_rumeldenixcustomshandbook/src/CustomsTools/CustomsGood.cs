@@ -102,18 +102,19 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         }
 
         /// <summary>
-        /// The quantity of the goods in a unit: net (else gross) weight for kilograms and tonnes,
-        /// otherwise the additional or a different unit with that code, converting horsepower
-        /// and kilowatts, pieces and thousands of pieces. A rate without a unit is charged once.
+        /// The quantity of the goods in a unit: net (else gross) weight for kilograms and tonnes
+        /// when a weight is given, otherwise the additional or a different unit with that code,
+        /// converting horsepower and kilowatts, pieces and thousands of pieces. A rate without a
+        /// unit is charged once.
         /// </summary>
         internal double Quantity(string unitCode)
         {
             if (string.IsNullOrEmpty(unitCode))
                 return 1;
             double weight = Math.Abs(NetWeight) > 1e-7 ? NetWeight : GrossWeight;
-            if (unitCode == CustomsRuleTypes.KGUnitCode)
+            if (unitCode == CustomsRuleTypes.KGUnitCode && Math.Abs(weight) > 1e-7)
                 return weight;
-            if (unitCode == CustomsRuleTypes.TNUnitCode)
+            if (unitCode == CustomsRuleTypes.TNUnitCode && Math.Abs(weight) > 1e-7)
                 return weight / 1000.0;
             double amount;
             if (TryAmount(unitCode, out amount))
