@@ -44,7 +44,7 @@ namespace ru.meldenix.customs.handbook
 
         protected override void ToolbarMenuClicked(int menuItemID)
         {
-            if (menuItemID == Resource.Id.action_search)
+            if (menuItemID == Resource.Id.MenuFind)
             {
                 FindMeasureUnit();
 

@@ -36,7 +36,7 @@ namespace ru.meldenix.customs.handbook
 
         protected override void ToolbarMenuClicked(int menuItemID)
         {
-            if (menuItemID == Resource.Id.ContextMenuSearchFindMenuItem)
+            if (menuItemID == Resource.Id.MenuFind)
             {
                 FindCountries();
                 return;

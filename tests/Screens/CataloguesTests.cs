@@ -33,7 +33,7 @@ namespace CustomsHandbook.Tests.Screens
             using var app = AppOnDevice.Deployed();
             app.Start();
             var banks = OpenCatalogue(app, 0, "ПАО Сбербанк");
-            Assert.Contains("menu:   1/  4 | Поиск | Дата", banks);
+            Assert.Contains("menu:   1/  4 | Поиск | Дата | Найти | Копировать\n", banks);
             Assert.DoesNotContain("Открытие", banks);
 
             app.Do("menu Дата");
@@ -41,7 +41,7 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("4: #treeViewItemCode 11588716 #treeViewItemName ПАО Банк «ФК Открытие»", banks);
             Assert.Equal(new DateTime(2024, 6, 1), Options.BanksViewDate);
 
-            app.Do("menu MenuFind");
+            app.Do("menu Найти");
             Assert.Contains("[toast] Введите текст для поиска", app.Do("tap searchGo"));
             Assert.Contains("#foundCount Найдено: 1", Find(app, "screen", "11588716"));
             Assert.Contains("menu:   5/  5 |", app.Do("row foundList 0"));
@@ -104,7 +104,7 @@ namespace CustomsHandbook.Tests.Screens
         {
             using var app = AppOnDevice.Deployed();
             app.Start();
-            Assert.Contains("menu:   1/  8 |", OpenCatalogue(app, 2, "РОССИЯ"));
+            Assert.Contains("menu:   1/  8 | Поиск | Дата | Найти | Копировать\n", OpenCatalogue(app, 2, "РОССИЯ"));
 
             app.Do("menu Дата");
             Assert.Contains("Отображение классификатора \"Страны мира\" может оказаться некорректным", app.Do("date 2030-05-01"));
@@ -115,7 +115,7 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("menu:   1/  5 |", countries);
             Assert.DoesNotContain("РОССИЯ", countries);
 
-            Assert.Contains("0: #innerCode [CN] 156 #innerText КИТАЙ", Find(app, "menu ContextMenuSearchFindMenuItem", "156"));
+            Assert.Contains("0: #innerCode [CN] 156 #innerText КИТАЙ", Find(app, "menu Найти", "156"));
             Assert.Contains("menu:   4/  5 |", app.Do("row foundList 0"));
             app.Do("longrow listView 3");
             Assert.Contains("[copied] Name: КИТАЙ", app.Do("menu menu_short_name"));
@@ -131,9 +131,9 @@ namespace CustomsHandbook.Tests.Screens
         {
             using var app = AppOnDevice.Deployed();
             app.Start();
-            Assert.Contains("menu:   1/ 10 |", OpenCatalogue(app, 3, "Килограмм"));
+            Assert.Contains("menu:   1/ 10 | Поиск | Дата | Найти | Копировать\n", OpenCatalogue(app, 3, "Килограмм"));
 
-            var found = Find(app, "menu action_search", "метр");
+            var found = Find(app, "menu Найти", "метр");
             Assert.Contains("#foundCount Найдено: 4", found);
             Assert.Contains("2: #innerCode 113 #innerText м3 #innerNote Кубический метр", found);
             Assert.Contains("menu:   4/ 10 |", app.Do("row foundList 2"));
@@ -153,14 +153,14 @@ namespace CustomsHandbook.Tests.Screens
         {
             using var app = AppOnDevice.Deployed();
             app.Start();
-            OpenCatalogue(app, 5, "Кофе натуральный");
+            Assert.Contains("menu:   1/  5 | Поиск | Дата | Найти\n", OpenCatalogue(app, 5, "Кофе натуральный"));
             app.Do("menu menu_search");
             var filtered = app.Do("type menu_search вино");
             Assert.Contains("menu:   1/  1 |", filtered);
             Assert.Contains("#listView list:\n  0: #code 2204\u00a021\u00a0060\u00a00 #text Вино столовое", filtered);
             app.Do("back");
 
-            Assert.Contains("#foundCount Найдено: 2", Find(app, "menu MenuFind", "8703"));
+            Assert.Contains("#foundCount Найдено: 2", Find(app, "menu Найти", "8703"));
             Assert.Contains("menu:   5/  5 |", app.Do("row foundList 1"));
             app.Do("longrow listView 4");
             Assert.Contains("[copied] Name: Легковой автомобиль с бензиновым двигателем рабочим объемом 1998 см3, новый, седан", app.Do("menu MenuCopyList"));
@@ -180,10 +180,10 @@ namespace CustomsHandbook.Tests.Screens
             app.Do("menu Дата");
             app.Do("date 2027-01-01");
             var register = app.Do("tap ОК");
-            Assert.Contains("menu:   1/  4 |", register);
+            Assert.Contains("menu:   1/  4 | Поиск | Дата | Найти | Копировать\n", register);
             Assert.DoesNotContain("АБРАУ-ДЮРСО", register);
 
-            Assert.StartsWith("== Поиск ==", app.Do("menu action_search"));
+            Assert.StartsWith("== Поиск ==", app.Do("menu Найти"));
             app.Do("type searchText apple");
             app.Do("tap searchGo");
             Assert.Contains("#foundCount Найдено: 1", app.WaitFor("#foundCount", 10));
