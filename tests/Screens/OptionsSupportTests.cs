@@ -15,8 +15,12 @@ namespace CustomsHandbook.Tests.Screens
             using var app = AppOnDevice.Deployed();
             app.Start();
             app.Do("row left_drawer 3");
+            // With expert mode off, imputation and warranties are disabled: they take no tap.
+            app.Do("tap imputationSwitchLayout");
+            Assert.Contains("#tvImputation Выкл.\n#tvWarranties Выкл.", app.Do("tap warrantiesSwitchLayout"));
             app.Do("tap expertModeLayout");
             Assert.Contains("#tvImputation Вкл.", app.Do("tap imputationSwitchLayout"));
+            app.Do("tap warrantiesSwitchLayout");
             app.Do("type etCustomsCode 1021");
             Assert.Contains("[toast] Код таможенного органа должен содержать 8 цифр!", app.Do("drawer"));
             Assert.Equal(CalculatePaymentsFlags.pfExpertMode | CalculatePaymentsFlags.pfCalcImputation, Options.CalculatePayments);

@@ -143,6 +143,9 @@ namespace Device
             var target = view;
             while (target != null && !(longTap ? target.LongClickable : target.Clickable))
                 target = target.Parent as View;
+            // As on Android, a disabled view takes the tap and does nothing with it.
+            if (!(target ?? view).Enabled)
+                return;
             if (longTap)
                 (target ?? view).PerformLongClick();
             else
