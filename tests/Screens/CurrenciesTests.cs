@@ -36,7 +36,7 @@ namespace CustomsHandbook.Tests.Screens
             app.Do("menu Добавить валюту");
             var list = app.Do("row listView 3");
             Assert.Contains("3: #innerCode [CHF] 756 #innerText Швейцарский франк #innerNote 1 = 97.6230 руб. с 05.12.2026", list);
-            Assert.Contains("4: #innerCode [GBP] 826 #innerText Фунт стерлингов #innerNote 1 = 0.0000 руб. с 01.01.0001", list);
+            Assert.Contains("4: #innerCode [GBP] 826 #innerText Фунт стерлингов #innerNote 1 = 104.5407 руб. с 05.12.2026", list);
             Assert.Contains("0: #innerCode [USD] 840 #innerText Доллар США #innerNote 1 = 78.3578 руб. с 05.12.2026", list);
 
             app.Do("longrow listView 1");
@@ -77,9 +77,21 @@ namespace CustomsHandbook.Tests.Screens
                 Assert.Equal(points, Points(app.Do("row listView " + row)));
             }
             app.Do("menu Закрыть");
-
+            app.Do("menu Добавить валюту");
+            app.Do("row listView 3");
+            app.Do("longrow listView 3");
+            Assert.Contains("#plcratediagram plot: Фунт стерлингов | (0; 104.3322)", app.Do("menu Динамика курса"));
+            app.Do("menu Закрыть");
             app.Do("menu Дата");
-            app.Do("date 2026-12-01");
+            app.Do("date 2026-10-20");
+            app.Do("longrow listView 1");
+            Assert.Contains("#plcratediagram plot: Евро | (0; 92.0007)", app.Do("menu Динамика курса"));
+            app.Do("menu Закрыть");
+
+            // The first day of the shipped rates has no rate before it.
+            app.Do("menu Дата");
+            app.Do("date 2009-01-01");
+            app.Do("tap ОК");
             app.Do("longrow listView 1");
             var none = app.Do("menu Динамика курса");
             Assert.Contains("[toast] Недостаточно данных для построения диаграммы", none);
@@ -110,8 +122,8 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("#cc_date 05.12.2026", app.Do("tap Нет"));
             app.Do("tap cc_date_container");
             calc = app.Do("date 2026-06-01");
-            Assert.Contains("#cc_rate_from 0.0000 руб за 1\n", calc.Replace("\r", ""));
-            Assert.Contains("#cc_result 0", calc);
+            Assert.Contains("#cc_rate_from 91.7264 руб за 1 на 30.05.2026", calc);
+            Assert.Contains("#cc_result 292.65", calc);
             app.Do("menu Закрыть");
             Assert.Equal("EUR", Options.CurrencyCalcFrom);
 

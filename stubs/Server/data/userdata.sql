@@ -36,16 +36,26 @@ INSERT INTO CurrencyRates (_id, code, alphacode, rate, amount, begindate) VALUES
 (18, '978', 'EUR', 91.7264, 1, '2026-12-05'),
 (19, '156', 'CNY', 109.0913, 10, '2026-12-05'),
 (20, '756', 'CHF', 97.6230, 1, '2026-12-05');
--- A year of US dollar rates before those, on the days the Bank of Russia sets rates (Tuesday to
--- Saturday), for the rate chart's ranges up to a year.
+-- The rates of every currency that the server publishes (the base rates of baserates.sql) up to
+-- those, on the days the Bank of Russia sets rates (Tuesday to Saturday), from a year before
+-- 2010-01-01, the first date the app supports: every date from then on has a rate and a year of
+-- rates before it for the rate chart's ranges. A day that the rows above hold keeps their rate.
 INSERT INTO CurrencyRates (code, alphacode, rate, amount, begindate)
 WITH RECURSIVE days(day) AS (
-    SELECT '2025-12-01'
+    SELECT '2009-01-01'
     UNION ALL
-    SELECT date(day, '+1 day') FROM days WHERE day < '2026-11-30'
+    SELECT date(day, '+1 day') FROM days WHERE day < '2026-12-05'
+),
+currencies(code, alphacode, units, rate) AS (
+    VALUES ('840', 'USD', 1, 78.1234), ('978', 'EUR', 1, 91.4520), ('156', 'CNY', 10, 108.7650),
+        ('756', 'CHF', 1, 97.3310), ('826', 'GBP', 1, 104.2280), ('398', 'KZT', 100, 15.3020),
+        ('392', 'JPY', 100, 51.8740)
 )
-SELECT '840', 'USD', round(78.1234 * (1 + 0.001 * (strftime('%j', day) % 7)), 4), 1, day
-FROM days WHERE strftime('%w', day) NOT IN ('0', '1');
+SELECT code, alphacode, round(rate * (1 + 0.001 * (strftime('%j', day) % 7)), 4), units, day
+FROM days, currencies
+WHERE strftime('%w', day) NOT IN ('0', '1')
+    AND NOT EXISTS (SELECT 1 FROM CurrencyRates r WHERE r.alphacode = currencies.alphacode AND r.begindate = days.day)
+ORDER BY day;
 -- The newest rate of each code comes first in a "group by code" (the list of user currencies).
 CREATE INDEX CurrencyRatesCodeDate ON CurrencyRates (code, begindate DESC);
 
