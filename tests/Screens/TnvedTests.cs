@@ -181,6 +181,11 @@ namespace CustomsHandbook.Tests.Screens
             app.Start();
             app.Do("row tnvedselect_listview 0");
 
+            app.Do("longrow treeView 1");
+            var section = app.Do("menu Пояснения");
+            Assert.Contains("web: Раздел II. Примечания", section);
+            Assert.Contains("термин «гранулы»", section);
+            app.Do("back");
             app.Do("longrow treeView 4");
             Assert.Contains("web: Раздел XVII. Примечания", app.Do("menu Пояснения"));
             app.Do("back");
