@@ -38,7 +38,9 @@ namespace CustomsHandbook.Tests.Screens
 
             app.Do("row left_drawer 3");
             app.Do("tap btCalculateOptionsHelp");
-            Assert.Contains("#opHelpToolbar == Справка ==", app.WaitFor("Справка ==", 5));
+            var help = app.WaitFor("Справка ==", 5);
+            Assert.Contains("#opHelpToolbar == Справка ==", help);
+            Assert.Contains("Вменение (только в экспертном режиме)", help);
             Assert.DoesNotContain("[dialog]", app.Do("menu Закрыть"));
         }
 
