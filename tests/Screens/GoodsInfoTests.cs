@@ -149,6 +149,8 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("Страна происхождения: КИТАЙ", page);
             Assert.Equal("8517130000", Options.CustomsInfoDirectTnvedCode);
             Assert.Equal("CN", Options.CustomsInfoDirectCountryCode);
+            Assert.Contains("#countryText КИТАЙ [CN]", app.Do("menu Параметры"));
+            app.Do("tap cancelButton");
             app.Do("back");
             app.Do("row pmMenu 2");
             Assert.Contains("Код ТНВЭД: 8517 13 000 0", app.WaitFor("Код ТНВЭД:", 10));

@@ -100,8 +100,8 @@ namespace ru.meldenix.customs.handbook.Dialogs
 
         protected override void PutInstanceState(TnvedCommonMenuPopupInstanceState inst)
         {
-            // The base state is applied first, and then the tariff and date fields are filled.
-            base.PutInstanceState(inst);
+            // The tariff and date fields are filled first, and then the base state is applied, so
+            // the country label is named on the date shown.
             if (_tnved != null)
             {
                 _tnved.Text = ((CustInfoDirectMenuPopupInstanceState) inst).TnvedCode;
@@ -113,6 +113,7 @@ namespace ru.meldenix.customs.handbook.Dialogs
                     _tnved.SetSelection(_tnved.Text.TrimEnd().Length);
                 _date.Text = ((CustInfoDirectMenuPopupInstanceState) inst).CustInfoDate.ToString(CommonConstants.DateFormat);
             }
+            base.PutInstanceState(inst);
             // Kept until the tariff dialog is reshown; InfoPostShowDialog clears it after one use.
             _lastTnvedPosition = ((CustInfoDirectMenuPopupInstanceState) inst).LastPosition;
         }
