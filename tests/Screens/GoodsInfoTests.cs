@@ -20,6 +20,14 @@ namespace CustomsHandbook.Tests.Screens
             return app.WaitFor("Код ТНВЭД:", 10);
         }
 
+        /// <summary>Presses back until the screen shows the text, at most eight times.</summary>
+        static void BackTo(AppOnDevice app, string text)
+        {
+            for (int level = 0; level < 8 && !app.Do("back").Contains(text); level++)
+            {
+            }
+        }
+
         /// <summary>The options popup: the country of the row given in the country list, export if asked, then apply.</summary>
         static string SetOptions(AppOnDevice app, int countryRow, bool export = false)
         {
@@ -59,18 +67,12 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("Код ТНВЭД: 2204 21 980 0", app.Do("menu tnv_common_rule_item"));
 
             // A measure that its row limits to import is not shown for export.
-            app.Do("back");
-            for (int level = 0; level < 8 && !app.Do("back").Contains("#tnvedselect_listview"); level++)
-            {
-            }
+            BackTo(app, "#tnvedselect_listview");
             page = OpenLeaf(app, 1, 0, 0, 1, 0);
             Assert.Contains("Код ТНВЭД: 0901 21 000 0", page);
             Assert.Contains("Направление перемещения: Экспорт", page);
             Assert.DoesNotContain("Контроль таможенной стоимости", page);
-            app.Do("back");
-            for (int level = 0; level < 8 && !app.Do("back").Contains("#tnvedselect_listview"); level++)
-            {
-            }
+            BackTo(app, "#tnvedselect_listview");
             Assert.Contains("Представление документов\nФитосанитарный сертификат - требуется", OpenLeaf(app, 1, 1, 0, 0, 0));
         }
 
@@ -108,9 +110,7 @@ namespace CustomsHandbook.Tests.Screens
             Assert.StartsWith("== ОКПД2 ==", okpd2);
             Assert.Contains("0: #treeViewItemCode 29.10.22", okpd2);
             // Back goes up the tree, level by level, and then leaves it.
-            for (int level = 0; level < 8 && !app.Do("back").StartsWith("== Информация о товаре =="); level++)
-            {
-            }
+            BackTo(app, "== Информация о товаре ==");
             app.Do("back");
             Assert.Contains("[45 1410 -> okp:451410]", app.Do("link link:rtSafetyCertificate"));
             var okp = app.Do("link 45 1410");
