@@ -255,6 +255,7 @@ namespace CustomsHandbook.Tests.Screens
 
             var payments = AddPersonalCar(app, new DateTime(2024, 6, 1), "3000000", "1998");
             Assert.Contains("#pgp_txtvtypeid Единая ставка\n  #pgp_txtvsumid 1 440 000.00\n  #pgp_txtvtypeid Утилизационный сбор\n  #pgp_txtvsumid 3 400.00", payments);
+            Assert.Contains("#personalgoodshint1id Внимание! В случае перепродажи машины в течении 12 месяцев утилизационный сбор будет пересчитан по ставке", payments);
             app.Do("tap Готово");
 
             Assert.Contains("#personal_payment_table_Name Утилизационный сбор", app.Do("menu Пересчитать"));
@@ -267,12 +268,28 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("#personal_goods_description Легковой автомобиль", journal);
             Assert.Equal(1, ApplicationCommon.Globals.UserData.ExecuteScalar<int>("select count(*) from ContractHead where PersonalUseSign = 1"));
 
-            // A car of 3 to 5 years pays the aggregate payment of a used car's code.
+            // A car of 3 to 5 years pays the aggregate payment of a used car's code, a second one
+            // is a second goods, and their recycling fees have a row of their own; one outside
+            // 1800-2300 cm3 pays the single rate of its band.
             app.Do("menu Новый расчет");
             Assert.Contains("#contract_standard_tnvedTnvedCode [8703 23 900 0 ]", AddPersonalCar(app, DateTime.Today.AddYears(-4), "2500000", "2000"));
+            Assert.Contains("#title НДС\n  #quantity 600 000.00", AggregateToTotal(app));
+            app.Do("tap next_button");
+            AddPersonalCar(app, DateTime.Today.AddYears(-4), "2000000", "2000");
+            AggregateToTotal(app);
+            Assert.Contains("#personal_payment_table_Name Совокупный таможенный платеж\n#personal_payment_table_Value 1 980 500.00\n#personal_payment_table_Name Утилизационный сбор\n#personal_payment_table_Value 6 800.00", app.Do("tap next_button"));
+            Assert.Contains("#pgp_txtvtypeid Единая ставка", AddPersonalCar(app, DateTime.Today.AddYears(-4), "1800000", "1600"));
+            app.Do("tap Готово");
+            Assert.Contains("menu: Всего:  4 |", app.Do("back"));
+        }
+
+        /// <summary>The aggregate payment's goods wizard, through its pages to the payments.</summary>
+        static string AggregateToTotal(AppOnDevice app)
+        {
+            var payments = string.Empty;
             for (int page = 0; page < 8 && !payments.Contains("#title Итого:"); page++)
                 payments = app.Do("tap next_button");
-            Assert.Contains("#title НДС\n  #quantity 600 000.00", payments);
+            return payments;
         }
 
         [Fact]

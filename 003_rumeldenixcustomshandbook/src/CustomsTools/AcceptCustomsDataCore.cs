@@ -406,8 +406,9 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         /// category with the fee for new vehicles (Rate) and for those older than three years
         /// (AltRate); a calculation offers both as separate rates, by the commercial rows (codes
         /// marked "!", the rates that a personal car also pays when it is sold on) or by the
-        /// personal-use ones. The calculation keeps the position of the rate chosen among all of
-        /// them, so they are not narrowed to the engine volume.
+        /// personal-use ones, as the fee of a personal calculation. The calculation keeps the
+        /// position of the rate chosen among all of them, so they are not narrowed to the engine
+        /// volume.
         /// </summary>
         private void AcceptRecycling(GoodsContext context)
         {
@@ -426,7 +427,7 @@ namespace ru.meldenix.customs.handbook.CustomsTools
                 .Where(x => MatchesRecyclingCodes(x.Codes, code, personal))
                 .ToList();
 
-            var payment = TaxedGood.Payments.GetOrAdd(PaymentType.ptRecycling);
+            var payment = TaxedGood.Payments.GetOrAdd(personal ? PaymentType.pkRecyclingDeposit : PaymentType.ptRecycling);
             foreach (var row in rows)
             {
                 var doc = new RegulatoryDoc { ID = 0 };

@@ -6,7 +6,9 @@ namespace ru.meldenix.customs.handbook.CustomsTools
     /// Kinds of customs payments. The numbers are stored as ContractPayCalc.InternalCode, where 0
     /// marks the customs fee lines, and the payment lists are kept in this order: the wizard pages
     /// follow it and the rate history link is offered from ptDuty to ptWarrantyDuty. The goods
-    /// info links carry the names, so the names of the shown kinds start with "pt".
+    /// info links carry the names, so the names of the shown kinds start with "pt". The personal
+    /// screens read 8 as the single rate, 9 as the recycling fee of a personal calculation and 10
+    /// as the single total.
     /// </summary>
     public enum PaymentType
     {
@@ -18,10 +20,11 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         ptVAT,
         ptWarrantyDuty,
         ptWarrantyPolice,
-        ptRecycling,
-        ptWarranties,
         pkImportDuty,
         pkRecyclingDeposit,
+        pkAggregatePayment,
+        ptRecycling,
+        ptWarranties,
         ptUncalculated
     }
 
@@ -280,10 +283,11 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             "НДС",
             "Защитная пошлина",
             "Гарантийный сбор",
-            "Утилизационный сбор",
-            "Обеспечение уплаты",
             "Единая ставка",
             "Утилизационный сбор",
+            "Совокупный таможенный платеж",
+            "Утилизационный сбор",
+            "Обеспечение уплаты",
             "Не рассчитывается"
         };
 
@@ -298,10 +302,11 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             "НДС",
             "защитной пошлины",
             "гарантийного сбора",
-            "утилизационного сбора",
-            "обеспечения уплаты",
             "единой ставки",
             "утилизационного сбора",
+            "совокупного таможенного платежа",
+            "утилизационного сбора",
+            "обеспечения уплаты",
             "платежа"
         };
 

@@ -54,7 +54,9 @@ namespace ru.meldenix.customs.handbook.Fragments
         // The item is edited as a deep copy, so the contract only changes once the payments step
         // is confirmed.
         ContractBundle.Goods = value.DeepClone();
-        _isNew = value.IsEmpty();
+        // Goods that the personal wizard hands on are new though their cost and units are typed;
+        // only a stored goods has an order number.
+        _isNew = value.OrderNumber == 0;
         object obj;
         if (ContractBundle.Arguments.TryGetValue(PersonalUsesArgKey, out obj))
         {
@@ -492,7 +494,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
     private void InitializeCalculation()
     {
-      if (_isNew)
+      if (Goods.IsEmpty())
         return;
       if (!string.IsNullOrEmpty(Goods.Preferences) && CustomsRuleLibrary.IsImport(Goods.Owner.Direction))
       {
