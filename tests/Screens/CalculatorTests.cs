@@ -80,24 +80,26 @@ namespace CustomsHandbook.Tests.Screens
             app.Do("tap next_button");
             app.Do("type contract_goods_cost_value 2000000");
             app.Do("tap next_button");
-            app.Do("row goodsListView 1");
+            app.Do("row goodsListView 2");
             app.Do("tap next_button");
             app.Do("row goodsListView 2");
             app.Do("tap next_button");
-            app.Do("type goods_cars_volume 1998");
-            app.Do("type goods_cars_power 150");
+            // Three cars of 1998 cm3 and 160 hp: a recalculation keeps the excise chosen for 160 hp, not the band of 480 hp in all.
+            app.Do("type goods_cars_count 3");
+            app.Do("type goods_cars_volume 5994");
+            app.Do("type goods_cars_power 480");
             app.Do("tap next_button");
             payments = app.Do("tap next_button");
-            Assert.Contains("#title Таможенная пошлина\n  #quantity 300 000.00\n  #title Акциз\n  #quantity 9 150.00\n  #title НДС\n  #quantity 461 830.00\n  #title Утилизационный сбор\n  #quantity 667 400.00", payments);
+            Assert.Contains("#title Таможенная пошлина\n  #quantity 300 000.00\n  #title Акциз\n  #quantity 279 840.00\n  #title НДС\n  #quantity 515 968.00\n  #title Утилизационный сбор\n  #quantity 2 002 200.00", payments);
             Assert.Contains("1: #ContractGoodsItemIcon * #ContractGoodsItemOrderNumber 2 #ContractGoodsItemCodeView " + Car, app.Do("tap Готово"));
 
             app.Do("menu Пересчитать");
             var recalculated = app.Do("tap Платежи");
-            Assert.Contains("#PrefixTitle Акциз\n#PrefixCode 14 150.00", recalculated);
-            Assert.Contains("#PrefixTitle Утилизационный сбор\n#PrefixCode 667 400.00", recalculated);
+            Assert.Contains("#PrefixTitle Акциз\n#PrefixCode 284 840.00", recalculated);
+            Assert.Contains("#PrefixTitle Утилизационный сбор\n#PrefixCode 2 002 200.00", recalculated);
             var details = app.Do("tap BtnDetails");
-            Assert.Contains("#paymentCode 5060 #paymentName Акциз на автомобили легковые и мотоциклы #paymentSum 9 150.00", details);
-            Assert.Contains("#paymentCode 1090 #paymentName Утилизационный сбор #paymentSum 667 400.00", details);
+            Assert.Contains("#paymentCode 5060 #paymentName Акциз на автомобили легковые и мотоциклы #paymentSum 279 840.00", details);
+            Assert.Contains("#paymentCode 1090 #paymentName Утилизационный сбор #paymentSum 2 002 200.00", details);
             app.Do("back");
             app.Do("tap Контракт");
             app.Do("tap Date");

@@ -307,12 +307,14 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             NsiQuery<IPaymentsModel>(
                 $"select p.*, d.docid as docid, d.name as name, d.comment as comment from {table} p left outer join CustomsDocuments d on p.fk_customsdocuments = d._id " +
                 $"where p.begincode <= ? and p.endcode >= ? and {DatedCondition("p.")} order by p._id",
-                context.CodeTo, context.CodeFrom, context.DateText, context.DateText).Where(InBounds).ToList();
+                context.CodeTo, context.CodeFrom, context.DateText, context.DateText);
 
         /// <summary>
         /// Whether the quantity of the good in the row's unit lies in (ApplyMinValue,
         /// ApplyMaxValue], as the car excise is banded by engine power. A row without bounds, or a
-        /// good whose quantity in that unit is not given, is kept.
+        /// good whose quantity in that unit is not given, is in bounds. The rows are not narrowed
+        /// to the band: a calculation keeps the position of the rate chosen among all of them,
+        /// and a met band only stands for a rate not chosen yet (ChooseRate).
         /// </summary>
         private bool InBounds(IPaymentsModel row)
         {
@@ -334,7 +336,7 @@ namespace ru.meldenix.customs.handbook.CustomsTools
                 BeginDate = row.BeginDate,
                 EndDate = row.EndDate,
                 RegulatoryDoc = ToRegulatoryDoc(row.DocID, row.Name, row.Comment),
-                BoundsMet = row.ApplyMaxValue > 0 && TaxedGood.Quantity(row.MeasureUnitCode) > 0
+                BoundsMet = row.ApplyMaxValue > 0 && TaxedGood.Quantity(row.MeasureUnitCode) > 0 && InBounds(row)
             };
             SetRate(rate.Rate, row.Rate, row.RateSign, row.MeasureUnitCode);
             SetRate(rate.AltRate, row.AltRate, row.AltRateSign, row.AltMeasureUnitCode);
@@ -483,10 +485,10 @@ namespace ru.meldenix.customs.handbook.CustomsTools
         }
 
         /// <summary>
-        /// The chosen rate: the one chosen before when it still exists; the only rate; or, for a
-        /// calculation among several rates, none yet (-1). A calculation whose rates all carry a
-        /// condition that the good's quantity does not meet also gets an empty rate, for goods that
-        /// fit none of them.
+        /// The chosen rate: the one chosen before when it still exists; the rate whose bounds the
+        /// good's quantity meets; the only rate; or, for a calculation among several rates, none
+        /// yet (-1). A calculation whose rates all carry a condition that the good's quantity does
+        /// not meet also gets an empty rate, for goods that fit none of them.
         /// </summary>
         private void ChooseRate(CustomsPayment payment, Dictionary<PaymentType, int> presets)
         {
@@ -501,6 +503,8 @@ namespace ru.meldenix.customs.handbook.CustomsTools
             }
             if (presets.TryGetValue(payment.InternalType, out var preset) && preset >= 0 && preset < payment.Rates.Count)
                 payment.ValidRate = preset;
+            else if (payment.Rates.Any(x => x.BoundsMet))
+                payment.ValidRate = payment.Rates.FindIndex(x => x.BoundsMet);
             else
                 payment.ValidRate = payment.Rates.Count == 1 || AcceptMode != AcceptMode.amPrecalc ? 0 : -1;
         }

@@ -347,10 +347,11 @@ namespace ru.meldenix.customs.handbook.Fragments
         // codes and preferences chosen on later pages are recomputed from the current goods.
         _customsInfoDoc = new GenericCustomsDocument();
         CustomsGoodsInfo.CreateCustomsPrecalculateInfo(_customsInfoDoc, Goods);
-        // Opens the rate-choice chain with the first enabled payment offering more than one rate.
+        // Opens the rate-choice chain with the first enabled payment offering more than one rate,
+        // unless the goods meet the bounds of one (a car's excise band, taken with no choice).
         // A null result means no rate page at all, and execution falls through to the pay-code,
         // preference and unit checks below.
-        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 1 && IsPaymentOn(x.InternalType));
+        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 1 && !x.Rates.Any(r => r.BoundsMet) && IsPaymentOn(x.InternalType));
         if (_currentPayment != null)
         {
           // When editing an unmodified item whose rate index is unset, this points the index at
@@ -369,7 +370,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         // Advances to the next payment with a rate choice whose InternalType is greater than the
         // current one. This relies on Payments being searched in a stable order; without the
         // ordering test the same payment would be offered again and the wizard would loop.
-        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 1 && x.InternalType > _currentPayment.InternalType && IsPaymentOn(x.InternalType));
+        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 1 && !x.Rates.Any(r => r.BoundsMet) && x.InternalType > _currentPayment.InternalType && IsPaymentOn(x.InternalType));
         if (_currentPayment != null)
         {
           if (!_isNew && !Goods.Modified && _currentPayment.ValidRate < 0)
