@@ -45,6 +45,7 @@ namespace CustomsHandbook.Tests.Screens
             var help = app.WaitFor("Справка ==", 5);
             Assert.Contains("#opHelpToolbar == Справка ==", help);
             Assert.Contains("Вменение (только в экспертном режиме)", help);
+            Assert.Contains("Гарантии: на этой странице недоступны", help);
             Assert.DoesNotContain("[dialog]", app.Do("menu Закрыть"));
         }
 
