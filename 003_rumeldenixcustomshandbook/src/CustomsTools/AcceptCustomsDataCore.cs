@@ -310,18 +310,17 @@ namespace ru.meldenix.customs.handbook.CustomsTools
                 context.CodeTo, context.CodeFrom, context.DateText, context.DateText);
 
         /// <summary>
-        /// Whether the quantity of the good in the row's unit lies in (ApplyMinValue,
-        /// ApplyMaxValue], as the car excise is banded by engine power. A row without bounds, or a
-        /// good whose quantity in that unit is not given, is in bounds. The rows are not narrowed
-        /// to the band: a calculation keeps the position of the rate chosen among all of them,
-        /// and a met band only stands for a rate not chosen yet (ChooseRate).
+        /// Whether the row has bounds and the given quantity of the good in the row's unit lies in
+        /// (ApplyMinValue, ApplyMaxValue], as the car excise is banded by engine power. The rows
+        /// are not narrowed to the band: a calculation keeps the position of the rate chosen among
+        /// all of them, and a met band only stands for a rate not chosen yet (ChooseRate).
         /// </summary>
         private bool InBounds(IPaymentsModel row)
         {
             if (row.ApplyMaxValue <= 0)
-                return true;
+                return false;
             double quantity = TaxedGood.Quantity(row.MeasureUnitCode);
-            return quantity <= 0 || quantity > row.ApplyMinValue && quantity <= row.ApplyMaxValue;
+            return quantity > 0 && quantity > row.ApplyMinValue && quantity <= row.ApplyMaxValue;
         }
 
         private CustomsRate ToRate(GoodsContext context, PaymentType type, IPaymentsModel row)
@@ -336,7 +335,7 @@ namespace ru.meldenix.customs.handbook.CustomsTools
                 BeginDate = row.BeginDate,
                 EndDate = row.EndDate,
                 RegulatoryDoc = ToRegulatoryDoc(row.DocID, row.Name, row.Comment),
-                BoundsMet = row.ApplyMaxValue > 0 && TaxedGood.Quantity(row.MeasureUnitCode) > 0 && InBounds(row)
+                BoundsMet = InBounds(row)
             };
             SetRate(rate.Rate, row.Rate, row.RateSign, row.MeasureUnitCode);
             SetRate(rate.AltRate, row.AltRate, row.AltRateSign, row.AltMeasureUnitCode);
