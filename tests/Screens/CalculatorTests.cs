@@ -82,24 +82,24 @@ namespace CustomsHandbook.Tests.Screens
             app.Do("tap next_button");
             app.Do("row goodsListView 2");
             app.Do("tap next_button");
-            app.Do("row goodsListView 2");
+            app.Do("row goodsListView 3");
             app.Do("tap next_button");
-            // Three cars of 1998 cm3 and 160 hp: a recalculation keeps the excise chosen for 160 hp, not the band of 480 hp in all.
+            // Three cars of 1998 cm3 and 160 hp, older than 3 years: a recalculation keeps the excise chosen for 160 hp, not the band of 480 hp in all.
             app.Do("type goods_cars_count 3");
             app.Do("type goods_cars_volume 5994");
             app.Do("type goods_cars_power 480");
             app.Do("tap next_button");
             payments = app.Do("tap next_button");
-            Assert.Contains("#title Таможенная пошлина\n  #quantity 300 000.00\n  #title Акциз\n  #quantity 279 840.00\n  #title НДС\n  #quantity 515 968.00\n  #title Утилизационный сбор\n  #quantity 2 002 200.00", payments);
+            Assert.Contains("#title Таможенная пошлина\n  #quantity 300 000.00\n  #title Акциз\n  #quantity 279 840.00\n  #title НДС\n  #quantity 515 968.00\n  #title Утилизационный сбор\n  #quantity 3 522 000.00", payments);
             Assert.Contains("1: #ContractGoodsItemIcon * #ContractGoodsItemOrderNumber 2 #ContractGoodsItemCodeView " + Car, app.Do("tap Готово"));
 
             app.Do("menu Пересчитать");
             var recalculated = app.Do("tap Платежи");
             Assert.Contains("#PrefixTitle Акциз\n#PrefixCode 284 840.00", recalculated);
-            Assert.Contains("#PrefixTitle Утилизационный сбор\n#PrefixCode 2 002 200.00", recalculated);
+            Assert.Contains("#PrefixTitle Утилизационный сбор\n#PrefixCode 3 522 000.00", recalculated);
             var details = app.Do("tap BtnDetails");
             Assert.Contains("#paymentCode 5060 #paymentName Акциз на автомобили легковые и мотоциклы #paymentSum 279 840.00", details);
-            Assert.Contains("#paymentCode 1090 #paymentName Утилизационный сбор #paymentSum 2 002 200.00", details);
+            Assert.Contains("#paymentCode 1090 #paymentName Утилизационный сбор #paymentSum 3 522 000.00", details);
             app.Do("back");
             app.Do("tap Контракт");
             app.Do("tap Date");
@@ -280,7 +280,9 @@ namespace CustomsHandbook.Tests.Screens
             AddPersonalCar(app, DateTime.Today.AddYears(-4), "2000000", "2000");
             AggregateToTotal(app);
             Assert.Contains("#personal_payment_table_Name Совокупный таможенный платеж\n#personal_payment_table_Value 1 980 500.00\n#personal_payment_table_Name Утилизационный сбор\n#personal_payment_table_Value 6 800.00", app.Do("tap next_button"));
-            Assert.Contains("#pgp_txtvtypeid Единая ставка", AddPersonalCar(app, DateTime.Today.AddYears(-4), "1800000", "1600"));
+            payments = AddPersonalCar(app, DateTime.Today.AddYears(-4), "1800000", "1600");
+            Assert.Contains("#pgp_txtvtypeid Единая ставка", payments);
+            Assert.Contains("утилизационный сбор будет пересчитан по ставке 1 174 000 руб.", payments);
             app.Do("tap Готово");
             Assert.Contains("menu: Всего:  4 |", app.Do("back"));
         }
