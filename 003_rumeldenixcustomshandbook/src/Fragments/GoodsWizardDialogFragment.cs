@@ -339,6 +339,9 @@ namespace ru.meldenix.customs.handbook.Fragments
     /// </summary>
     private bool IsPaymentOn(PaymentType pt) => pt == PaymentType.ptWarranties ? Options.ExpertCalculateCalcWarranties && string.IsNullOrEmpty(_aggregateTnvedCode) : pt != PaymentType.ptRecycling || Options.ExpertCalculateRecyclingDeposit;
 
+    /// <summary>An enabled payment of several rates, none of whose bounds the goods meet, offers a rate choice.</summary>
+    private bool OffersRateChoice(CustomsPayment x) => x.Rates.Count > 1 && !x.Rates.Any(r => r.BoundsMet) && IsPaymentOn(x.InternalType);
+
     private ContractCommonGoodsFragment CreateNextTabFragment()
     {
       if (_currentPage.Mode == GoodsFragmentDialogMode.dmGoods)
@@ -353,7 +356,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         // unless the goods meet the bounds of one (a car's excise band, taken with no choice).
         // A null result means no rate page at all, and execution falls through to the pay-code,
         // preference and unit checks below.
-        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 1 && !x.Rates.Any(r => r.BoundsMet) && IsPaymentOn(x.InternalType));
+        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(OffersRateChoice);
         if (_currentPayment != null)
         {
           // When editing an unmodified item whose rate index is unset, this points the index at
@@ -372,7 +375,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         // Advances to the next payment with a rate choice whose InternalType is greater than the
         // current one. This relies on Payments being searched in a stable order; without the
         // ordering test the same payment would be offered again and the wizard would loop.
-        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 1 && !x.Rates.Any(r => r.BoundsMet) && x.InternalType > _currentPayment.InternalType && IsPaymentOn(x.InternalType));
+        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.InternalType > _currentPayment.InternalType && OffersRateChoice(x));
         if (_currentPayment != null)
         {
           if (!_isNew && !Goods.Modified && _currentPayment.ValidRate < 0)
