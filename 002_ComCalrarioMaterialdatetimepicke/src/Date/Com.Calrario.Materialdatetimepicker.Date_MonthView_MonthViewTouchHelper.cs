@@ -60,7 +60,7 @@ namespace Com.Calrario.Materialdatetimepicker.Date {
 				// A Java inner class constructor takes the enclosing instance as its first
 				// parameter. The signature therefore starts with the JNI name of the declaring
 				// type, and __self must be the owning MonthView.
-				var __id = "(L" + global::Android.Runtime.JNIEnv.GetJniName (GetType ().DeclaringType) + ";Landroid/view/View;)V";
+				var __id = "(L" + global::Android.Runtime.JNIEnv.GetJniName (typeof (MonthViewTouchHelper).DeclaringType) + ";Landroid/view/View;)V";
 				if (Handle != IntPtr.Zero)
 					return;
 
