@@ -75,8 +75,7 @@ namespace ru.meldenix.customs.handbook.Adapters
 
         public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
         {
-            _retainFragments.Remove(position);
-
+            // The fragment stays registered so GetItem can return it when the page is rebuilt.
             base.DestroyItem(container, position, @object);
         }
 
