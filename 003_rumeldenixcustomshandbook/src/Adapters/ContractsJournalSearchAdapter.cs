@@ -57,7 +57,7 @@ namespace ru.meldenix.customs.handbook.Adapters
             SpannableString txName = new SpannableString(name),
                 txDirect = new SpannableString(txDirection),
                 txDate = new SpannableString(_date),
-                txCountry = new SpannableString(_country),
+                txCountry = new SpannableString(string.IsNullOrEmpty(_country) ? "-" : _country),
                 txPayment = new SpannableString(_payments),
                 txGoods = new SpannableString(_goods.ToString()),
                 txCodes = new SpannableString(_codes);
