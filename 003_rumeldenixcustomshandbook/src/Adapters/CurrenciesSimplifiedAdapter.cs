@@ -17,8 +17,8 @@ namespace ru.meldenix.customs.handbook.Adapters
     public class CurrenciesSimplifiedAdapter : BaseAdapter
     {   
         /// <summary>
-        /// The backgrounds are loaded once from the application context and shared by every
-        /// instance and row.
+        /// The backgrounds are loaded once from the application context, and each row gets its
+        /// own copy of them.
         /// </summary>
         private static readonly Android.Graphics.Drawables.Drawable _defaultBackground; 
         private static readonly Android.Graphics.Drawables.Drawable _selectedBackground;
@@ -34,6 +34,7 @@ namespace ru.meldenix.customs.handbook.Adapters
             public TextView Icon;
             public TextView Name;
             public TextView Code;
+            public bool Selected;
         }
 
         private readonly List<CurrencySimplifiedModel> _currencyModelList;
@@ -95,20 +96,22 @@ namespace ru.meldenix.customs.handbook.Adapters
                 // Releases above 15 use the Background property. Older ones use the deprecated
                 // SetBackgroundDrawable.
                 if ((int)Android.OS.Build.VERSION.SdkInt > 15)
-                    convertView.Background = _selectedBackground;
+                    convertView.Background = _selectedBackground.GetConstantState().NewDrawable();
                 else
-                    convertView.SetBackgroundDrawable(_selectedBackground);
+                    convertView.SetBackgroundDrawable(_selectedBackground.GetConstantState().NewDrawable());
+                tag.Selected = true;
             }
             else
             {
                 // A recycled view may still carry the selected background from another position.
                 // Only that case is reset, so other backgrounds stay as they are.
-                if (convertView.Background == _selectedBackground)
+                if (tag.Selected)
                 {
                     if ((int)Android.OS.Build.VERSION.SdkInt > 15)
-                        convertView.Background = _defaultBackground;
+                        convertView.Background = _defaultBackground.GetConstantState().NewDrawable();
                     else
-                        convertView.SetBackgroundDrawable(_defaultBackground);
+                        convertView.SetBackgroundDrawable(_defaultBackground.GetConstantState().NewDrawable());
+                    tag.Selected = false;
                 }
             }
 

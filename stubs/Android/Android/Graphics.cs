@@ -598,6 +598,23 @@ namespace Android.Graphics.Drawables
 
         public virtual Drawable Mutate() => this;
 
+        /// <summary>What drawables of one kind and resource share; each one it makes has its own bounds and state.</summary>
+        public virtual ConstantState GetConstantState() => new ConstantState(this);
+
+        public class ConstantState : Java.Lang.Object
+        {
+            readonly Drawable _source;
+
+            internal ConstantState(Drawable source) => _source = source;
+
+            public Drawable NewDrawable()
+            {
+                var drawable = (Drawable)_source.MemberwiseClone();
+                drawable.SetHandle(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+                return drawable;
+            }
+        }
+
         public override string ToString() => ResourceName ?? GetType().Name;
 
         /// <summary>The file of a drawable resource in the Resources folder, or null for a value resource.</summary>
