@@ -18,7 +18,7 @@ namespace ru.meldenix.customs.handbook.Adapters
     public class CustomsModesAdapter : BaseAdapter
     {
         /// <summary>
-        /// Both drawables are static, so one instance is shared by all rows of all adapters.
+        /// Both drawables are static templates; each row gets its own copy from their constant state.
         /// </summary>
         private static readonly Drawable _defaultBackground;
         private static readonly Drawable _selectedBackground;
@@ -34,6 +34,7 @@ namespace ru.meldenix.customs.handbook.Adapters
             public TextView Icon;
             public TextView Name;
             public TextView Code;
+            public bool Selected;
         }
 
         private readonly LayoutInflater _inflater;
@@ -95,19 +96,21 @@ namespace ru.meldenix.customs.handbook.Adapters
                 // IceCreamSandwichMr1 is API 15, so this is the same version split as in the
                 // currency adapter.
                 if ((int)Build.VERSION.SdkInt > (int)BuildVersionCodes.IceCreamSandwichMr1)
-                    convertView.Background = _selectedBackground;
+                    convertView.Background = _selectedBackground.GetConstantState().NewDrawable();
                 else
-                    convertView.SetBackgroundDrawable(_selectedBackground);
+                    convertView.SetBackgroundDrawable(_selectedBackground.GetConstantState().NewDrawable());
+                tag.Selected = true;
             }
             else
             {
                 // Only a background left selected by recycling is reset to the default.
-                if (convertView.Background == _selectedBackground)
+                if (tag.Selected)
                 {
                     if ((int)Build.VERSION.SdkInt > (int)BuildVersionCodes.IceCreamSandwichMr1)
-                        convertView.Background = _defaultBackground;
+                        convertView.Background = _defaultBackground.GetConstantState().NewDrawable();
                     else
-                        convertView.SetBackgroundDrawable(_defaultBackground);
+                        convertView.SetBackgroundDrawable(_defaultBackground.GetConstantState().NewDrawable());
+                    tag.Selected = false;
                 }
             }
 
