@@ -227,6 +227,10 @@ namespace ru.meldenix.customs.handbook.Adapters
             {
                 tag.Title.Text = CustomsRuleLibrary.GoodsCodeTypographicView(model.Title, false);
             }
+            else if (tag.Title != null)
+            {
+                tag.Title.Text = string.Empty;
+            }
             if (model is ApuGroupItem)
             {
                 string detail = model.Name;
