@@ -70,7 +70,8 @@ public class PersonalGoodsPagerAdapter : FragmentStateSubAdapter
 
     public override void DestroyItem(Android.Views.ViewGroup container, int position, Object @object)
     {
-        _retainFragments.Remove(position);
+        if (position >= _pagesCount)
+            _retainFragments.Remove(position);
         base.DestroyItem(container, position, @object);
     }
 
