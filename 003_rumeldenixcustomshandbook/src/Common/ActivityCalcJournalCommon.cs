@@ -192,12 +192,12 @@ namespace ru.meldenix.customs.handbook.Common
                     else
                         savePoint = Globals.UserData.SaveTransactionPoint();
                     // Each pending change is replayed. Modified rows take their current
-                    // OrderNumber from _currentDataList, and First() throws if that record is no
+                    // OrderNumber from _qualifierDataList, and First() throws if that record is no
                     // longer in the list.
                     foreach (KeyValuePair<int, int> change in _dbChanges)
                     {
                         if (change.Value == IsModified)
-                            Globals.UserData.Execute("update ContractHead set ordernumber=? where _id=?", _currentDataList.Where(x => x._id == change.Key).Select(x => x.OrderNumber).First(), change.Key);
+                            Globals.UserData.Execute("update ContractHead set ordernumber=? where _id=?", _qualifierDataList.Where(x => x._id == change.Key).Select(x => x.OrderNumber).First(), change.Key);
                         else
                             Globals.UserData.Execute("delete from ContractHead where _id=?", change.Key);
                     }
