@@ -198,8 +198,9 @@ namespace ru.meldenix.customs.handbook.Common
     public static bool Contains(this string str, string searchStr, SearchModes searchMode, bool caseSencitive = false)
     {
       if (searchStr == null) throw new ArgumentNullException(nameof(searchStr));
-      // Consecutive spaces give empty words, and any string contains the empty string.
-      var searchStringSplit = searchStr.Split(' ');
+      // Empty words are dropped; a search text with no words still matches every string.
+      var searchStringSplit = searchStr.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+      if (searchStringSplit.Length == 0) searchStringSplit = new[] { string.Empty };
       if (searchMode == SearchModes.smAny)
       {
         return searchStringSplit.Any(
