@@ -971,6 +971,11 @@ namespace ru.meldenix.customs.handbook.DataBase
 								refDb.Execute($"insert into {tableName} select * from updatedb.{tableName}");
 								refDb.Execute($"reindex {tableName}");
 							}
+							catch
+							{
+								refDb.Rollback();
+								throw;
+							}
 							finally
 							{
 								refDb.Commit();
@@ -985,6 +990,11 @@ namespace ru.meldenix.customs.handbook.DataBase
 							refDb.Execute("delete from Options where _id=1 or _id=2");
 							refDb.Execute("insert into Options select * from updatedb.Options " +
 												"where _id=1 or _id=2");
+						}
+						catch
+						{
+							refDb.Rollback();
+							throw;
 						}
 						finally
 						{
@@ -1042,17 +1052,16 @@ namespace ru.meldenix.customs.handbook.DataBase
 		}
 
 		/// <summary>
-		/// Unlike the other notifiers, these two call the listener without a null check, so they
-		/// require DbDeployListener to be set.
+		/// Like the other notifiers, these two do nothing when DbDeployListener is not set.
 		/// </summary>
 		private void SetForceKill(bool value)
 		{
-			DbDeployListener.OnSetForceKill(value);
+			DbDeployListener?.OnSetForceKill(value);
 		}
 
 		private void TaskCanceled()
 		{
-			DbDeployListener.OnTaskCanceled();
+			DbDeployListener?.OnTaskCanceled();
 		}
 	}
 }
