@@ -320,7 +320,9 @@ namespace ru.meldenix.customs.handbook.DataBase
         /// The date up to which rates are complete is the earlier of the latest EUR date and the
         /// latest CHF date. Returns today when neither currency has rows or all retries fail.
         /// </summary>
-        public static DateTime CurrencyRateLastDate()
+        public static DateTime CurrencyRateLastDate() => CurrencyRateLastDate(false);
+
+        private static DateTime CurrencyRateLastDate(Boolean retried)
         {
             try
             {
@@ -361,10 +363,12 @@ namespace ru.meldenix.customs.handbook.DataBase
             }
             catch
             {
+                if (retried)
+                    return DateTime.Today;
                 try
                 {
                     Thread.Sleep(200);
-                    return CurrencyRateLastDate();
+                    return CurrencyRateLastDate(true);
                 }
                 catch
                 {
@@ -654,21 +658,21 @@ namespace ru.meldenix.customs.handbook.DataBase
                 return new Tuple<String, String>(nextCode, String.Empty);
 
             // The neighbour that agrees with the entered code for more leading characters is the
-            // closer one. Both neighbours here have at least the entered length, because shorter
-            // ones would have been returned by the checks above or have a differing character
-            // before their end.
+            // closer one. The next neighbour here has at least the entered length, because a
+            // shorter one has a differing character before its end. A shorter previous code
+            // counts as differing past its end.
             for (var i = 0; i < code.Length; i++)
             {
                 if (nextCode[i] != code[i])
                 {
-                    if (prevCode[i] != code[i])
+                    if (i >= prevCode.Length || prevCode[i] != code[i])
                         break; // тут уже не отличить, кто ближе к введённому
                     else
                         return new Tuple<String, String>(prevCode, nextCode);
                 }
                 else
                 {
-                    if (prevCode[i] != code[i])
+                    if (i >= prevCode.Length || prevCode[i] != code[i])
                         return new Tuple<String, String>(nextCode, prevCode);
                 }
             }
