@@ -274,7 +274,7 @@
                                                                         // Cancellation is checked only after the query
                                                                         // finishes, so a running query is not interrupted.
                                                                         token.ThrowIfCancellationRequested();
-                                                                        return ds.Select(row => new TnvedTreeViewQualifierModel
+                                                                        return (ds ?? new List<TnvedQualifier>()).Select(row => new TnvedTreeViewQualifierModel
                                                                                                 {
                                                                                                   _id = row._id,
                                                                                                   HasChild = row.HasChild,
@@ -343,7 +343,7 @@
                                                                         }//for  
                                                                         var ds = TnvedFind('(' + filterExpr + ')', date, findArgs.ToArray());
                                                                         tokenSource.Token.ThrowIfCancellationRequested();
-                                                                        return ds.Select(row => new TnvedTreeViewQualifierModel
+                                                                        return (ds ?? new List<TnvedQualifier>()).Select(row => new TnvedTreeViewQualifierModel
                                                                                                 {
                                                                                                   _id = row._id,
                                                                                                   HasChild = row.HasChild,
@@ -546,7 +546,7 @@
       // periods are appended after the code's own history.
       if (code.Length > 4 && code.Length <= 10)
       {
-        ds = TnvedSelectHistoryCodes(code, true);
+        ds = TnvedSelectHistoryCodes(code, true) ?? new List<TnvedQualifier>();
         result.AddRange(ds.Select(row => new TnvedTreeViewQualifierHistoryModel
                                          {
                                            _id = row._id,
@@ -580,10 +580,10 @@
       // is rejected before the database is touched.
       if (code.Length != 10 && code.Length != 14)
         return CheckTnvedCodeTypes.ctBadFormat;
-      // The code may appear anywhere in the joined code and additional code. For a 10-digit code,
+      // The code must begin the joined code and additional code. For a 10-digit code,
       // any match carrying an additional code means the code is not complete on its own and yields
       // ctNoWhole.
-      var ds = TnvedFind("coalesce(th.code,'')||coalesce(th.addcode,'') like ?", date, '%' + code + '%');
+      var ds = TnvedFind("coalesce(th.code,'')||coalesce(th.addcode,'') like ?", date, code + '%');
       CheckTnvedCodeTypes result;
       if (ds != null && ds.Any())
       {
