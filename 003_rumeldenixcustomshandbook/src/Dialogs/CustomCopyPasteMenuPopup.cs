@@ -78,7 +78,7 @@ namespace ru.meldenix.customs.handbook.Dialogs
                 layoutParams.X = anchorRect.Right - editorRect.Left - Width;
                 // The anchor top is limited so the popup stays between the status bar and the
                 // screen bottom, then the popup is raised by its own height.
-                layoutParams.Y = Math.Min(anchorRect.Top, Math.Max(screenHeight - anchorRect.Height(), statusBarHeight)) + editorRect.Top - Height;
+                layoutParams.Y = Math.Min(anchorRect.Top, Math.Max(screenHeight - anchorRect.Height(), statusBarHeight)) - editorRect.Top - Height;
                 layoutParams.Gravity = GravityFlags.Top | GravityFlags.Left;
                 _owner.WindowManager.UpdateViewLayout(popup_view, layoutParams);
             }
