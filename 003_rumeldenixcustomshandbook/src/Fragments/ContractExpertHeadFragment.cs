@@ -54,7 +54,7 @@ namespace ru.meldenix.customs.handbook.Fragments
           return;
         }
       }
-      else if (_dialogKind == ContractHeadPopupDialogKind.dkCountrySelect && _isTrading)
+      else if (_dialogKind == ContractHeadPopupDialogKind.dkCountryRecreate && _isTrading)
         _dialogKind = ContractHeadPopupDialogKind.dkCountry2Recreate;
     }
     #endregion
@@ -182,6 +182,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         if (cd != null)
         {
           cd.SelectedNsiCallBack = this;
+          _isTrading = true;
           ParentFragmentManager.BeginTransaction().Show(cd).Commit();
         }
       }
