@@ -197,7 +197,8 @@ namespace ru.meldenix.customs.handbook.Fragments
     public override bool IsValid(bool isPageSelected)
     {
       foreach (MeasureUnit mu in _measureUnits)
-        if (CommonUtil.Empty(mu.Value))
+        if (CommonUtil.Empty(mu.Value) && !(mu.Control == null &&
+          (mu.Code == CustomsRuleTypes.HPUnitCode || mu.Code == CustomsRuleTypes.KWUnitCode)))
         {
           var message = new Android.App.AlertDialog.Builder(Activity, Utils.Tools.AlertDialogColorTheme());
           message.SetIconAttribute(Android.Resource.Attribute.AlertDialogIcon);
@@ -206,7 +207,7 @@ namespace ru.meldenix.customs.handbook.Fragments
             CustomsRuleLibrary.CodeUnitToErrorString(mu.Code)));
           message.SetNegativeButton(Resource.String.btn_back, delegate
           {
-            mu.Control.RequestFocus();
+            mu.Control?.RequestFocus();
           });
           message.Create().Show();
           return false;
