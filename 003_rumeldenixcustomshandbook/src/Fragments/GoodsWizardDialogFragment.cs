@@ -410,9 +410,10 @@ namespace ru.meldenix.customs.handbook.Fragments
       if (_currentPage.Mode == GoodsFragmentDialogMode.dmPayCodes && _currentPayment != null)
       {
         // Continues the pay-code chain after the payment just shown, using the ordering of
-        // InternalType, so each payment with a multi-code rate gets at most one page. When none is
-        // left, _currentPayment stays null and later checks skip the chain.
-        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 0 && x.InternalType > _currentPayment.InternalType && IsPaymentOn(x.InternalType) && !x.Rates[x.ValidRate].Empty && x.Rates[x.ValidRate].Code.Contains(','));
+        // InternalType, so the duty and the excise each get at most one page when their rate has
+        // several codes. When none is left, _currentPayment stays null and later checks skip the
+        // chain.
+        _currentPayment = _customsInfoDoc.Goods[0].Payments.FirstOrDefault(x => x.Rates.Count > 0 && x.InternalType > _currentPayment.InternalType && (x.InternalType == PaymentType.ptDuty || x.InternalType == PaymentType.ptExcise) && IsPaymentOn(x.InternalType) && !x.Rates[x.ValidRate].Empty && x.Rates[x.ValidRate].Code.Contains(','));
         if (_currentPayment != null)
         {
           if (Options.CalculatePayments.HasFlag(CalculatePaymentsFlags.pfExpertMode) && string.IsNullOrEmpty(_aggregateTnvedCode))
