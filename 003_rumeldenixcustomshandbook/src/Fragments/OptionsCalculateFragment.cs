@@ -92,6 +92,9 @@ namespace ru.meldenix.customs.handbook.Fragments
         private DialogFragment _dialogFragment;
 
         private OptionsPopupDialogKind _dialogKind;
+
+        private View _keyboardContent;
+        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
         #endregion
 
         public static OptionsCalculateFragment NewInstance()
@@ -139,9 +142,22 @@ namespace ru.meldenix.customs.handbook.Fragments
             // Keyboard visibility is tracked on the activity's content root rather than this
             // fragment's view, since the keyboard resizes the whole window.
             var content = ((Android.App.Activity)Activity).FindViewById<ViewGroup>(Android.Resource.Id.Content).GetChildAt(0);
-            content.ViewTreeObserver.AddOnGlobalLayoutListener(new OnSoftKeyboardLayoutListener(content, this));
+            _keyboardContent = content;
+            _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(content, this);
+            content.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
             return result;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_keyboardContent != null && _keyboardLayoutListener != null)
+            {
+                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
+            }
+            _keyboardContent = null;
+            _keyboardLayoutListener = null;
+            base.OnDestroyView();
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
