@@ -33,9 +33,9 @@ namespace ru.meldenix.customs.handbook.Fragments
             _pager = rootView.FindViewById<ViewPager>(Resource.Id.opMainPager);
             _tabs = rootView.FindViewById<PagerSlidingTabStrip>(Resource.Id.opMainPagerTabStrip);
 
-            // The adapter uses the activity's fragment manager, not ChildFragmentManager, so the
-            // pages belong to the activity.
-            _adapter = new OptionsPagerAdapter(Activity.SupportFragmentManager);
+            // The adapter uses ChildFragmentManager, so the pages are nested children of this
+            // fragment.
+            _adapter = new OptionsPagerAdapter(ChildFragmentManager);
             _pager.Adapter = _adapter;
             // With 3 pages kept on each side of the current one, pages keep their views and
             // working state while the user switches tabs.
