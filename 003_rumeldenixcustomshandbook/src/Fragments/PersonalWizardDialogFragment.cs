@@ -343,7 +343,8 @@ namespace ru.meldenix.customs.handbook.Fragments
 				if ((Goods.Owner.ContractDate.Day != Goods.PersonalUseCarDate.Day) ||
 					(Goods.Owner.ContractDate.Month != Goods.PersonalUseCarDate.Month))
 				{
-					if (Goods.Owner.ContractDate.DayOfYear > Goods.PersonalUseCarDate.DayOfYear) age++;
+					if ((Goods.Owner.ContractDate.Month > Goods.PersonalUseCarDate.Month) ||
+						((Goods.Owner.ContractDate.Month == Goods.PersonalUseCarDate.Month) && (Goods.Owner.ContractDate.Day > Goods.PersonalUseCarDate.Day))) age++;
 				}
 				// Up to 3 years is new, 4 to 5 is middle, older is old; First throws if the loaded
 				// groups have no row with that sign.
