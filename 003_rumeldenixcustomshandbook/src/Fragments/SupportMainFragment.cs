@@ -33,8 +33,8 @@ namespace ru.meldenix.customs.handbook.Fragments
             _pager = view.FindViewById<ViewPager>(Resource.Id.pager);
             _tabs = view.FindViewById<PagerSlidingTabStrip>(Resource.Id.tabs);
 
-            // Uses the activity's fragment manager, not the child manager, for the page fragments.
-            _adapter = new SupportPagerAdapter(Activity.SupportFragmentManager);
+            // Uses the child fragment manager for the page fragments.
+            _adapter = new SupportPagerAdapter(ChildFragmentManager);
 
             _pager.Adapter = _adapter;
             // Keeps two pages on each side alive, so the support pages are not rebuilt when
