@@ -38,10 +38,10 @@ namespace ru.meldenix.customs.handbook
         protected override string DefParentIndex => OkpD2Content.OkpD2RootIndex;
         protected override Enum DefParentLevel => OkpD2Level.odNone;
         /// <summary>
-        /// This reads the level as OkpLevel, not OkpD2Level, with olNone as the fallback when the
+        /// This reads the level as OkpD2Level, with odNone as the fallback when the
         /// extra is missing; Intent.Extras must not be null here.
         /// </summary>
-        protected override Enum ParentLevel => (OkpLevel)Intent.Extras.GetInt(CommonConstants.TreeViewParentLevelOption, (int)OkpLevel.olNone);
+        protected override Enum ParentLevel => (OkpD2Level)Intent.Extras.GetInt(CommonConstants.TreeViewParentLevelOption, (int)OkpD2Level.odNone);
 
         /// <summary>
         /// The OKPD2 tree reuses the OKP context and title menus.
