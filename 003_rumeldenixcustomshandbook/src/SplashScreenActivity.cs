@@ -424,13 +424,16 @@ namespace ru.meldenix.customs.handbook
             // saved for replay.
             if (_progress != null)
             {
-                _progress.Text = $@"{percentage}%";
-
-                if (!_progress.IsSpinning)
+                RunOnUiThread(() =>
                 {
-                    _progress.SpinSpeed = 5;
-                    _progress.Spin();
-                }
+                    _progress.Text = $@"{percentage}%";
+
+                    if (!_progress.IsSpinning)
+                    {
+                        _progress.SpinSpeed = 5;
+                        _progress.Spin();
+                    }
+                });
             }
 
             Globals.SplashState.ProgressPercentage = percentage;
