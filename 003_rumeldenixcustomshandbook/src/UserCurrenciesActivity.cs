@@ -335,6 +335,10 @@ namespace ru.meldenix.customs.handbook
                     {
                         _searchView.Iconified = true;
                     }
+                    else
+                    {
+                        ((BaseAdapter)_listView.Adapter).NotifyDataSetChanged();
+                    }
                     // The new currency is added at the end, so the list is scrolled there. Search
                     // is closed first so that the full list is visible.
                     _listView.SetSelection(_qualifierDataList.Count - 1);
@@ -403,10 +407,10 @@ namespace ru.meldenix.customs.handbook
                     {
                         if (change.Value == IsModified) 
                         {
-                            // The order number is read from _currentDataList. The change came from
-                            // OnSwap, which only runs on the unfiltered list.
+                            // The order number is read from _qualifierDataList, which still holds
+                            // the record while a search filter hides it.
                             Globals.UserData.Execute("update UserCurrency set ordernumber=? where _id=?", 
-                                _currentDataList.Where(x => x._id == change.Key)
+                                _qualifierDataList.Where(x => x._id == change.Key)
                                     .Select(x => ((UserCurrencyQualifierModel) x).OrderNumber)
                                     .First(), change.Key);
                         }
