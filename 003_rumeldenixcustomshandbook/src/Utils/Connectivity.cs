@@ -86,7 +86,7 @@ namespace ru.meldenix.customs.handbook.Utils
             {
                 if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.M)
                 {
-                    return _network != null && _connMgr.GetNetworkCapabilities(_network).HasTransport(TransportType.Wifi);
+                    return _network != null && _connMgr.GetNetworkCapabilities(_network)?.HasTransport(TransportType.Wifi) == true;
                 }
                 // Below API 23 this dereferences _netInfo without a null check. Callers reach it
                 // through IsConnected first, which returns false on null and short-circuits.
@@ -100,7 +100,7 @@ namespace ru.meldenix.customs.handbook.Utils
             {
                 if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.M)
                 {
-                    return _network != null && _connMgr.GetNetworkCapabilities(_network).HasTransport(TransportType.Cellular);
+                    return _network != null && _connMgr.GetNetworkCapabilities(_network)?.HasTransport(TransportType.Cellular) == true;
                 }
                 return _netInfo.Type == ConnectivityType.Mobile;
             }
