@@ -48,9 +48,8 @@ namespace ru.meldenix.customs.handbook.Utils
 
         public static float PxToDp(float value)
         {
-            // ApplyDimension with the Px unit returns the value unchanged, so this does not divide
-            // by density. For example, 30 gives 30 on any screen.
-            return TypedValue.ApplyDimension(ComplexUnitType.Px, value, AppCommon.Resources?.DisplayMetrics);
+            // Divides by the display density. For example, 30 gives 15 on a screen of density 2.
+            return value / (AppCommon.Resources?.DisplayMetrics?.Density ?? 1f);
         }
 
         public static string GetApplicationName(Context context)
