@@ -73,7 +73,10 @@ namespace ru.meldenix.customs.handbook.ViewModels
 
                 try
                 {
-                    this.OnReceived(t.Result);
+                    if (t.Status == TaskStatus.RanToCompletion && !this._tokenSource.IsCancellationRequested)
+                    {
+                        this.OnReceived(t.Result);
+                    }
                 }
                 finally
                 {
@@ -87,7 +90,7 @@ namespace ru.meldenix.customs.handbook.ViewModels
                     }
                 }
 
-            }, this._tokenSource.Token, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
+            }, CancellationToken.None, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private bool IsSelected
