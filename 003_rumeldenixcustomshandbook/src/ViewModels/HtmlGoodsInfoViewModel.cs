@@ -110,8 +110,8 @@ namespace ru.meldenix.customs.handbook.ViewModels
             // finishes. The continuation and the HTML writer then still hold a valid token.
             CancellationToken token = _tokenSource.Token;
             // The data job itself is started without a token, so only the continuation below can
-            // be cancelled. OnlyOnRanToCompletion means a failed data job raises no callback and
-            // does not hide the progress indicator.
+            // be cancelled. A failed data job raises no callback, but the progress indicator is
+            // still hidden.
             GetHistoryPaymentAsync(historyCustomsDocument, pt, beginDate, CancellationToken.None)
             .ContinueWith(t =>
             {
@@ -130,13 +130,15 @@ namespace ru.meldenix.customs.handbook.ViewModels
                             ((ActivityHtmlGoodsInfoCommon)Owner.Activity).HideProgress();
                         }
                     }
+                    else
+                        ((ActivityHtmlGoodsInfoCommon)Owner.Activity).HideProgress();
                     lock (_tokenLock)
                     {
                         _tokenSource?.Dispose();
                         _tokenSource = null;
                     }
                 }
-            }, token, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
+            }, token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
         }
         private Task GetHistoryPaymentAsync(GenericCustomsDocumentCore historyCustomsDocument, PaymentType pt, DateTime beginDate, CancellationToken token)
         {
