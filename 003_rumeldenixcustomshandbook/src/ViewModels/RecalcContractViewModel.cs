@@ -69,15 +69,16 @@ namespace ru.meldenix.customs.handbook.ViewModels
             // Clearing the task afterwards lets the next call start a new recalculation.
             _reacalcTask.ContinueWith(t =>
             {
-                this.RecalcCallBack.OnRecalculated();
+                if (t.Status == TaskStatus.RanToCompletion)
+                    this.RecalcCallBack.OnRecalculated();
 
                 lock (_tokenLock)
                 {
-                    _tokenSource.Dispose();
+                    _tokenSource?.Dispose();
                     _tokenSource = null;
                     _reacalcTask = null;
                 }
-            }, _tokenSource.Token, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
+            }, _tokenSource.Token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private readonly object _tokenLock = new object();
