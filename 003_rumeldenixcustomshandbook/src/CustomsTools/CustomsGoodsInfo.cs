@@ -304,13 +304,13 @@ namespace ru.meldenix.customs.handbook.CustomsTools
                             if (!CommonUtil.Empty(recycelingDepositRates.Item1) && !CommonUtil.Empty(recycelingDepositRates.Item2))
                             {
                                 // Age in whole years is first the year difference, then raised by
-                                // one when the contract day of year lies past the car's day of
-                                // year on a different day; e.g. car 2020-03-01 and contract
-                                // 2023-06-01 gives 4.
+                                // one when the contract's month and day lie past the car's; e.g.
+                                // car 2020-03-01 and contract 2023-06-01 gives 4.
                                 int carAge = goods.Owner.ContractDate.Year - goods.PersonalUseCarDate.Year;
                                 if (goods.Owner.ContractDate.Day != goods.PersonalUseCarDate.Day || goods.Owner.ContractDate.Month != goods.PersonalUseCarDate.Month)
                                 {
-                                    if (goods.Owner.ContractDate.DayOfYear > goods.PersonalUseCarDate.DayOfYear)
+                                    if ((goods.Owner.ContractDate.Month > goods.PersonalUseCarDate.Month) ||
+                                        ((goods.Owner.ContractDate.Month == goods.PersonalUseCarDate.Month) && (goods.Owner.ContractDate.Day > goods.PersonalUseCarDate.Day)))
                                         carAge++;
                                 }
                                 // Up to three years uses the first rate, older cars the second.
