@@ -29,6 +29,8 @@ namespace ru.meldenix.customs.handbook.Fragments
     Android.Widget.EditText _carsPower;
     CustomSpinner _carsPowerUnits;
     string _powerUnitCode;
+    Android.Views.View _keyboardContent;
+    Android.Views.ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
     #endregion
 
     #region private member accessors
@@ -145,10 +147,22 @@ namespace ru.meldenix.customs.handbook.Fragments
       // Watches the activity root layout so that closing the soft keyboard moves focus off the
       // fields.
       View activityRootView = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
-      activityRootView.ViewTreeObserver.AddOnGlobalLayoutListener(
-        new OnSoftKeyboardLayoutListener(activityRootView, this));
+      _keyboardContent = activityRootView;
+      _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(activityRootView, this);
+      activityRootView.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
       return view;
+    }
+
+    public override void OnDestroyView()
+    {
+      if (_keyboardContent != null && _keyboardLayoutListener != null)
+      {
+        _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
+      }
+      _keyboardContent = null;
+      _keyboardLayoutListener = null;
+      base.OnDestroyView();
     }
 
     public override void OnViewCreated(View view, Bundle savedInstanceState)

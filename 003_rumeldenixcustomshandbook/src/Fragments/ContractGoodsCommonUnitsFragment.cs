@@ -23,6 +23,8 @@ namespace ru.meldenix.customs.handbook.Fragments
     public class ContractGoodsCommonUnitsFragment : ContractCommonGoodsFragment, ViewUtils.IOnSoftKeyboardVisibilityListener
     {
         private View _rootLayout;
+        private View _keyboardContent;
+        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
 
         /// <summary>
         /// The working copy of the goods, taken from the bundle arguments; IsValid writes weights
@@ -102,10 +104,22 @@ namespace ru.meldenix.customs.handbook.Fragments
             // Watches layout changes on the activity's content root to detect the soft keyboard
             // hiding, so focus can be moved off the editor.
             View dedectKeyboardView = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
-            dedectKeyboardView.ViewTreeObserver.AddOnGlobalLayoutListener(new OnSoftKeyboardLayoutListener(
-                dedectKeyboardView, this));
+            _keyboardContent = dedectKeyboardView;
+            _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(dedectKeyboardView, this);
+            dedectKeyboardView.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_keyboardContent != null && _keyboardLayoutListener != null)
+            {
+                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
+            }
+            _keyboardContent = null;
+            _keyboardLayoutListener = null;
+            base.OnDestroyView();
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)

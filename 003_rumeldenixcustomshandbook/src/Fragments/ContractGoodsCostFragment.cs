@@ -35,6 +35,8 @@ namespace ru.meldenix.customs.handbook.Fragments
         private const double MaxRubCostValue = 10000000000000000;
         private bool _dialogIsOpen;
         private bool _afterRotate;
+        private View _keyboardContent;
+        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
 
         /// <summary>
         /// Null when the bundle has no aggregate member code. When it has one, the certificate
@@ -121,10 +123,22 @@ namespace ru.meldenix.customs.handbook.Fragments
             _goodsCost.OnFocusChangeListener = this;
 
             View dedectKeyboardView = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
-            dedectKeyboardView.ViewTreeObserver.AddOnGlobalLayoutListener(new OnSoftKeyboardLayoutListener(
-                dedectKeyboardView, this));
+            _keyboardContent = dedectKeyboardView;
+            _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(dedectKeyboardView, this);
+            dedectKeyboardView.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
             return _root;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_keyboardContent != null && _keyboardLayoutListener != null)
+            {
+                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
+            }
+            _keyboardContent = null;
+            _keyboardLayoutListener = null;
+            base.OnDestroyView();
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)

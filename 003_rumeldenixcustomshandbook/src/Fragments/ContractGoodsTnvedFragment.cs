@@ -52,6 +52,8 @@ namespace ru.meldenix.customs.handbook.Fragments
         private string _goodsCodeValue = null!;
         private DialogFragment? _dialogFragment;
         private TnvedPopupDialogKind _dialogKind;
+        private View? _keyboardContent;
+        private ViewTreeObserver.IOnGlobalLayoutListener? _keyboardLayoutListener;
 
         public override GoodsFragmentDialogMode Mode => GoodsFragmentDialogMode.dmGoods;
 
@@ -98,8 +100,21 @@ namespace ru.meldenix.customs.handbook.Fragments
             _goodsName.OnFocusChangeListener = this;
             _measureUnit = _rootLayout.FindViewById<TextView>(Resource.Id.contract_standard_tnved_unitValue)!;
             View decorView = ((ViewGroup)Activity!.FindViewById(Android.Resource.Id.Content)!).GetChildAt(0)!;
-            decorView.ViewTreeObserver!.AddOnGlobalLayoutListener(new OnSoftKeyboardLayoutListener(decorView, this));
+            _keyboardContent = decorView;
+            _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(decorView, this);
+            decorView.ViewTreeObserver!.AddOnGlobalLayoutListener(_keyboardLayoutListener);
             return result;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_keyboardContent != null && _keyboardLayoutListener != null)
+            {
+                _keyboardContent.ViewTreeObserver!.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
+            }
+            _keyboardContent = null;
+            _keyboardLayoutListener = null;
+            base.OnDestroyView();
         }
 
         public override void OnViewCreated(View view, Bundle? savedInstanceState)

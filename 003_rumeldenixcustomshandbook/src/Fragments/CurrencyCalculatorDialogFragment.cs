@@ -45,6 +45,8 @@ namespace ru.meldenix.customs.handbook.Fragments
         private CurrencyRate _currencyFromRate,
             _currencyToRate;
         private Android.Content.ClipboardManager _clipboard;
+        private View _keyboardContent;
+        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
 
         private const string SelectModeFromKey = "selectModeFromKey";
         private bool _selectModeFrom;
@@ -105,9 +107,21 @@ namespace ru.meldenix.customs.handbook.Fragments
                 dialogCurr.SelectedNsiCallBack = this;
             var dpd = (DatePickerDialog)Activity.SupportFragmentManager.FindFragmentByTag(CurrencyDatepickerDialogTag);
             dpd?.SetOnDateSetListener(this);
-            ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0).ViewTreeObserver.AddOnGlobalLayoutListener(new OnSoftKeyboardLayoutListener(
-                ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0), this));
+            _keyboardContent = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
+            _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(_keyboardContent, this);
+            _keyboardContent.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
             return _root;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_keyboardContent != null && _keyboardLayoutListener != null)
+            {
+                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
+            }
+            _keyboardContent = null;
+            _keyboardLayoutListener = null;
+            base.OnDestroyView();
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)

@@ -29,6 +29,8 @@ namespace ru.meldenix.customs.handbook.Fragments
         private const double MaxRubCostValue = 10000000000000000;
 
         private View _rootLayout;
+        private View _keyboardContent;
+        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
 
         #region ExchangeData
 
@@ -130,9 +132,22 @@ namespace ru.meldenix.customs.handbook.Fragments
             var _activityRootView = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
             // Watches layout changes of the activity root so that OnKeyboardVisibilityChanged
             // learns when the soft keyboard shows or hides.
-            _activityRootView.ViewTreeObserver.AddOnGlobalLayoutListener(new OnSoftKeyboardLayoutListener(_activityRootView, this));
+            _keyboardContent = _activityRootView;
+            _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(_activityRootView, this);
+            _activityRootView.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_keyboardContent != null && _keyboardLayoutListener != null)
+            {
+                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
+            }
+            _keyboardContent = null;
+            _keyboardLayoutListener = null;
+            base.OnDestroyView();
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
