@@ -155,6 +155,7 @@ namespace CustomsHandbook.Tests.Screens
 
             app.Do("longrow dynamic_list_view 0");
             Assert.Contains("#Name [Повторный расчет от", app.Do("menu Копировать"));
+            app.Do("type Name Повторный расчет-2");
             Assert.Contains("#ContractGoodsItemCodeView " + Wine, app.Do("tap Товары"));
             var journal = app.Do("back");
             Assert.Contains("menu: Всего:  2 |", journal);
@@ -163,6 +164,13 @@ namespace CustomsHandbook.Tests.Screens
             app.Do("longrow dynamic_list_view 1");
             app.Do("longrow dynamic_list_view 1");
             app.Do("drag dynamic_list_view 0");
+            // A filter that hides a moved row, and a contract with no country, still show and save
+            // the new order.
+            app.Do("menu Поиск");
+            Assert.Contains("0: #name Повторный расчет-2", app.Do("type action_search -"));
+            Assert.DoesNotContain("Ошибка при сохранении изменений", app.Do("row dynamic_list_view 0"));
+            app.Do("back");
+            app.Do("back");
             app.Do("back");
             Assert.Contains("0: #name Повторный расчет", OpenJournal(app));
 
@@ -285,6 +293,13 @@ namespace CustomsHandbook.Tests.Screens
             Assert.Contains("утилизационный сбор будет пересчитан по ставке 1 174 000 руб.", payments);
             app.Do("tap Готово");
             Assert.Contains("menu: Всего:  4 |", app.Do("back"));
+
+            // A car of a leap year's March is four years old on the next day three years later.
+            app.Do("menu Новый расчет");
+            app.Do("tap personal_header_date");
+            app.Do("date 2023-03-11");
+            payments = AddPersonalCar(app, new DateTime(2020, 3, 10), "1500000", "1600");
+            Assert.Contains("#pgp_txtvtypeid Единая ставка\n  #pgp_txtvsumid 365 808.00\n  #pgp_txtvtypeid Утилизационный сбор\n  #pgp_txtvsumid 3 400.00", payments);
         }
 
         /// <summary>The aggregate payment's goods wizard, through its pages to the payments.</summary>
