@@ -256,17 +256,18 @@ namespace ru.meldenix.customs.handbook
 
         /// <summary>
         /// Swaps OrderNumber values instead of list items and marks both records as modified. For
-        /// example, with order numbers 3 and 5 at p0 and p1, p0 gets 5 and p1 gets 3.
+        /// example, with order numbers 3 and 5 at firstPosition and secondPosition, firstPosition
+        /// gets 5 and secondPosition gets 3.
         /// </summary>
-        public void OnSwap(int p0, int p1)
+        public void OnSwap(int firstPosition, int secondPosition)
         {
             _currentActionMode?.Finish(); 
-            var i1 = ((UserCurrencyQualifierModel) _currentDataList[p0]).OrderNumber;
-            ((UserCurrencyQualifierModel) _currentDataList[p0]).OrderNumber =
-                ((UserCurrencyQualifierModel) _currentDataList[p1]).OrderNumber;
-            ((UserCurrencyQualifierModel) _currentDataList[p1]).OrderNumber = i1;
-            _dbChanges[_currentDataList[p0]._id] = IsModified;
-            _dbChanges[_currentDataList[p1]._id] = IsModified;
+            var i1 = ((UserCurrencyQualifierModel) _currentDataList[firstPosition]).OrderNumber;
+            ((UserCurrencyQualifierModel) _currentDataList[firstPosition]).OrderNumber =
+                ((UserCurrencyQualifierModel) _currentDataList[secondPosition]).OrderNumber;
+            ((UserCurrencyQualifierModel) _currentDataList[secondPosition]).OrderNumber = i1;
+            _dbChanges[_currentDataList[firstPosition]._id] = IsModified;
+            _dbChanges[_currentDataList[secondPosition]._id] = IsModified;
             _needRecreate = true;
         }
 

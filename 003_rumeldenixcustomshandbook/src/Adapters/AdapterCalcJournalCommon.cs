@@ -155,12 +155,12 @@ namespace ru.meldenix.customs.handbook.Adapters
         /// <summary>
         /// The rows are swapped in the journal's list itself before the journal is told.
         /// </summary>
-        public void SwapItems(int p0, int p1)
+        public void SwapItems(int firstPosition, int secondPosition)
         {
-            var item = _qualifierDataList[p0];
-            _qualifierDataList[p0] = _qualifierDataList[p1];
-            _qualifierDataList[p1] = item;
-            _swapCallBack?.OnSwap(p0, p1);
+            var item = _qualifierDataList[firstPosition];
+            _qualifierDataList[firstPosition] = _qualifierDataList[secondPosition];
+            _qualifierDataList[secondPosition] = item;
+            _swapCallBack?.OnSwap(firstPosition, secondPosition);
         }
 
         #endregion

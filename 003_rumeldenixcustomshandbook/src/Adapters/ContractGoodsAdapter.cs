@@ -139,12 +139,12 @@ namespace ru.meldenix.customs.handbook.Adapters
         /// </summary>
         public override bool HasStableIds => true;
 
-        public void SwapItems(int p0, int p1)
+        public void SwapItems(int firstPosition, int secondPosition)
         {
             // Items are swapped in the contract itself before the callback is told.
-            _contract.ContractGoods.Swap(p0, p1);
+            _contract.ContractGoods.Swap(firstPosition, secondPosition);
 
-            _swapCallBack.OnSwap(p0, p1);
+            _swapCallBack.OnSwap(firstPosition, secondPosition);
         }
 
         protected class ViewHolder

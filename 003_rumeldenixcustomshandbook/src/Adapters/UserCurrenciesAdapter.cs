@@ -70,10 +70,10 @@ namespace ru.meldenix.customs.handbook.Adapters
         /// <summary>
         /// The rows are swapped in the screen's list itself before the screen is told.
         /// </summary>
-        public void SwapItems(int p0, int p1)
+        public void SwapItems(int firstPosition, int secondPosition)
         {
-            (_qualifierDataList[p0], _qualifierDataList[p1]) = (_qualifierDataList[p1], _qualifierDataList[p0]);
-            _swapCallBack?.OnSwap(p0, p1);
+            (_qualifierDataList[firstPosition], _qualifierDataList[secondPosition]) = (_qualifierDataList[secondPosition], _qualifierDataList[firstPosition]);
+            _swapCallBack?.OnSwap(firstPosition, secondPosition);
         }
     }
 }

@@ -650,15 +650,15 @@ namespace ru.meldenix.customs.handbook.Common
         /// Swaps the order numbers of the two rows and marks both as modified. They are written to
         /// the database on pause.
         /// </summary>
-        public void OnSwap(int p0, int p1)
+        public void OnSwap(int firstPosition, int secondPosition)
         {
             if(_currentActionMode != null)
                 _currentActionMode.Finish();
-            int orderNumber = _currentDataList[p0].OrderNumber;
-            _currentDataList[p0].OrderNumber = _currentDataList[p1].OrderNumber;
-            _currentDataList[p1].OrderNumber = orderNumber;
-            _dbChanges[_currentDataList[p0]._id] = IsModified;
-            _dbChanges[_currentDataList[p1]._id] = IsModified;
+            int orderNumber = _currentDataList[firstPosition].OrderNumber;
+            _currentDataList[firstPosition].OrderNumber = _currentDataList[secondPosition].OrderNumber;
+            _currentDataList[secondPosition].OrderNumber = orderNumber;
+            _dbChanges[_currentDataList[firstPosition]._id] = IsModified;
+            _dbChanges[_currentDataList[secondPosition]._id] = IsModified;
         }
         
         private void SelectionChanged()

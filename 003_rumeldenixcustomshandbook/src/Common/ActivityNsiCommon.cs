@@ -570,9 +570,9 @@ namespace ru.meldenix.customs.handbook.Common
                     break;
             };
         }
-        public void OnDateSet(DatePickerDialog p0, int p1, int p2, int p3)
+        public void OnDateSet(DatePickerDialog view, int year, int monthOfYear, int dayOfMonth)
         {
-            var date = new DateTime(p1, p2 + 1, p3);
+            var date = new DateTime(year, monthOfYear + 1, dayOfMonth);
             string error = CheckNewDate(date);
             if (!string.IsNullOrEmpty(error))
             {

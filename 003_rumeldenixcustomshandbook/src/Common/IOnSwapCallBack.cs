@@ -1,10 +1,11 @@
 namespace ru.meldenix.customs.handbook.Common
 {
     /// <summary>
-    /// Told by a list adapter that the rows at p0 and p1 were swapped by dragging.
+    /// Told by a list adapter that the rows at firstPosition and secondPosition were swapped by
+    /// dragging.
     /// </summary>
     public interface IOnSwapCallBack
     {
-        void OnSwap(int p0, int p1);
+        void OnSwap(int firstPosition, int secondPosition);
     }
 }

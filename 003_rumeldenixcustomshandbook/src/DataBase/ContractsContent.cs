@@ -322,9 +322,9 @@ namespace ru.meldenix.customs.handbook.DataBase
                     g.CalcIds.Clear();
 				// The same leftover rule applies here: ids still in GoodsIds or PaidIds after
 				// these loops are rows that are no longer in the contract.
-				var p2 = contract.GoodsIds.IndexOf(g._id);
-				if (p2 >= 0)
-					contract.GoodsIds.RemoveAt(p2);
+				var position = contract.GoodsIds.IndexOf(g._id);
+				if (position >= 0)
+					contract.GoodsIds.RemoveAt(position);
 			}
 
 			foreach (var p in contract.ContractPayPaids) {
@@ -334,9 +334,9 @@ namespace ru.meldenix.customs.handbook.DataBase
 					else
 						Globals.UserData.Update(p);
 				}
-				var p2 = contract.PaidIds.IndexOf(p._id);
-				if (p2 >= 0)
-					contract.PaidIds.RemoveAt(p2);
+				var position = contract.PaidIds.IndexOf(p._id);
+				if (position >= 0)
+					contract.PaidIds.RemoveAt(position);
 			}
 
 			// The deletes run only after all inserts and updates. They are skipped when nothing is

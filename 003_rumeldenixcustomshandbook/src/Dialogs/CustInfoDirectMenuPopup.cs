@@ -213,11 +213,11 @@ namespace ru.meldenix.customs.handbook.Dialogs
         }
 
         /// <summary>
-        /// The picker's month is zero-based, so month 0 becomes January through p2 + 1.
+        /// The picker's month is zero-based, so month 0 becomes January through monthOfYear + 1.
         /// </summary>
-        public void OnDateSet(DatePickerDialog p0, int p1, int p2, int p3)
+        public void OnDateSet(DatePickerDialog view, int year, int monthOfYear, int dayOfMonth)
         {
-            _date.Text = new DateTime(p1, p2 + 1, p3).ToString(CommonConstants.DateFormat);
+            _date.Text = new DateTime(year, monthOfYear + 1, dayOfMonth).ToString(CommonConstants.DateFormat);
         }
 
         /// <summary>

@@ -327,20 +327,20 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         #region " IOnSwapCallBack impl "
         //-------------------------------------------------------------------------
-        public void OnSwap(Int32 p0, Int32 p1)
+        public void OnSwap(Int32 firstPosition, Int32 secondPosition)
         {
             // Selection mode ends first. The two items trade OrderNumbers, and the item now
             // numbered 1 calls ExchangeCustomsDues with the other item.
             _currentActionMode?.Finish();
-            Int32 gn=Contract.ContractGoods[p0].OrderNumber;
-            Contract.ContractGoods[p0].OrderNumber=Contract.ContractGoods[p1].OrderNumber;
-            Contract.ContractGoods[p1].OrderNumber=gn;
-            if((Contract.ContractGoods[p0].OrderNumber==1) || (Contract.ContractGoods[p1].OrderNumber==1))
+            Int32 gn=Contract.ContractGoods[firstPosition].OrderNumber;
+            Contract.ContractGoods[firstPosition].OrderNumber=Contract.ContractGoods[secondPosition].OrderNumber;
+            Contract.ContractGoods[secondPosition].OrderNumber=gn;
+            if((Contract.ContractGoods[firstPosition].OrderNumber==1) || (Contract.ContractGoods[secondPosition].OrderNumber==1))
             {
-                if(Contract.ContractGoods[p0].OrderNumber==1)
-                    Contract.ContractGoods[p0].ExchangeCustomsDues(Contract.ContractGoods[p1]);
+                if(Contract.ContractGoods[firstPosition].OrderNumber==1)
+                    Contract.ContractGoods[firstPosition].ExchangeCustomsDues(Contract.ContractGoods[secondPosition]);
                 else
-                    Contract.ContractGoods[p1].ExchangeCustomsDues(Contract.ContractGoods[p0]);
+                    Contract.ContractGoods[secondPosition].ExchangeCustomsDues(Contract.ContractGoods[firstPosition]);
             }
         }
         #endregion

@@ -397,11 +397,11 @@ namespace ru.meldenix.customs.handbook.Fragments
           }
         }
         //************************************************************************** 
-        public void OnDateSet(DatePickerDialog p0, int p1, int p2, int p3)
+        public void OnDateSet(DatePickerDialog view, int year, int monthOfYear, int dayOfMonth)
         {
           // Converts the picker's month, which starts at 0, to a DateTime month, which starts at
           // 1.
-          var date = new DateTime(p1, (p2 + 1), p3);
+          var date = new DateTime(year, (monthOfYear + 1), dayOfMonth);
           var message = CheckNewDate(date);
           if (!string.IsNullOrEmpty(message))
           {

@@ -321,9 +321,9 @@ namespace ru.meldenix.customs.handbook.Fragments
         /// <summary>
         /// The month parameter is zero-based, so 1 is added.
         /// </summary>
-        public void OnDateSet(DatePickerDialog p0, int p1, int p2, int p3)
+        public void OnDateSet(DatePickerDialog view, int year, int monthOfYear, int dayOfMonth)
         {
-            var date = new DateTime(p1, p2 + 1, p3);
+            var date = new DateTime(year, monthOfYear + 1, dayOfMonth);
             var msg = CheckNewDate(date);
             // Dates after the latest stored rate need confirmation. Choosing No leaves the date
             // and rates unchanged.

@@ -174,9 +174,9 @@ namespace ru.meldenix.customs.handbook.Fragments
             dpd.Show(Activity.SupportFragmentManager, CommonConstants.DatepickerDialogTag);
         }
 
-        public void OnDateSet(DatePickerDialog p0, int p1, int p2, int p3)
+        public void OnDateSet(DatePickerDialog view, int year, int monthOfYear, int dayOfMonth)
         {
-            var date = new DateTime(p1, p2 + 1, p3);
+            var date = new DateTime(year, monthOfYear + 1, dayOfMonth);
             var msg = CheckNewDate(date);
             // Choosing No keeps the previous BeginDate.
             if (!string.IsNullOrEmpty(msg))

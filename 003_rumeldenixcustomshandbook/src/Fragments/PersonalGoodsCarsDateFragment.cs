@@ -124,9 +124,9 @@ namespace ru.meldenix.customs.handbook.Fragments
             }
         }
 
-        public void OnDateSet(DatePickerDialog p0, int p1, int p2, int p3)
+        public void OnDateSet(DatePickerDialog view, int year, int monthOfYear, int dayOfMonth)
         {
-            DateTime dt = new DateTime(p1, p2 + 1, p3);
+            DateTime dt = new DateTime(year, monthOfYear + 1, dayOfMonth);
             // Dates after the calculation date are rejected and the previous value is kept.
             if (dt > _goods.Owner.ContractDate)
             {

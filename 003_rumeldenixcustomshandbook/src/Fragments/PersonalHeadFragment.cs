@@ -461,14 +461,14 @@ namespace ru.meldenix.customs.handbook.Fragments
         /// <summary>
         /// Обработчик при установке даты декларирования
         /// </summary>
-        /// <param name="p0"></param>
-        /// <param name="p1"></param>
-        /// <param name="p2"></param>
-        /// <param name="p3"></param>
-        public void OnDateSet(DatePickerDialog p0, int p1, int p2, int p3)
+        /// <param name="view"></param>
+        /// <param name="year"></param>
+        /// <param name="monthOfYear"></param>
+        /// <param name="dayOfMonth"></param>
+        public void OnDateSet(DatePickerDialog view, int year, int monthOfYear, int dayOfMonth)
         {
-            // The picker month is 0-based; for example, p2 = 0 becomes January.
-            var newDate = new DateTime(p1, p2 + 1, p3);
+            // The picker month is 0-based; for example, monthOfYear = 0 becomes January.
+            var newDate = new DateTime(year, monthOfYear + 1, dayOfMonth);
             var errorMessage = CheckNewDate(newDate);
 
             // A doubtful date needs confirmation: "Yes" applies it and "No" leaves the contract

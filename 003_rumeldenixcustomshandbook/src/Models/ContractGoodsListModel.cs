@@ -25,6 +25,6 @@ namespace ru.meldenix.customs.handbook.Models
 		/// <summary>
 		/// Exchanges the items at the two positions, as a row is dragged over its neighbour.
 		/// </summary>
-		public void Swap(int p0, int p1) => (this[p0], this[p1]) = (this[p1], this[p0]);
+		public void Swap(int firstPosition, int secondPosition) => (this[firstPosition], this[secondPosition]) = (this[secondPosition], this[firstPosition]);
 	}
 }
