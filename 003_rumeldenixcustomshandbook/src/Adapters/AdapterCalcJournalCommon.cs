@@ -30,6 +30,7 @@ namespace ru.meldenix.customs.handbook.Adapters
             public TextView PaymentsAmount;
             public TextView NextIcon;
             public TextView PointIcon;
+            public bool Selected;
         }
 
         #endregion
@@ -134,9 +135,10 @@ namespace ru.meldenix.customs.handbook.Adapters
             }
             tag.NextIcon.Visibility = _nextAll && _listView == null ? ViewStates.Visible : ViewStates.Gone;
             if (position == _selectedPosition)
-                convertView.Background = _selectedBackground;
-            else if (convertView.Background == _selectedBackground)
-                convertView.Background = _defaultBackground;
+                convertView.Background = _selectedBackground.GetConstantState().NewDrawable();
+            else if (tag.Selected)
+                convertView.Background = _defaultBackground.GetConstantState().NewDrawable();
+            tag.Selected = position == _selectedPosition;
 
             return convertView;
         }

@@ -26,6 +26,7 @@ namespace ru.meldenix.customs.handbook.Adapters
             public TextView Code;
             public TextView Text;
             public TextView NextIcon;
+            public bool Selected;
         }
 
         #endregion
@@ -97,9 +98,10 @@ namespace ru.meldenix.customs.handbook.Adapters
             if (tag.NextIcon != null)
                 tag.NextIcon.Visibility = _nextAll ? ViewStates.Visible : ViewStates.Gone;
             if (position == _selectedPosition)
-                convertView.Background = _selectedBackground;
-            else if (convertView.Background == _selectedBackground)
-                convertView.Background = _defaultBackground;
+                convertView.Background = _selectedBackground.GetConstantState().NewDrawable();
+            else if (tag.Selected)
+                convertView.Background = _defaultBackground.GetConstantState().NewDrawable();
+            tag.Selected = position == _selectedPosition;
 
             return convertView;
         }

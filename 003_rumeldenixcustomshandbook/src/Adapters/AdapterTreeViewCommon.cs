@@ -25,6 +25,7 @@ namespace ru.meldenix.customs.handbook.Adapters
             public TextView Title;
             public TextView Text;
             public TextView NextIcon;
+            public bool Selected;
         }
 
         #endregion
@@ -96,9 +97,10 @@ namespace ru.meldenix.customs.handbook.Adapters
             ShowData(tag, model);
 
             if (position == _selectedPosition)
-                convertView.Background = _selectedBackground;
-            else if (convertView.Background == _selectedBackground)
-                convertView.Background = _defaultBackground;
+                convertView.Background = _selectedBackground.GetConstantState().NewDrawable();
+            else if (tag.Selected)
+                convertView.Background = _defaultBackground.GetConstantState().NewDrawable();
+            tag.Selected = position == _selectedPosition;
 
             return convertView;
         }

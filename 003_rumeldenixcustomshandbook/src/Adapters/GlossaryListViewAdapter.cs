@@ -127,23 +127,25 @@ namespace ru.meldenix.customs.handbook.Adapters
             {
                 if ((int) Build.VERSION.SdkInt > 15)
                 {
-                    convertView.Background = _selectedBackground;
+                    convertView.Background = _selectedBackground.GetConstantState().NewDrawable();
                 }
                 else
                 {
-                    convertView.SetBackgroundDrawable(_selectedBackground);
+                    convertView.SetBackgroundDrawable(_selectedBackground.GetConstantState().NewDrawable());
                 }
+                viewHolder.Selected = true;
             }
-            else if (convertView.Background == _selectedBackground)
+            else if (viewHolder.Selected)
             {
                 if ((int) Build.VERSION.SdkInt > 15)
                 {
-                    convertView.Background = _defaultBackground;
+                    convertView.Background = _defaultBackground.GetConstantState().NewDrawable();
                 }
                 else
                 {
-                    convertView.SetBackgroundDrawable(_defaultBackground);
+                    convertView.SetBackgroundDrawable(_defaultBackground.GetConstantState().NewDrawable());
                 }
+                viewHolder.Selected = false;
             }
 
             return convertView;
@@ -190,23 +192,25 @@ namespace ru.meldenix.customs.handbook.Adapters
             {
                 if ((int) Build.VERSION.SdkInt > 15)
                 {
-                    convertView.Background = _selectedBackground;
+                    convertView.Background = _selectedBackground.GetConstantState().NewDrawable();
                 }
                 else
                 {
-                    convertView.SetBackgroundDrawable(_selectedBackground);
+                    convertView.SetBackgroundDrawable(_selectedBackground.GetConstantState().NewDrawable());
                 }
+                viewHolder.Selected = true;
             }
-            else if (convertView.Background == _selectedBackground)
+            else if (viewHolder.Selected)
             {
                 if ((int) Build.VERSION.SdkInt > 15)
                 {
-                    convertView.Background = _defaultBackground;
+                    convertView.Background = _defaultBackground.GetConstantState().NewDrawable();
                 }
                 else
                 {
-                    convertView.SetBackgroundDrawable(_defaultBackground);
+                    convertView.SetBackgroundDrawable(_defaultBackground.GetConstantState().NewDrawable());
                 }
+                viewHolder.Selected = false;
             }
 
             return convertView;
@@ -258,6 +262,7 @@ namespace ru.meldenix.customs.handbook.Adapters
             public TextView Title;
             public TextView Text;
             public TextView Indicator;
+            public bool Selected;
         }
     }
 }

@@ -28,6 +28,7 @@ namespace ru.meldenix.customs.handbook.Adapters
       public TextView Icon;
       public TextView Name;
       public TextView Code;
+      public bool Selected;
     }
 
     private static readonly Drawable _defaultBackground;
@@ -37,8 +38,8 @@ namespace ru.meldenix.customs.handbook.Adapters
     private readonly int _selectedPosition;
 
     /// <summary>
-    /// The backgrounds are loaded once per process from the application context, and all rows share
-    /// them.
+    /// The backgrounds are loaded once per process from the application context, and each row gets
+    /// its own copy of them.
     /// </summary>
     static WorldCountriesSimplifiedAdapter()
     {
@@ -102,23 +103,25 @@ namespace ru.meldenix.customs.handbook.Adapters
         // API levels above 15 use the Background property; older ones use SetBackgroundDrawable.
         if ((int)Build.VERSION.SdkInt > 15)
         {
-          convertView.Background = _selectedBackground;
+          convertView.Background = _selectedBackground.GetConstantState().NewDrawable();
         }
         else
         {
-          convertView.SetBackgroundDrawable(_selectedBackground);
+          convertView.SetBackgroundDrawable(_selectedBackground.GetConstantState().NewDrawable());
         }
+        tag.Selected = true;
       }
-      else if (convertView.Background == _selectedBackground)
+      else if (tag.Selected)
       {
         if ((int)Build.VERSION.SdkInt > 15)
         {
-          convertView.Background = _defaultBackground;
+          convertView.Background = _defaultBackground.GetConstantState().NewDrawable();
         }
         else
         {
-          convertView.SetBackgroundDrawable(_defaultBackground);
+          convertView.SetBackgroundDrawable(_defaultBackground.GetConstantState().NewDrawable());
         }
+        tag.Selected = false;
       }
 
       return convertView;
