@@ -313,9 +313,9 @@ namespace ru.meldenix.customs.handbook.DataBase
                         // Removing each id that is still present leaves CalcIds holding only the
                         // calculations that were dropped from this goods row. Those are deleted
                         // below.
-                        var p1 = g.CalcIds.IndexOf(i._id);
-                        if (p1 >= 0)
-                            g.CalcIds.RemoveAt(p1);
+                        var calcPosition = g.CalcIds.IndexOf(i._id);
+                        if (calcPosition >= 0)
+                            g.CalcIds.RemoveAt(calcPosition);
                     }
                 }
                 else
