@@ -29,8 +29,7 @@ namespace ru.meldenix.customs.handbook.Fragments
     Android.Widget.EditText _carsPower;
     CustomSpinner _carsPowerUnits;
     string _powerUnitCode;
-    Android.Views.View _keyboardContent;
-    Android.Views.ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
+    OnSoftKeyboardLayoutListener _keyboardLayoutListener;
     #endregion
 
     #region private member accessors
@@ -147,7 +146,6 @@ namespace ru.meldenix.customs.handbook.Fragments
       // Watches the activity root layout so that closing the soft keyboard moves focus off the
       // fields.
       View activityRootView = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
-      _keyboardContent = activityRootView;
       _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(activityRootView, this);
       activityRootView.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
@@ -156,11 +154,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
     public override void OnDestroyView()
     {
-      if (_keyboardContent != null && _keyboardLayoutListener != null)
-      {
-        _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
-      }
-      _keyboardContent = null;
+      _keyboardLayoutListener?.Remove();
       _keyboardLayoutListener = null;
       base.OnDestroyView();
     }

@@ -23,8 +23,7 @@ namespace ru.meldenix.customs.handbook.Fragments
     public class ContractGoodsCommonUnitsFragment : ContractCommonGoodsFragment, ViewUtils.IOnSoftKeyboardVisibilityListener
     {
         private View _rootLayout;
-        private View _keyboardContent;
-        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
+        private OnSoftKeyboardLayoutListener _keyboardLayoutListener;
 
         /// <summary>
         /// The working copy of the goods, taken from the bundle arguments; IsValid writes weights
@@ -104,7 +103,6 @@ namespace ru.meldenix.customs.handbook.Fragments
             // Watches layout changes on the activity's content root to detect the soft keyboard
             // hiding, so focus can be moved off the editor.
             View dedectKeyboardView = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
-            _keyboardContent = dedectKeyboardView;
             _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(dedectKeyboardView, this);
             dedectKeyboardView.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
@@ -113,11 +111,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         public override void OnDestroyView()
         {
-            if (_keyboardContent != null && _keyboardLayoutListener != null)
-            {
-                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
-            }
-            _keyboardContent = null;
+            _keyboardLayoutListener?.Remove();
             _keyboardLayoutListener = null;
             base.OnDestroyView();
         }

@@ -35,8 +35,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         private const double MaxRubCostValue = 10000000000000000;
         private bool _dialogIsOpen;
         private bool _afterRotate;
-        private View _keyboardContent;
-        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
+        private OnSoftKeyboardLayoutListener _keyboardLayoutListener;
 
         /// <summary>
         /// Null when the bundle has no aggregate member code. When it has one, the certificate
@@ -123,7 +122,6 @@ namespace ru.meldenix.customs.handbook.Fragments
             _goodsCost.OnFocusChangeListener = this;
 
             View dedectKeyboardView = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
-            _keyboardContent = dedectKeyboardView;
             _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(dedectKeyboardView, this);
             dedectKeyboardView.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
@@ -132,11 +130,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         public override void OnDestroyView()
         {
-            if (_keyboardContent != null && _keyboardLayoutListener != null)
-            {
-                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
-            }
-            _keyboardContent = null;
+            _keyboardLayoutListener?.Remove();
             _keyboardLayoutListener = null;
             base.OnDestroyView();
         }

@@ -52,8 +52,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         private string _goodsCodeValue = null!;
         private DialogFragment? _dialogFragment;
         private TnvedPopupDialogKind _dialogKind;
-        private View? _keyboardContent;
-        private ViewTreeObserver.IOnGlobalLayoutListener? _keyboardLayoutListener;
+        private OnSoftKeyboardLayoutListener? _keyboardLayoutListener;
 
         public override GoodsFragmentDialogMode Mode => GoodsFragmentDialogMode.dmGoods;
 
@@ -100,7 +99,6 @@ namespace ru.meldenix.customs.handbook.Fragments
             _goodsName.OnFocusChangeListener = this;
             _measureUnit = _rootLayout.FindViewById<TextView>(Resource.Id.contract_standard_tnved_unitValue)!;
             View decorView = ((ViewGroup)Activity!.FindViewById(Android.Resource.Id.Content)!).GetChildAt(0)!;
-            _keyboardContent = decorView;
             _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(decorView, this);
             decorView.ViewTreeObserver!.AddOnGlobalLayoutListener(_keyboardLayoutListener);
             return result;
@@ -108,11 +106,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         public override void OnDestroyView()
         {
-            if (_keyboardContent != null && _keyboardLayoutListener != null)
-            {
-                _keyboardContent.ViewTreeObserver!.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
-            }
-            _keyboardContent = null;
+            _keyboardLayoutListener?.Remove();
             _keyboardLayoutListener = null;
             base.OnDestroyView();
         }

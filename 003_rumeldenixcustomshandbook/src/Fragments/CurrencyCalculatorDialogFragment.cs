@@ -45,8 +45,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         private CurrencyRate _currencyFromRate,
             _currencyToRate;
         private Android.Content.ClipboardManager _clipboard;
-        private View _keyboardContent;
-        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
+        private OnSoftKeyboardLayoutListener _keyboardLayoutListener;
 
         private const string SelectModeFromKey = "selectModeFromKey";
         private bool _selectModeFrom;
@@ -107,19 +106,15 @@ namespace ru.meldenix.customs.handbook.Fragments
                 dialogCurr.SelectedNsiCallBack = this;
             var dpd = (DatePickerDialog)Activity.SupportFragmentManager.FindFragmentByTag(CurrencyDatepickerDialogTag);
             dpd?.SetOnDateSetListener(this);
-            _keyboardContent = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
-            _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(_keyboardContent, this);
-            _keyboardContent.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
+            var content = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
+            _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(content, this);
+            content.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
             return _root;
         }
 
         public override void OnDestroyView()
         {
-            if (_keyboardContent != null && _keyboardLayoutListener != null)
-            {
-                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
-            }
-            _keyboardContent = null;
+            _keyboardLayoutListener?.Remove();
             _keyboardLayoutListener = null;
             base.OnDestroyView();
         }

@@ -93,8 +93,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         private OptionsPopupDialogKind _dialogKind;
 
-        private View _keyboardContent;
-        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
+        private OnSoftKeyboardLayoutListener _keyboardLayoutListener;
         #endregion
 
         public static OptionsCalculateFragment NewInstance()
@@ -142,7 +141,6 @@ namespace ru.meldenix.customs.handbook.Fragments
             // Keyboard visibility is tracked on the activity's content root rather than this
             // fragment's view, since the keyboard resizes the whole window.
             var content = ((Android.App.Activity)Activity).FindViewById<ViewGroup>(Android.Resource.Id.Content).GetChildAt(0);
-            _keyboardContent = content;
             _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(content, this);
             content.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
@@ -151,11 +149,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         public override void OnDestroyView()
         {
-            if (_keyboardContent != null && _keyboardLayoutListener != null)
-            {
-                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
-            }
-            _keyboardContent = null;
+            _keyboardLayoutListener?.Remove();
             _keyboardLayoutListener = null;
             base.OnDestroyView();
         }

@@ -29,8 +29,7 @@ namespace ru.meldenix.customs.handbook.Fragments
         private const double MaxRubCostValue = 10000000000000000;
 
         private View _rootLayout;
-        private View _keyboardContent;
-        private ViewTreeObserver.IOnGlobalLayoutListener _keyboardLayoutListener;
+        private OnSoftKeyboardLayoutListener _keyboardLayoutListener;
 
         #region ExchangeData
 
@@ -132,7 +131,6 @@ namespace ru.meldenix.customs.handbook.Fragments
             var _activityRootView = ((ViewGroup)Activity.FindViewById(Android.Resource.Id.Content)).GetChildAt(0);
             // Watches layout changes of the activity root so that OnKeyboardVisibilityChanged
             // learns when the soft keyboard shows or hides.
-            _keyboardContent = _activityRootView;
             _keyboardLayoutListener = new OnSoftKeyboardLayoutListener(_activityRootView, this);
             _activityRootView.ViewTreeObserver.AddOnGlobalLayoutListener(_keyboardLayoutListener);
 
@@ -141,11 +139,7 @@ namespace ru.meldenix.customs.handbook.Fragments
 
         public override void OnDestroyView()
         {
-            if (_keyboardContent != null && _keyboardLayoutListener != null)
-            {
-                _keyboardContent.ViewTreeObserver.RemoveOnGlobalLayoutListener(_keyboardLayoutListener);
-            }
-            _keyboardContent = null;
+            _keyboardLayoutListener?.Remove();
             _keyboardLayoutListener = null;
             base.OnDestroyView();
         }

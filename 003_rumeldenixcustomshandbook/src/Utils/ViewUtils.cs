@@ -291,6 +291,9 @@ namespace ru.meldenix.customs.handbook.Utils
                 _listener = listener;
             }
 
+            /// <summary>Stops watching the root view that the listener was made for.</summary>
+            public void Remove() => _activityRootView.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
+
             public void OnGlobalLayout()
             {
                 float estimatedKeyboardHeight = Tools.DpToPx(_estimatedKeyboardDP);
