@@ -83,6 +83,7 @@ namespace CustomsHandbook.Tests.Screens
             Assert.StartsWith("== Таможенные органы ==\nКод таможенного органа\n10129060\n", card);
             Assert.Contains("Сокращенное наименование\nТ/п Электронный\n", card);
             Assert.Contains("[x] Применяет электронную форму декларирования", card);
+            Assert.Contains("[x] Подтверждение фактического вывоза (ввоза) товаров\nПримечание\nИмеются исключения", card);
             app.Do("back");
             app.Do("longrow treeView 0");
             Assert.Contains("Код таможенного органа\n10129010\n", app.Do("menu MenuViewForm"));

@@ -4,7 +4,7 @@ using SQLite;
 namespace ru.meldenix.customs.handbook.Models;
 
 /// <summary>
-/// Customs office record; GoodsSign is the stored int, while _GoodsSign is a separate bool.
+/// Customs office record; GoodsSign is the stored int, and _GoodsSign tells whether it is nonzero.
 /// </summary>
 public class CustomsQualifierModel: CommonQualifierDatedModel
 {
@@ -32,7 +32,7 @@ public class CustomsQualifierModel: CommonQualifierDatedModel
 
   public int GoodsSign { get; set; }
 
-  public bool _GoodsSign { get; set; }
+  public bool _GoodsSign => GoodsSign != 0;
 
   public string Phone { get; set; }
 
